@@ -5,7 +5,6 @@ using System.ComponentModel;
 
 using Zentevik.GALNENIA.SpeechExec;
 using Zentevik.GALNENIA.SpeechExec.Core;
-using Zentevik.GALNENIA.SpeechExec.Core.InitialisingInterfaces.StartUp;
 using Zentevik.GALNENIA.SpeechExec.Core.Threading;
 
 using SELive.ActivationStarter.Constants;
@@ -13,7 +12,6 @@ using SELive.ActivationStarter.Controls.Interfaces;
 using SELive.ActivationStarter.Activation.Factories;
 using SELive.ActivationStarter.Activation.InputArguments;
 using SELive.ActivationStarter.Activation.Registry;
-using SELive.ActivationStarter.ExtensionMethods;
 using SELive.ActivationStarter.Model;
 using SELive.ActivationStarter.Resources;
 

@@ -1,0 +1,71 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+
+namespace Zentevik.GALNENIA.SpeechExec.Core.Threading
+{
+	/// <summary>
+	/// Starts and finds processes, and runs work in the background.
+	/// </summary>
+	public class ProcessHelper
+	{
+		/// <summary>
+		/// True when a process of that name (without extension) runs.
+		/// </summary>
+		public virtual bool CheckProcessExists(string procName)
+		{
+			Process[] processes = Process.GetProcessesByName(procName);
+			try
+			{
+				return processes.Length > 0;
+			}
+			finally
+			{
+				foreach (Process p in processes)
+				{
+					p.Dispose();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Runs doWork on a background worker; workerCompleted follows on the caller's context.
+		/// </summary>
+		public virtual void StartActionInBackgroundWorker(DoWorkEventHandler doWork, RunWorkerCompletedEventHandler workerCompleted)
+		{
+			BackgroundWorker worker = new BackgroundWorker();
+			worker.DoWork += doWork;
+			worker.RunWorkerCompleted += (s, e) =>
+			{
+				try
+				{
+					if (workerCompleted != null)
+					{
+						workerCompleted(s, e);
+					}
+				}
+				finally
+				{
+					worker.Dispose();
+				}
+			};
+			worker.RunWorkerAsync();
+		}
+
+		/// <summary>
+		/// Opens a file, a program or a URL with the program the desktop assigns to it.
+		/// </summary>
+		public virtual void Start(string fileOrUrl)
+		{
+			Process.Start(fileOrUrl);
+		}
+
+		/// <summary>
+		/// Starts a program with arguments.
+		/// </summary>
+		public virtual void Start(string file, string args)
+		{
+			Process.Start(file, args);
+		}
+	}
+}
