@@ -1,0 +1,11 @@
+namespace SpExec.Common.Environment
+{
+	/// <summary>
+	/// Level (edition) of an application.
+	/// </summary>
+	public enum ApplicationLevel
+	{
+		EndUser,
+		AudioExecutive,
+	}
+}

@@ -1,0 +1,13 @@
+namespace SpExec.Common.Environment
+{
+	/// <summary>
+	/// Role of an application: who uses it, or which side of a client/server set-up it is.
+	/// </summary>
+	public enum Role
+	{
+		Author,
+		Typist,
+		Server,
+		Client,
+	}
+}
