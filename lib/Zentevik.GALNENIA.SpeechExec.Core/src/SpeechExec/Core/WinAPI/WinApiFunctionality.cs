@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 
 namespace SpeechExec.Core.WinAPI
 {
@@ -19,6 +20,26 @@ namespace SpeechExec.Core.WinAPI
 				return !String.IsNullOrEmpty(session)
 					&& !String.Equals(session, "Console", StringComparison.OrdinalIgnoreCase);
 			}
+		}
+
+		private const int GWL_STYLE = -16;
+		private const int WS_SYSMENU = 0x00080000;
+
+		[DllImport("user32.dll", SetLastError = true)]
+		private static extern int GetWindowLong(IntPtr hWnd, int nIndex);
+
+		[DllImport("user32.dll", SetLastError = true)]
+		private static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
+
+		/// <summary>
+		/// Removes the control box (window menu with the close button) from the title bar of the
+		/// window; all other style bits stay.
+		/// </summary>
+		/// <param name="hwnd">Handle of the window.</param>
+		public virtual void RemoveControlBox(IntPtr hwnd)
+		{
+			int style = GetWindowLong(hwnd, GWL_STYLE);
+			SetWindowLong(hwnd, GWL_STYLE, style & ~WS_SYSMENU);
 		}
 	}
 }
