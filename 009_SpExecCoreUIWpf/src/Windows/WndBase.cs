@@ -186,6 +186,12 @@ namespace SpExec.Core.UI.Wpf.Windows
 
         public event Action<Windows.IWindow> AfterShowDialogAsync;
 
+        protected override void OnClosed(EventArgs e)
+        {
+            base.OnClosed(e);
+            OnWindowClosed();
+        }
+
         private void OnWindowClosed()
         {
           Zentevik.GALNENIA.SpeechExec.Trace.LogEnter("WndBase", "OnWindowClosed");

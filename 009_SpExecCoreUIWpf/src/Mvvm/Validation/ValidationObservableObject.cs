@@ -101,6 +101,7 @@ namespace SpExec.Core.UI.Wpf.Mvvm.Validation
           // object invalid or show as WPF validation errors.
           RaisePropertyChanged(_HasWarningChangedArgs);
           RaisePropertyChanged(_WarningsChangedArgs);
+          _warningInfoStorage.RaisePropertyChanged("Item");
         }
 
         protected void ClearWarning(string propertyName)
@@ -110,6 +111,7 @@ namespace SpExec.Core.UI.Wpf.Mvvm.Validation
           _warningInfoStorage.WarningMessages.Remove(propertyName);
             RaisePropertyChanged(_HasWarningChangedArgs);
             RaisePropertyChanged(_WarningsChangedArgs);
+            _warningInfoStorage.RaisePropertyChanged("Item");
         }    
         
         /// <summary>
