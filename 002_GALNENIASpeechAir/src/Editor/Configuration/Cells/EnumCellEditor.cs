@@ -28,9 +28,8 @@ namespace GALNENIA.SpeechAir.Editor.Configuration.Cells
         }
 
 		public  override  string Validate() {
-            // Validates under PropertyName, not SDKPropertyName, so WithSDKPropertyName has no
-            // effect on this editor.
-            return this._EnumSpec.ValidateValue(this.PropertyName, this.Value).ToString();
+            // Validates under SDKPropertyName, as the base class does.
+            return this._EnumSpec.ValidateValue(this.SDKPropertyName, this.Value).ToString();
 		}
 
         #endregion Validation

@@ -155,10 +155,11 @@ namespace GALNENIA.SpeechAir.Editor.Configuration.Cells
         public override string Validate()
         {
             SDKLog.Enter(logger, "Validate");
-            // An empty path is accepted at once and clears the file version, with no background
-            // work.
+            // An empty path is accepted at once and clears the file version; a check still
+            // running for an earlier path is cancelled so its result cannot arrive later.
             if (string.IsNullOrEmpty(this.Value.Path))
             {
+                this.CancelValidation();
                 this.FileFirmwareVersion = string.Empty;
                 return "OK";
             }
