@@ -1,7 +1,8 @@
 using System;
 using System.Data;
 using System.Data.SqlServerCe;
-using System.Data.Objects;
+using System.Data.Entity.Core;
+using System.Data.Entity.Core.Objects;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using SpExec.WebDrive.LocalCache.Exceptions;
 using SpExec.WebDrive.LocalCache.Model;

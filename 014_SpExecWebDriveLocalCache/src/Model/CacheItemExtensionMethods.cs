@@ -62,7 +62,7 @@ namespace SpExec.WebDrive.LocalCache.Model
                 WebDriveFolderId = cacheItemInfo.WebDriveFolderId,
                 SubscriptionId = cacheItemInfo.SubscriptionId,
                 Hash = hash,
-                Operation = (byte)LocalCacheOperation.DirectOperation,
+                Operation = (byte)LocalCacheOperation.New,
                 IsDirty = false,
                 IsNewlyArrived = setNewlyArrivedFlag,
                 IsBackgroundProcessed = isBackgroundProcessed

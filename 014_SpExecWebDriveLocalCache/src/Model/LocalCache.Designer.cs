@@ -1,3 +1,6 @@
+[assembly: global::System.Data.Entity.Core.Objects.DataClasses.EdmSchemaAttribute()]
+[assembly: global::System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipAttribute("LocalCacheModel", "CacheItem_CacheItemToUpload", "CacheItem", global::System.Data.Entity.Core.Metadata.Edm.RelationshipMultiplicity.One, typeof(SpExec.WebDrive.LocalCache.Model.CacheItem), "CacheItemToUpload", global::System.Data.Entity.Core.Metadata.Edm.RelationshipMultiplicity.ZeroOrOne, typeof(SpExec.WebDrive.LocalCache.Model.CacheItemToUpload), true)]
+
 namespace SpExec.WebDrive.LocalCache.Model {
     #region Entities
 
@@ -5,9 +8,9 @@ namespace SpExec.WebDrive.LocalCache.Model {
     /// No Metadata Documentation available.
     /// </summary>
     [global::System.Runtime.Serialization.DataContractAttribute(IsReference=true)]
-    [global::System.Data.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="LocalCacheModel", Name="CacheItem")]
+    [global::System.Data.Entity.Core.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="LocalCacheModel", Name="CacheItem")]
     [global::System.Serializable()]
-    public partial class CacheItem : global::System.Data.Objects.DataClasses.EntityObject {
+    public partial class CacheItem : global::System.Data.Entity.Core.Objects.DataClasses.EntityObject {
         /// <summary>
         /// Create a new CacheItem object.
         /// </summary>
@@ -35,7 +38,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         public string FileName {
             get {
                 return this._FileName;
@@ -43,7 +46,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
             set {
                 this.OnFileNameChanging(value);
                 this.ReportPropertyChanging("FileName");
-                this._FileName = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
+                this._FileName = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
                 this.ReportPropertyChanged("FileName");
                 this.OnFileNameChanged();
             }
@@ -56,7 +59,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         public string Hierarchy {
             get {
                 return this._Hierarchy;
@@ -64,7 +67,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
             set {
                 this.OnHierarchyChanging(value);
                 this.ReportPropertyChanging("Hierarchy");
-                this._Hierarchy = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
+                this._Hierarchy = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
                 this.ReportPropertyChanged("Hierarchy");
                 this.OnHierarchyChanged();
             }
@@ -77,15 +80,15 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         public global::System.Byte[] Hash {
             get {
-                return global::System.Data.Objects.DataClasses.StructuralObject.GetValidValue(this._Hash);
+                return global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.GetValidValue(this._Hash);
             }
             set {
                 this.OnHashChanging(value);
                 this.ReportPropertyChanging("Hash");
-                this._Hash = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
+                this._Hash = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
                 this.ReportPropertyChanged("Hash");
                 this.OnHashChanged();
             }
@@ -98,7 +101,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         public global::System.Nullable<byte> Operation {
             get {
                 return this._Operation;
@@ -106,7 +109,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
             set {
                 this.OnOperationChanging(value);
                 this.ReportPropertyChanging("Operation");
-                this._Operation = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                this._Operation = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                 this.ReportPropertyChanged("Operation");
                 this.OnOperationChanged();
             }
@@ -119,7 +122,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         public int SubscriptionId {
             get {
                 return this._SubscriptionId;
@@ -127,7 +130,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
             set {
                 this.OnSubscriptionIdChanging(value);
                 this.ReportPropertyChanging("SubscriptionId");
-                this._SubscriptionId = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                this._SubscriptionId = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                 this.ReportPropertyChanged("SubscriptionId");
                 this.OnSubscriptionIdChanged();
             }
@@ -140,7 +143,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         public bool IsDirty {
             get {
                 return this._IsDirty;
@@ -148,7 +151,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
             set {
                 this.OnIsDirtyChanging(value);
                 this.ReportPropertyChanging("IsDirty");
-                this._IsDirty = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                this._IsDirty = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                 this.ReportPropertyChanged("IsDirty");
                 this.OnIsDirtyChanged();
             }
@@ -161,7 +164,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         public bool IsNewlyArrived {
             get {
                 return this._IsNewlyArrived;
@@ -169,7 +172,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
             set {
                 this.OnIsNewlyArrivedChanging(value);
                 this.ReportPropertyChanging("IsNewlyArrived");
-                this._IsNewlyArrived = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                this._IsNewlyArrived = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                 this.ReportPropertyChanged("IsNewlyArrived");
                 this.OnIsNewlyArrivedChanged();
             }
@@ -182,7 +185,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         public global::System.Guid WebDriveFolderId {
             get {
                 return this._WebDriveFolderId;
@@ -190,7 +193,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
             set {
                 this.OnWebDriveFolderIdChanging(value);
                 this.ReportPropertyChanging("WebDriveFolderId");
-                this._WebDriveFolderId = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                this._WebDriveFolderId = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                 this.ReportPropertyChanged("WebDriveFolderId");
                 this.OnWebDriveFolderIdChanged();
             }
@@ -203,7 +206,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         public bool IsBackgroundProcessed {
             get {
                 return this._IsBackgroundProcessed;
@@ -211,7 +214,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
             set {
                 this.OnIsBackgroundProcessedChanging(value);
                 this.ReportPropertyChanging("IsBackgroundProcessed");
-                this._IsBackgroundProcessed = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                this._IsBackgroundProcessed = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                 this.ReportPropertyChanged("IsBackgroundProcessed");
                 this.OnIsBackgroundProcessedChanged();
             }
@@ -224,7 +227,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
         public global::System.Guid DictationId {
             get {
                 return this._DictationId;
@@ -233,7 +236,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
                 if ((this._DictationId != value)) {
                     this.OnDictationIdChanging(value);
                     this.ReportPropertyChanging("DictationId");
-                    this._DictationId = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._DictationId = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("DictationId");
                     this.OnDictationIdChanged();
                 }
@@ -247,7 +250,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         public global::System.Nullable<global::System.DateTime> BeginUploadStarted {
             get {
                 return this._BeginUploadStarted;
@@ -255,7 +258,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
             set {
                 this.OnBeginUploadStartedChanging(value);
                 this.ReportPropertyChanging("BeginUploadStarted");
-                this._BeginUploadStarted = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                this._BeginUploadStarted = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                 this.ReportPropertyChanged("BeginUploadStarted");
                 this.OnBeginUploadStartedChanged();
             }
@@ -270,13 +273,13 @@ namespace SpExec.WebDrive.LocalCache.Model {
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         [global::System.Xml.Serialization.XmlIgnoreAttribute()]
         [global::System.Xml.Serialization.SoapIgnoreAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("LocalCacheModel", "CacheItem_CacheItemToUpload", "CacheItemToUpload")]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("LocalCacheModel", "CacheItem_CacheItemToUpload", "CacheItemToUpload")]
         public CacheItemToUpload CacheItemToUpload {
             get {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<CacheItemToUpload>("LocalCacheModel.CacheItem_CacheItemToUpload", "CacheItemToUpload").Value;
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<CacheItemToUpload>("LocalCacheModel.CacheItem_CacheItemToUpload", "CacheItemToUpload").Value;
             }
             set {
-                ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<CacheItemToUpload>("LocalCacheModel.CacheItem_CacheItemToUpload", "CacheItemToUpload").Value = value;
+                ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<CacheItemToUpload>("LocalCacheModel.CacheItem_CacheItemToUpload", "CacheItemToUpload").Value = value;
             }
         }
         /// <summary>
@@ -284,13 +287,13 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         [global::System.ComponentModel.Browsable(false)]
-        public global::System.Data.Objects.DataClasses.EntityReference<CacheItemToUpload> CacheItemToUploadReference {
+        public global::System.Data.Entity.Core.Objects.DataClasses.EntityReference<CacheItemToUpload> CacheItemToUploadReference {
             get {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<CacheItemToUpload>("LocalCacheModel.CacheItem_CacheItemToUpload", "CacheItemToUpload");
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<CacheItemToUpload>("LocalCacheModel.CacheItem_CacheItemToUpload", "CacheItemToUpload");
             }
             set {
                 if ((value != null)) {
-                    ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.InitializeRelatedReference<CacheItemToUpload>("LocalCacheModel.CacheItem_CacheItemToUpload", "CacheItemToUpload", value);
+                    ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.InitializeRelatedReference<CacheItemToUpload>("LocalCacheModel.CacheItem_CacheItemToUpload", "CacheItemToUpload", value);
                 }
             }
         }
@@ -300,9 +303,9 @@ namespace SpExec.WebDrive.LocalCache.Model {
     /// No Metadata Documentation available.
     /// </summary>
     [global::System.Runtime.Serialization.DataContractAttribute(IsReference=true)]
-    [global::System.Data.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="LocalCacheModel", Name="CacheItemToUpload")]
+    [global::System.Data.Entity.Core.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="LocalCacheModel", Name="CacheItemToUpload")]
     [global::System.Serializable()]
-    public partial class CacheItemToUpload : global::System.Data.Objects.DataClasses.EntityObject {
+    public partial class CacheItemToUpload : global::System.Data.Entity.Core.Objects.DataClasses.EntityObject {
         /// <summary>
         /// Create a new CacheItemToUpload object.
         /// </summary>
@@ -322,7 +325,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
         public global::System.Guid DictationId {
             get {
                 return this._DictationId;
@@ -331,7 +334,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
                 if ((this._DictationId != value)) {
                     this.OnDictationIdChanging(value);
                     this.ReportPropertyChanging("DictationId");
-                    this._DictationId = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._DictationId = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("DictationId");
                     this.OnDictationIdChanged();
                 }
@@ -345,7 +348,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         public string AccountName {
             get {
                 return this._AccountName;
@@ -353,7 +356,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
             set {
                 this.OnAccountNameChanging(value);
                 this.ReportPropertyChanging("AccountName");
-                this._AccountName = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
+                this._AccountName = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
                 this.ReportPropertyChanged("AccountName");
                 this.OnAccountNameChanged();
             }
@@ -366,7 +369,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         public global::System.DateTime QueuedTime {
             get {
                 return this._QueuedTime;
@@ -374,7 +377,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
             set {
                 this.OnQueuedTimeChanging(value);
                 this.ReportPropertyChanging("QueuedTime");
-                this._QueuedTime = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                this._QueuedTime = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                 this.ReportPropertyChanged("QueuedTime");
                 this.OnQueuedTimeChanged();
             }
@@ -387,7 +390,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         public byte Priority {
             get {
                 return this._Priority;
@@ -395,7 +398,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
             set {
                 this.OnPriorityChanging(value);
                 this.ReportPropertyChanging("Priority");
-                this._Priority = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                this._Priority = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                 this.ReportPropertyChanged("Priority");
                 this.OnPriorityChanged();
             }
@@ -410,13 +413,13 @@ namespace SpExec.WebDrive.LocalCache.Model {
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         [global::System.Xml.Serialization.XmlIgnoreAttribute()]
         [global::System.Xml.Serialization.SoapIgnoreAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("LocalCacheModel", "CacheItem_CacheItemToUpload", "CacheItem")]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("LocalCacheModel", "CacheItem_CacheItemToUpload", "CacheItem")]
         public CacheItem CacheItem {
             get {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<CacheItem>("LocalCacheModel.CacheItem_CacheItemToUpload", "CacheItem").Value;
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<CacheItem>("LocalCacheModel.CacheItem_CacheItemToUpload", "CacheItem").Value;
             }
             set {
-                ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<CacheItem>("LocalCacheModel.CacheItem_CacheItemToUpload", "CacheItem").Value = value;
+                ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<CacheItem>("LocalCacheModel.CacheItem_CacheItemToUpload", "CacheItem").Value = value;
             }
         }
         /// <summary>
@@ -424,13 +427,13 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         [global::System.ComponentModel.Browsable(false)]
-        public global::System.Data.Objects.DataClasses.EntityReference<CacheItem> CacheItemReference {
+        public global::System.Data.Entity.Core.Objects.DataClasses.EntityReference<CacheItem> CacheItemReference {
             get {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<CacheItem>("LocalCacheModel.CacheItem_CacheItemToUpload", "CacheItem");
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<CacheItem>("LocalCacheModel.CacheItem_CacheItemToUpload", "CacheItem");
             }
             set {
                 if ((value != null)) {
-                    ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.InitializeRelatedReference<CacheItem>("LocalCacheModel.CacheItem_CacheItemToUpload", "CacheItem", value);
+                    ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.InitializeRelatedReference<CacheItem>("LocalCacheModel.CacheItem_CacheItemToUpload", "CacheItem", value);
                 }
             }
         }
@@ -440,9 +443,9 @@ namespace SpExec.WebDrive.LocalCache.Model {
     /// No Metadata Documentation available.
     /// </summary>
     [global::System.Runtime.Serialization.DataContractAttribute(IsReference=true)]
-    [global::System.Data.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="LocalCacheModel", Name="OldCacheItemBeforeUpdate")]
+    [global::System.Data.Entity.Core.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="LocalCacheModel", Name="OldCacheItemBeforeUpdate")]
     [global::System.Serializable()]
-    public partial class OldCacheItemBeforeUpdate : global::System.Data.Objects.DataClasses.EntityObject {
+    public partial class OldCacheItemBeforeUpdate : global::System.Data.Entity.Core.Objects.DataClasses.EntityObject {
         /// <summary>
         /// Create a new OldCacheItemBeforeUpdate object.
         /// </summary>
@@ -463,7 +466,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Guid DictationId {
             get {
@@ -473,7 +476,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
                 if ((this._DictationId != value)) {
                     this.OnDictationIdChanging(value);
                     this.ReportPropertyChanging("DictationId");
-                    this._DictationId = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._DictationId = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("DictationId");
                     this.OnDictationIdChanged();
                 }
@@ -486,7 +489,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public string FileName {
             get {
@@ -495,7 +498,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
             set {
                 this.OnFileNameChanging(value);
                 this.ReportPropertyChanging("FileName");
-                this._FileName = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
+                this._FileName = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
                 this.ReportPropertyChanged("FileName");
                 this.OnFileNameChanged();
             }
@@ -508,7 +511,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         public string Hierarchy {
             get {
                 return this._Hierarchy;
@@ -516,7 +519,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
             set {
                 this.OnHierarchyChanging(value);
                 this.ReportPropertyChanging("Hierarchy");
-                this._Hierarchy = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
+                this._Hierarchy = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
                 this.ReportPropertyChanged("Hierarchy");
                 this.OnHierarchyChanged();
             }
@@ -528,7 +531,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Guid WebDriveFolderId {
             get {
@@ -537,7 +540,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
             set {
                 this.OnWebDriveFolderIdChanging(value);
                 this.ReportPropertyChanging("WebDriveFolderId");
-                this._WebDriveFolderId = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                this._WebDriveFolderId = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                 this.ReportPropertyChanged("WebDriveFolderId");
                 this.OnWebDriveFolderIdChanged();
             }
@@ -550,7 +553,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         public int SubscriptionId {
             get {
                 return this._SubscriptionId;
@@ -558,7 +561,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
             set {
                 this.OnSubscriptionIdChanging(value);
                 this.ReportPropertyChanging("SubscriptionId");
-                this._SubscriptionId = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                this._SubscriptionId = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                 this.ReportPropertyChanged("SubscriptionId");
                 this.OnSubscriptionIdChanged();
             }
@@ -571,15 +574,15 @@ namespace SpExec.WebDrive.LocalCache.Model {
         /// No Metadata Documentation available.
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         public global::System.Byte[] Hash {
             get {
-                return global::System.Data.Objects.DataClasses.StructuralObject.GetValidValue(this._Hash);
+                return global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.GetValidValue(this._Hash);
             }
             set {
                 this.OnHashChanging(value);
                 this.ReportPropertyChanging("Hash");
-                this._Hash = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
+                this._Hash = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
                 this.ReportPropertyChanged("Hash");
                 this.OnHashChanged();
             }
