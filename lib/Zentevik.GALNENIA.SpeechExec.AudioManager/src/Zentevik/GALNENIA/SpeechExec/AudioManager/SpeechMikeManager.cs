@@ -50,6 +50,10 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
 					return devices.Count(d => d.Kind == KIND_SPEECHMIKE);
 				case SpeechMikeDeviceType.DEVICE_TYPE_FOOTCONTROL:
 					return devices.Count(d => d.Kind == KIND_FOOTCONTROL);
+				case SpeechMikeDeviceType.LFH_0612:
+					return devices.Count(d => d.Lfh == 612);
+				case SpeechMikeDeviceType.LFH_3621:
+					return devices.Count(d => d.Lfh == 3621);
 				default:
 					return 0;
 			}

@@ -12,6 +12,10 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager.Enums
 		/// <summary>SpeechMike microphones.</summary>
 		DEVICE_TYPE_SPEECHMIKE,
 		/// <summary>Foot controls.</summary>
-		DEVICE_TYPE_FOOTCONTROL
+		DEVICE_TYPE_FOOTCONTROL,
+		/// <summary>Devices of model LFH 0612.</summary>
+		LFH_0612,
+		/// <summary>Devices of model LFH 3621.</summary>
+		LFH_3621
 	}
 }
