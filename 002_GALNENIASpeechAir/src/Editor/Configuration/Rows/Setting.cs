@@ -18,7 +18,7 @@ namespace GALNENIA.SpeechAir.Editor.Configuration.Rows
         private readonly TypeConverter _Converter;
 
         /// <summary>
-        /// Creates the row and checks the editor's current value.
+        /// Creates the row; the value is checked once it is loaded or changed.
         /// </summary>
         /// <param name="key">The key of the value in the repository.</param>
         /// <param name="editor">The cell editor of the value.</param>
@@ -32,7 +32,6 @@ namespace GALNENIA.SpeechAir.Editor.Configuration.Rows
             this._Converter = TypeDescriptor.GetConverter(storedType ?? typeof(T));
             editor.PropertyChanged += Editor_PropertyChanged;
             editor.ValidationChanged += Editor_ValidationChanged;
-            this.Validate();
         }
 
         /// <summary>The key of the value in the repository.</summary>
@@ -84,7 +83,7 @@ namespace GALNENIA.SpeechAir.Editor.Configuration.Rows
         }
         private string _storageof_ErrorText;
 
-        /// <summary>True while the last check gave "OK".</summary>
+        /// <summary>True while the last check gave "OK" (false before the first check).</summary>
         public bool IsValid
         {
             get { return this.ValidationResultId == "OK"; }
