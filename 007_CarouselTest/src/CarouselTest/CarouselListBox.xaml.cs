@@ -56,9 +56,9 @@ namespace CarouselTest
             // Placeholder cards cannot stay selected. The selection is put back to the current
             // DictationVM.SelectedItem, or cleared if that is not in the list. The base handler
             // and scrolling are skipped for the rejected change.
-            if (SelectedIndex >= 0 && CarouselVM.I.Dictations[SelectedIndex] is DummyCarouselCardVM)
+            if (SelectedItem is DummyCarouselCardVM)
             {
-                var placeholder = CarouselVM.I.Dictations.Where(selD => selD == DictationVM.SelectedItem);
+                var placeholder = Items.OfType<DictationVM>().Where(selD => selD == DictationVM.SelectedItem);
                 SelectedItem = placeholder.FirstOrDefault();
                 return;
             }
@@ -87,9 +87,7 @@ namespace CarouselTest
         public void ForceScrollIntoPosition(bool left, int amount)
         {
             Trace.LogEnter("CarouselListBox", "ForceScrollIntoPosition", "{0}, {1}", left, amount);
-#pragma warning disable 168
             var carouselPanel = GetCarouselPanel(this);
-#pragma warning restore 168
 
             XamCarouselPanelCommand command;
             if (left)
@@ -97,9 +95,9 @@ namespace CarouselTest
             else
                 command = XamCarouselPanelCommands.NavigateToNextItem;
 
-            // The offset is absolute: amount is the index of the first visible item, not a
-            // relative step.
-            ScrollInfo.SetVerticalOffset(amount);
+            // amount is a relative step: the panel moves that many cards to the left or right.
+            for (int i = 0; carouselPanel != null && i < amount; i++)
+                command.Execute(null, carouselPanel);
         }
 
         public int SelectionPosition

@@ -112,16 +112,10 @@ namespace SpExec.Controls.Wpf.Carousel.ViewModels
             get { return _SelectedDictation; }
             set
             {
-                // Setting null deselects the current card but does not clear the field. Only the
-                // IsSelected flag of the old card changes. Setting null when nothing was selected
-                // throws.
+                // A placeholder card is refused; any other value deselects the old card first.
                 if (!ReferenceEquals(_SelectedDictation, value))
                 {
-                    if (value == null)
-                    {
-                        _SelectedDictation.IsSelected = false;
-                    }
-                    else if (value is DummyCarouselCardVM)
+                    if (value is DummyCarouselCardVM)
                     {
                         if (Dictations.Count + 1 == ItemsPerPage)
                         {
@@ -131,8 +125,10 @@ namespace SpExec.Controls.Wpf.Carousel.ViewModels
                         return;
                     }
 
-                    // The previously selected card is not deselected here. Each card's IsSelected
-                    // stays true until it is cleared separately.
+                    if (_SelectedDictation != null)
+                    {
+                        _SelectedDictation.IsSelected = false;
+                    }
                     _SelectedDictation = value;
                     if (_SelectedDictation != null)
                     {
