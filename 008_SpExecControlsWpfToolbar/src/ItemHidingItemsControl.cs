@@ -21,9 +21,14 @@ namespace SpExec.Controls.Wpf.Toolbar
         {
             Trace.LogEnter( "ItemHidingItemsControl", "ItemHidingItemsControl") ;
 
-            // Resources is read in the constructor; if no "CustomStackTemplate" entry is found
-            // there, the cast yields null.
-            this.ItemsPanel = ( ItemsPanelTemplate )Resources[ "CustomStackTemplate" ] ;
+            // The panel template is looked up once the control is initialized, when the resources
+            // of the elements around it (the Toolbar's "CustomStackTemplate") can be reached; its
+            // own resources are still empty in the constructor. Not found, the default panel stays.
+            Initialized += delegate
+            {
+                ItemsPanelTemplate template = TryFindResource( "CustomStackTemplate" ) as ItemsPanelTemplate ;
+                if ( template != null ) this.ItemsPanel = template ;
+            } ;
             Loaded += XItemsControl_Loaded ;
         }
 

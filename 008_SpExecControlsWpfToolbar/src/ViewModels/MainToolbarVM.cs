@@ -168,32 +168,32 @@ namespace SpExec.Controls.Wpf.Toolbar.ViewModels
 
                             switch (functionality)
                             {
-                                case MainFunctionality.WebDriveUploads:
-                                case MainFunctionality.WebDriveFileManager:
-                                case MainFunctionality.WebDrivePublish:
-                                case MainFunctionality.WebDriveInteraction:
-                                case MainFunctionality.WebDriveJobListSync:
-                                case MainFunctionality.LocalFolderSync:
-                                case MainFunctionality.WebDriveSendToTranscriptionService:
+                                case MainFunctionality.CLEAR_UPLOAD_QUEUE:
+                                case MainFunctionality.SEND_TO_TS_TOOL:
+                                case MainFunctionality.SEND_TO_SPEECHLIVESR:
+                                case MainFunctionality.GET_TRANSCRIPTION:
+                                case MainFunctionality.SEND_TO_ASR_TOOL:
+                                case MainFunctionality.NEW_DICT:
+                                case MainFunctionality.SEND_TO_TS_TIP:
                                 {
                                     // A user setting wins over the default descriptor. The reset
                                     // flag only forces visibility on for the upload tool and the
-                                    // temporary-hideable tools, not for file manager or job list
-                                    // sync.
+                                    // temporary-hideable tools, not for the send to transcription
+                                    // service and send to speech recognition tools.
                                     bool userSaysToolIsVisible = userSetVisibilities.ContainsKey(functionality) ? userSetVisibilities[functionality] : descriptor.IsVisible;
 
                                     bool visibleByDefaultAndOrUserSaysIfIs = this._resetWebDriveToolbarItems || userSaysToolIsVisible;
 
-                                    if (functionality == MainFunctionality.WebDriveUploads) //WebDrive Upload
+                                    if (functionality == MainFunctionality.CLEAR_UPLOAD_QUEUE) //WebDrive Upload
                                     {
                                         tool = new WebDriveUploadsTool(commandTool, text, descriptor.IsAlwaysVisible) 
                                         {
                                             IsVisible = (visibleByDefaultAndOrUserSaysIfIs)
                                         };
                                     }
-                                    else if (functionality == MainFunctionality.WebDriveFileManager || functionality == MainFunctionality.WebDriveJobListSync) //WebDrive File Manager & WebDrive Joblist Sync
+                                    else if (functionality == MainFunctionality.SEND_TO_TS_TOOL || functionality == MainFunctionality.SEND_TO_ASR_TOOL) //WebDrive Send to Transcription Service & Send to Speech Recognition
                                     {
-                                        // File manager and job list sync share this tool type and
+                                        // The two send tools share this tool type and
                                         // always keep the user's choice, even when the reset flag
                                         // is set.
                                         tool = new WebDriveSendToTSTool(commandTool, text, descriptor.IsAlwaysVisible) 
@@ -201,10 +201,10 @@ namespace SpExec.Controls.Wpf.Toolbar.ViewModels
                                             IsVisible = (userSaysToolIsVisible)
                                         };
                                     }
-                                    else if (functionality == MainFunctionality.WebDriveInteraction || functionality == MainFunctionality.WebDrivePublish ||
-                                             functionality == MainFunctionality.LocalFolderSync || functionality == MainFunctionality.WebDriveSendToTranscriptionService)
+                                    else if (functionality == MainFunctionality.GET_TRANSCRIPTION || functionality == MainFunctionality.SEND_TO_SPEECHLIVESR ||
+                                             functionality == MainFunctionality.NEW_DICT || functionality == MainFunctionality.SEND_TO_TS_TIP)
                                     {
-                                        //WebDrive Interaction & WebDrive Publish & Local Folder Sync & WebDrive Send to Transcription Service
+                                        //Get Transcription & Send to cloud speech recognition & New Dictation & Send to Transcription Service tip
                                         //are temporary hideable tools
                                         tool = new TemporaryHideableTool(commandTool, text, descriptor.IsAlwaysVisible) 
                                         {

@@ -4,14 +4,11 @@ using System.Linq.Expressions;
 using System.Windows;
 
 using Zentevik.GALNENIA.SpeechExec;
-using Zentevik.GALNENIA.SpeechExec.Component.Common.Environment.Registry.Client;
 
 using SpExec.Common.Tools;
 using SpExec.Core.UI.Wpf.Mvvm.Foundation;
 
 using SpExec.Common.Environment;
-using SpExec.Common.Environment.Registry.Client;
-using SpExec.Common.Environment.Registry.Client.Events;
 #endregion Using Directives
 namespace SpExec.Controls.Wpf.Toolbar.ViewModels
 {

@@ -9,8 +9,6 @@ using SpExec.Common.Tools;
 using SpExec.Core.UI.Wpf.Mvvm.Foundation;
 
 using SpExec.Common.Environment;
-using SpExec.Common.Environment.Registry.Client;
-using SpExec.Common.Environment.Registry.Client.Events;
 #endregion Using Directives
 namespace SpExec.Controls.Wpf.Toolbar.ViewModels
 {

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using SpExec.Common.Tools;
 
-namespace SpExec.Controls.Wpf.Toolbar
+namespace SpExec.Controls.Wpf.Toolbar.ViewModels
 {
     /// <summary>
     /// Toolbar tool that carries the upload queue count and a conflict flag for binding; both raise

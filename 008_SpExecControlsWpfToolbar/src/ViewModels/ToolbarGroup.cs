@@ -1,6 +1,6 @@
 using SpExec.Common.Tools;
 
-namespace SpExec.Controls.Wpf.Toolbar
+namespace SpExec.Controls.Wpf.Toolbar.ViewModels
 {
     /// <summary>
     /// A group counts as visible if at least one of its tools would be shown, so an empty group or

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using SpExec.Common.Tools;
 using SpExec.Core.UI.Wpf.Mvvm.Foundation;
 
-namespace SpExec.Controls.Wpf.Toolbar
+namespace SpExec.Controls.Wpf.Toolbar.ViewModels
 {
     /// <summary>
     /// Send tool whose tooltip shows the extended text only while IsAdditionalToolTipRequired is
