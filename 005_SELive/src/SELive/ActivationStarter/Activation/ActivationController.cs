@@ -8,6 +8,7 @@ using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.Core.Threading;
 
 using SELive.ActivationStarter.Constants;
+using SELive.ActivationStarter.Enums;
 using SELive.ActivationStarter.Controls.Interfaces;
 using SELive.ActivationStarter.Activation.Factories;
 using SELive.ActivationStarter.Activation.InputArguments;
@@ -119,9 +120,8 @@ namespace SELive.ActivationStarter.Activation
                 // A null source yields an empty list, not null.
                 sourceApplicationInfoList.ForEach(i =>
                 {
-                    // Only an explicit FlagOption.True is kept. Any other FlagOption value drops
-                    // the entry.
-                    if (i.ExecutableExists == FlagOption.True)
+                    // Only an entry whose executable exists is kept.
+                    if (i.ExecutableExists == SEAppFileExists.Exists)
                         _retVal.Add(i);
                 });
             }

@@ -79,10 +79,10 @@ namespace SELive.ActivationStarter.Controls.Pages
         {
             Trace.LogEnter("SelectApplicationForActivationPage", "CreateSpeechExecCommandLineArguments");
 
-            // Example: subscription 42 and user info abc give " /subscription:42 /extra1:abc". The
-            // leading space separates the arguments from the path when both are joined for the
-            // error message.
-            string cmdLineArguments = " /{0}:{1} /{2}:{3}";
+            // Example: activation id X, subscription 42 and user info abc give
+            // " /activateselive:X /subscription:42 /extra1:abc". The leading space separates the
+            // arguments from the path when both are joined for the error message.
+            string cmdLineArguments = " /{4}:{5} /{0}:{1} /{2}:{3}";
 
             return string.Format(
                 cmdLineArguments
@@ -90,6 +90,8 @@ namespace SELive.ActivationStarter.Controls.Pages
                 , cmdLineInfo.SubscriptionID.ToString()
                 , "extra1"
                 , cmdLineInfo.UserInfo.ToString()
+                , "activateselive"
+                , cmdLineInfo.ActivationIDString
                 );
         }
 
