@@ -84,9 +84,9 @@ namespace SpExec.Property.UI.ViewModels
         protected bool HasMandatoryError()
         {
             Trace.LogEnter("DictationProperty", "HasMandatoryError");
-            // Value is read only when the property is mandatory, and then it must not be null.
-            // Equals compares types too, so a boxed int 0 never equals a boxed 0.0d.
-            return IsMandatory && Value.Equals(_dataType.DefaultValue);
+            // A null value counts as not entered. Equals compares types too, so a boxed int 0
+            // never equals a boxed 0.0d.
+            return IsMandatory && (Value == null || Value.Equals(_dataType.DefaultValue));
         }
 
         /// <summary>
@@ -111,9 +111,9 @@ namespace SpExec.Property.UI.ViewModels
                 // Validate the value against each constraint
                 foreach (ValidationConstraint constraint in Constraints)
                 {
-                    // Constraints are checked against the field _Value, not the virtual Value
-                    // getter.
-                    ValidationResult result = _dataType.Validate(_Value, constraint);
+                    // Constraints are checked against the virtual Value getter, so the enum
+                    // subclasses, which never store _Value, are checked against their selection.
+                    ValidationResult result = _dataType.Validate(Value, constraint);
 
                     //set error on each property type
                     if (!result.IsValid)

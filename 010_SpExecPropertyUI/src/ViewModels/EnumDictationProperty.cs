@@ -71,7 +71,7 @@ namespace SpExec.Property.UI.ViewModels
             {
                 // The view binds to ValueText, so the Value error is copied under that name to be
                 // shown there.
-                Errors.Add(_ValueTextChangedArgs.PropertyName, Errors[_ValueChangedArgs.PropertyName]);
+                SetError(_ValueTextChangedArgs.PropertyName, Errors[_ValueChangedArgs.PropertyName]);
             }
 
             // Raised even when the text is unchanged, so the binding re-reads the error state.
@@ -145,6 +145,7 @@ namespace SpExec.Property.UI.ViewModels
                 if (_EnumValue != value)
                 {
                     _EnumValue = value;
+                    ValueText = value == null ? null : value.DisplayValue;
                     RaisePropertyChanged(_EnumValueChangedArgs);
                     RaisePropertyChanged(_ValueChangedArgs);
                 }

@@ -23,9 +23,41 @@ namespace SpExec.Property.UI.ViewModels
         private string _ValueText;
         private MultiEnumPropertyDataType _enumDataType;
         private IPropertyValueFormatter _formatter;
+        private bool _updatingSelection;
 
         private static readonly PropertyChangedEventArgs _ValueTextChangedArgs =
             ObservableObject.CreateArgs<MultiEnumDictationProperty>(o => o.ValueText);
+
+        #region Constructor
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="MultiEnumDictationProperty"/> class.
+        /// </summary>
+        /// <param name="propertyId">The property id.</param>
+        /// <param name="valuePairs">The pair values the multi-choice UI control will display.</param>
+        /// <param name="formatter">Builds the storage string from the selected pairs.</param>
+        public MultiEnumDictationProperty(string propertyId, SelectableEnumValuePair[] valuePairs, IPropertyValueFormatter formatter)
+            : base(propertyId, new MultiEnumPropertyDataType(valuePairs))
+        {
+            Trace.LogEnter("MultiEnumDictationProperty", "MultiEnumDictationProperty", "{0}", propertyId);
+            _enumDataType = (MultiEnumPropertyDataType)_dataType;
+            _formatter = formatter;
+            // A pair ticked in the view changes the value just like setting the storage string.
+            foreach (SelectableEnumValuePair pair in _enumDataType.ValueRange)
+            {
+                pair.PropertyChanged += (sender, args) =>
+                {
+                    if (!_updatingSelection)
+                    {
+                        UpdateValueText();
+                        ValidateValue();
+                        RaisePropertyChanged(_ValueChangedArgs);
+                    }
+                };
+            }
+        }
+
+        #endregion
 
         #region Protected methods
 
@@ -76,12 +108,24 @@ namespace SpExec.Property.UI.ViewModels
                 }
             }
 
+            _updatingSelection = true;
             foreach (var p in _enumDataType.ValueRange)
             {
                 // Every item is rewritten. Stored values not found in ValueRange select nothing,
                 // and repeated values have no further effect.
                 p.IsSelected = values.Contains(p.Value.ToString());
             }
+            _updatingSelection = false;
+            UpdateValueText();
+        }
+
+        /// <summary>
+        /// Shows the selected items' texts, comma separated, e.g. "Red, Blue".
+        /// </summary>
+        private void UpdateValueText()
+        {
+            ValueText = string.Join(MULTI_ENUM_SEPARATOR_CHAR + " ",
+                _enumDataType.ValueRange.Where(p => p.IsSelected).Select(p => p.DisplayValue));
         }
 
         #endregion
