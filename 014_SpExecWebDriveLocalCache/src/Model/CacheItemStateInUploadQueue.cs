@@ -11,11 +11,6 @@ namespace SpExec.WebDrive.LocalCache.Model
         NotInUploadQueue = 0,
 
         /// <summary>
-        /// The item is queued and has not been uploaded to the server yet.
-        /// </summary>
-        InUploadQueueAndNotUploadedToServer = 1,
-
-        /// <summary>
         /// The item is queued with a pending change of an item the server already has.
         /// </summary>
         InUploadQueueAndAlreadyUploadedToServer = 2,

@@ -6,6 +6,13 @@ namespace SpExec.WebDrive.LocalCache.Model
 {
     public class Entities : ObjectContext
     {
+        static Entities()
+        {
+            // The store provider is configured in code, so no application configuration file
+            // needs to name it.
+            SpExec.WebDrive.LocalCache.Helpers.LocalCacheDbConfiguration.Register();
+        }
+
         public Entities()
 			: base("name=Entities", "Entities")
         {

@@ -51,11 +51,11 @@ namespace SpExec.WebDrive.LocalCache.Repositories
             this._DbFilePath = ObjectFactory.GetInstance<LocalCacheFolderPathProvider>(false).GetLocalCacheDbFilePath();
 
             // The EF metadata is loaded from the resources named by LocalCacheModelUri, and the
-            // provider is SQL Server Compact 3.5. The database file is only created later by
-            // Initialize.
+            // provider is SQLite (see LocalCacheDbConfiguration). The database file is only
+            // created later by Initialize.
             this._ConnectionString = new EntityConnectionStringBuilder()
                 {
-                    Provider = @"System.Data.SqlServerCe.3.5",
+                    Provider = LocalCacheDbConfiguration.ProviderInvariantName,
                     Metadata = String.Format(@"res://*/{0}.csdl|res://*/{0}.ssdl|res://*/{0}.msl", LocalCacheModelUri),
                     ProviderConnectionString = String.Format(@"Data Source={0};", this._DbFilePath)
                 }.ToString();
@@ -1790,7 +1790,7 @@ namespace SpExec.WebDrive.LocalCache.Repositories
                     if (int.TryParse(reader.GetValue(0).ToString(), out operationValue))
                     {
                         LocalCacheOperation operation = (LocalCacheOperation)operationValue;
-                        return (operation == LocalCacheOperation.New) ? CacheItemStateInUploadQueue.InUploadQueueAndNotUploadedToServer : CacheItemStateInUploadQueue.InUploadQueueAndAlreadyUploadedToServer;
+                        return (operation == LocalCacheOperation.New) ? CacheItemStateInUploadQueue.OnlyInLocalCache : CacheItemStateInUploadQueue.InUploadQueueAndAlreadyUploadedToServer;
                     }
                 }
 
