@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Zentevik.GALNENIA.SpeechExec.DictController;
-using Zentevik.GALNENIA.SpeechExec.Trace;
+using Trace = Zentevik.GALNENIA.SpeechExec.Trace;
 using System.Xml;
 using System.Xml.XPath;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;

@@ -10,5 +10,9 @@ namespace SpExec.WebDrive.Client.Advert
         T = 1,
         PD = 2,
         PT = 3,
+        NodeDictationPlus = 4,
+        NodeTranscription = 5,
+        StartDictationPlus = 6,
+        StartTranscription = 7,
     }
 }

@@ -73,7 +73,7 @@ namespace SpExec.WebDrive.Client.Controllers
             }
             catch (Exception ex)
             {
-                ObjectFactory.GetInstance<ErrorHelper>().HandleUploadDictationError(ex, commonWebDriveView);
+                ObjectFactory.GetInstance<ErrorHelper>().HandleUploadDictationError(ex, commonWebDriveView, true);
             }
         }
 
@@ -97,7 +97,7 @@ namespace SpExec.WebDrive.Client.Controllers
                 // server version is taken.
                 if (needToSaveWork)
                 {
-                    errorHelper.HandleUploadDictationError(ex, commonWebDriveView);
+                    errorHelper.HandleUploadDictationError(ex, commonWebDriveView, true);
                 }
                 else
                 {
@@ -125,7 +125,7 @@ namespace SpExec.WebDrive.Client.Controllers
                 // work must be saved, TakeServerVersion otherwise.
                 if (needToSaveWork)
                 {
-                    errorHelper.HandleUploadDictationError(ex, commonWebDriveView);
+                    errorHelper.HandleUploadDictationError(ex, commonWebDriveView, true);
                 }
                 else
                 {

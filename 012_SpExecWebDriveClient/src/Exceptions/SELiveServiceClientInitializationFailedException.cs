@@ -9,7 +9,7 @@ namespace SpExec.WebDrive.Client.Exceptions
     /// </summary>
     public class SELiveServiceClientInitializationFailedException : SpeechExecLocalizedException
     {
-        public SELiveServiceClientInitializationFailedException(int subscriptionId, string clientVersion, string message, string localizedMessage, Exception innerException)
+        public SELiveServiceClientInitializationFailedException(int subscriptionId, string clientVersion, string message, string localizedMessage, Exception innerException = null)
             : base(message, localizedMessage, innerException)
         {
             this.SubscriptionId = subscriptionId;

@@ -84,7 +84,7 @@ namespace SpExec.WebDrive.Client.Helpers
 
                 // Any stored item with another operation, including none, means the dictation
                 // already existed.
-                if (storedCacheItemChangeInfo.Operation != LocalCacheOperation.Add)
+                if (storedCacheItemChangeInfo.Operation != LocalCacheOperation.New)
                 {
                     isNewlyCreatedDictation = false;
                     break;

@@ -14,6 +14,7 @@ using System.IO;
 using System.Linq;
 using System.Collections.Generic;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
+using Trace = Zentevik.GALNENIA.SpeechExec.Trace;
 
 namespace SpExec.WebDrive.Client.Helpers
 {

@@ -8,7 +8,7 @@ using SpExec.WebDrive.Client.Helpers;
 using SpExec.WebDrive.Client.Interfaces;
 using SpExec.WebDrive.Client.WebDriveServer;
 using SpExec.WebDrive.LocalCache.Model;
-using Zentevik.GALNENIA.SpeechExec.Trace;
+using Trace = Zentevik.GALNENIA.SpeechExec.Trace;
 using System.ServiceModel;
 using SpExec.WebDrive.Client.Properties;
 
@@ -206,7 +206,7 @@ namespace SpExec.WebDrive.Client.ViewModels
                 _refreshFolderView.UpdateProgressText(Resources.ConnectingToWebDrive);
                 // With showError false the connection errors are ignored and no
                 // OfflineModeException is raised, so the folder loop still runs.
-                UserSettingsContext userSettings = ConnectToWebDrive(showError ? ErrorHandlingType.ShowAllErrors : ErrorHandlingType.DoNotShowErrorsAndIgnoreConnectionErrors, true);
+                UserSettingsContext userSettings = ConnectToWebDrive(showError ? ErrorHandlingType.AlwaysShowErrors : ErrorHandlingType.DoNotShowErrorsAndIgnoreConnectionErrors, true);
 
                 if (localFolderPaths != null)
                 {

@@ -8,7 +8,7 @@ using SpExec.WebDrive.Client.Helpers;
 using SpExec.WebDrive.Client.Interfaces;
 using SpExec.WebDrive.Client.WebDriveServer;
 using SpExec.WebDrive.LocalCache.Model;
-using Zentevik.GALNENIA.SpeechExec.Trace;
+using Trace = Zentevik.GALNENIA.SpeechExec.Trace;
 using SpExec.WebDrive.Client.Properties;
 
 namespace SpExec.WebDrive.Client.ViewModels.SingleDictationOperations

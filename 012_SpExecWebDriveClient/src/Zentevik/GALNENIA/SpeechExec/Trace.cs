@@ -194,6 +194,21 @@ namespace Zentevik.GALNENIA.SpeechExec
 		}
 
 		/// <summary>
+		/// Logs the entry into the calling method with the given arguments.
+		/// </summary>
+		/// <param name="args">The arguments of the call.</param>
+		internal static void LogEnter(params object[] args)
+		{
+			if (ModuleLogger != null && ModuleLogger.IsDebugEnabled)
+			{
+				innerLogStartupInfo();
+				System.Reflection.MethodBase caller = new System.Diagnostics.StackFrame(1).GetMethod();
+				string name = caller != null ? caller.DeclaringType.Name + "." + caller.Name : "?";
+				ModuleLogger.Debug(name + "(" + string.Join(", ", args ?? new object[0]) + ")");
+			}
+		}
+
+		/// <summary>
 		/// Logs the enter.
 		/// </summary>
 		/// <param name="ClassName">Name of the class.</param>

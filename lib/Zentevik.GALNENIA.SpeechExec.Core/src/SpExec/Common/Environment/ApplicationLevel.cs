@@ -7,5 +7,7 @@ namespace SpExec.Common.Environment
 	{
 		EndUser,
 		AudioExecutive,
+		Node,
+		Start,
 	}
 }

@@ -9,5 +9,6 @@ namespace SpExec.Common.Environment
 		Typist,
 		Server,
 		Client,
+		Dictation,
 	}
 }

@@ -48,6 +48,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Core
 		}
 
 		/// <summary>
+		/// The instance registered under TI, else a new TC that is not registered.
+		/// </summary>
+		public static TI GetInstance<TI, TC>() where TC : TI
+		{
+			return GetInstance<TI, TC>(false);
+		}
+
+		/// <summary>
 		/// The instance registered under TI, else a new TC registered under TI when register is true.
 		/// </summary>
 		public static TI GetInstance<TI, TC>(bool register, params object[] args) where TC : TI

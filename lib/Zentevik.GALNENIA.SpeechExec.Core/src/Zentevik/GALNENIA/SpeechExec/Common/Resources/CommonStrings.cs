@@ -37,5 +37,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Resources
 		{
 			get { return ResourceManager.GetString("FOOTCONTROL", Culture); }
 		}
+
+		/// <summary>
+		/// "The file {0} cannot be found."
+		/// </summary>
+		public static string MESSAGE_ERROR_FILE_CANNOT_BE_FOUND
+		{
+			get { return ResourceManager.GetString("MESSAGE_ERROR_FILE_CANNOT_BE_FOUND", Culture); }
+		}
 	}
 }

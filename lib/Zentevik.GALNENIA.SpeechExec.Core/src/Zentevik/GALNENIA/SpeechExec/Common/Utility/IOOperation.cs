@@ -193,5 +193,32 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Utility
 		{
 			return new FileStream(path, mode, access, share);
 		}
+
+		/// <summary>
+		/// The path of a new, not yet existing file in the temp folder.
+		/// </summary>
+		public virtual string GetNewTempFilePath()
+		{
+			return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+		}
+
+		/// <summary>
+		/// Reads the stream to its end as UTF-8 text.
+		/// </summary>
+		public virtual string ReadStreamAll(Stream stream)
+		{
+			using (StreamReader reader = new StreamReader(stream))
+			{
+				return reader.ReadToEnd();
+			}
+		}
+
+		/// <summary>
+		/// Writes the text to the file, replacing it.
+		/// </summary>
+		public virtual void WriteAllText(string path, string text, System.Text.Encoding encoding)
+		{
+			File.WriteAllText(path, text, encoding);
+		}
 	}
 }
