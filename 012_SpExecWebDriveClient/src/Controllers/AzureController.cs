@@ -81,7 +81,10 @@ namespace SpExec.WebDrive.Client.Controllers
                 using(RegistryKey rk = Registry.CurrentUser.OpenSubKey(WEBDRIVE_URL_REGKEY))
                 {
                     if (rk != null)
+                    {
                         BrokerServerAddress = rk.GetValue("SpeechDriveBrokerURL", string.Empty) as string;
+                        BlobServerAddressFormat = rk.GetValue("SpeechDriveBlobURLFormat", string.Empty) as string;
+                    }
                 }
             }
             catch (Exception ex)
@@ -94,6 +97,10 @@ namespace SpExec.WebDrive.Client.Controllers
                 BrokerServerAddress = "https://service-broker.example";
 
             BrokerServerAddress = Path.Combine(BrokerServerAddress, BrokerServiceContractName).Replace('\\', '/');
+
+            // The blob address of a storage account; {0} is the account name.
+            if (string.IsNullOrEmpty(BlobServerAddressFormat))
+                BlobServerAddressFormat = "https://{0}.blob.core.windows.net";
         }
 
         #endregion
@@ -125,6 +132,8 @@ namespace SpExec.WebDrive.Client.Controllers
         #region Properties
 
         public static string BrokerServerAddress { get; private set; }
+
+        public static string BlobServerAddressFormat { get; private set; }
 
         public virtual SELiveService SELiveServiceClient { get; private set; }
 
@@ -297,7 +306,7 @@ namespace SpExec.WebDrive.Client.Controllers
             // used.
             var credentials = new StorageCredentials(fileTransferToken.AccessSignature);
 
-            var storageClient = new CloudBlobClient(new Uri("https://" + fileTransferToken.StorageAccount + ".blob.core.windows.net"), credentials);
+            var storageClient = new CloudBlobClient(new Uri(string.Format(BlobServerAddressFormat, fileTransferToken.StorageAccount)), credentials);
 
             var configuration = ObjectFactory.GetInstance<AzureControllerConfigurationHelper>(false);
             int connectionTimeoutSeconds = configuration.GetWebDriveGeneralConnectionTimeoutSecondsFromRegistry();

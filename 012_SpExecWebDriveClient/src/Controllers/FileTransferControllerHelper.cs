@@ -414,9 +414,9 @@ namespace SpExec.WebDrive.Client.Controllers
                 // download in chunks
                 while (true)
                 {
-                    // Opened in Append mode. A pass restarted after token expiry keeps writing
-                    // after the bytes already written.
-                    using (Stream destinationDecoStream = fileOperation.OpenFile(destinationTemporary, FileMode.Append, FileAccess.Write, FileShare.None))
+                    // Each pass writes the file anew: a new decryptor restarts the cipher chain
+                    // at the first block, so a pass restarted after token expiry starts over.
+                    using (Stream destinationDecoStream = fileOperation.OpenFile(destinationTemporary, FileMode.Create, FileAccess.Write, FileShare.None))
                     {
                         // Decryptor's reading must be chunk-wise otherwise performance drops dramatically
                         try
@@ -427,12 +427,7 @@ namespace SpExec.WebDrive.Client.Controllers
                                 // shared access signature is replaced.
                                 FileTransferToken fileTransferToken = webClient.SELiveServiceClient.GetBlobReferenceForDownload(cacheItemInfo.WebDriveFolderId, new WebDriveFileInfoBase() { Name = cacheItemInfo.FileName, Hierarchy = cacheItemInfo.Hierarchy });
 
-                                // In case that Blob Reference has changed the content of the target file, make sure that our "chunked" solution will work.
-                                if (fileTransferToken.BlobReference != currentBlobReference)
-                                {
-                                    currentFilePosition = 0;
-                                }
-
+                                currentFilePosition = 0;
                                 currentBlobReference = fileTransferToken.BlobReference;
 
                                 UnsealedCloudBlockBlob blob = webClient.CreateSharedAccessSignatureBlob(fileTransferToken);
@@ -451,8 +446,8 @@ namespace SpExec.WebDrive.Client.Controllers
                                     while (true)
                                     {
                                         buffer = new byte[FileTransferControllerEncryptDecryptBase.ChunkSize];
-                                        // Seeking to currentFilePosition on each read lets a
-                                        // restarted pass resume at the byte offset it reached.
+                                        // Seeking to currentFilePosition on each read keeps
+                                        // the blob stream at the offset reached in this pass.
                                         source.Seek(currentFilePosition, SeekOrigin.Begin);
                                         count = source.Read(buffer, 0, FileTransferControllerEncryptDecryptBase.ChunkSize);
 

@@ -70,15 +70,15 @@ namespace SpExec.WebDrive.Client.Helpers
                                          string.Format(Resources.DownloadingFile, fileName));
                                        webDriveViewBase.UpdateProgressPercent(progress);
                                      };
-      // Download progress from the transfer controller is shown in the view as file name and
-      // percent.
-      fileTransfer.TextAndPercentTransferProgress += copyFile;
-
       // For a dictation judged corrupt, no file is touched and no names are reported.
       if (ObjectFactory.GetInstance<WebDriveUtility>().IsDictationCorrupt(filesToDownload, filesToDelete))
       {
         return new string[0];
       }
+
+      // Download progress from the transfer controller is shown in the view as file name and
+      // percent.
+      fileTransfer.TextAndPercentTransferProgress += copyFile;
 
       try
       {

@@ -1,0 +1,34 @@
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Dispatcher;
+using Zentevik.GALNENIA.SpeechExec;
+
+namespace SpExec.WebDrive.Client.Controllers
+{
+    /// <summary>
+    /// Puts the user's credentials into the headers of every outgoing message.
+    /// </summary>
+    public class ClientMessageInspector : IClientMessageInspector
+    {
+        private readonly UserAccount _userAccount;
+
+        public ClientMessageInspector(UserAccount userAccount)
+        {
+            _userAccount = userAccount;
+        }
+
+        public object BeforeSendRequest(ref Message request, IClientChannel channel)
+        {
+            Trace.LogEnter("ClientMessageInspector", "BeforeSendRequest", "{0}", request.Headers.Action);
+            request.Headers.Add(MessageHeader.CreateHeader(UserAccount.SubscriptionIdHeader, UserAccount.HeaderNamespace, _userAccount.SubscriptionId));
+            request.Headers.Add(MessageHeader.CreateHeader(UserAccount.UserNameHeader, UserAccount.HeaderNamespace, _userAccount.UserName));
+            request.Headers.Add(MessageHeader.CreateHeader(UserAccount.PasswordHeader, UserAccount.HeaderNamespace, _userAccount.EncryptedPassword));
+            request.Headers.Add(MessageHeader.CreateHeader(UserAccount.UserRoleHeader, UserAccount.HeaderNamespace, (int)_userAccount.UserRole));
+            return null;
+        }
+
+        public void AfterReceiveReply(ref Message reply, object correlationState)
+        {
+        }
+    }
+}
