@@ -15,6 +15,21 @@ namespace Infragistics.Win.UltraWinTabControl
 	{
 		/// <summary>The tab this page belongs to.</summary>
 		public UltraTab Tab { get; internal set; }
+
+		/// <summary>
+		/// Makes the anchored children keep their distances to the page's current size (the
+		/// designer sizes the page after adding them; Mono would keep the distances to the old size).
+		/// </summary>
+		internal void RecordChildAnchors()
+		{
+			foreach (Control c in Controls)
+			{
+				AnchorStyles a = c.Anchor;
+				if (c.Dock != DockStyle.None || a == (AnchorStyles.Top | AnchorStyles.Left)) { continue; }
+				c.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+				c.Anchor = a;
+			}
+		}
 	}
 
 	/// <summary>Page for controls shown on every tab (kept hidden here).</summary>
@@ -178,15 +193,20 @@ namespace Infragistics.Win.UltraWinTabControl
 		internal void AddTab(UltraTab tab)
 		{
 			tab.TabControl = this;
+			// Size the plain tab control now (docking waits for the layout) so the page does not
+			// shrink first and distort its anchored children.
+			if (m_tabControl.Size != ClientSize) { m_tabControl.Size = ClientSize; }
 			TabPage page = new TabPage(tab.Text);
 			page.UseVisualStyleBackColor = true;
 			tab.Page = page;
+			if (tab.TabPage != null) { page.Size = tab.TabPage.Size; }
+			m_tabControl.TabPages.Add(page);
 			if (tab.TabPage != null)
 			{
-				tab.TabPage.Dock = DockStyle.Fill;
+				tab.TabPage.RecordChildAnchors();
 				page.Controls.Add(tab.TabPage);
+				tab.TabPage.Dock = DockStyle.Fill;
 			}
-			m_tabControl.TabPages.Add(page);
 			if (m_lastSelected == null) { m_lastSelected = SelectedTab; }
 		}
 

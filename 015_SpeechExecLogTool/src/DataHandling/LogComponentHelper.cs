@@ -205,8 +205,8 @@ namespace SpeechExecLogTool.DataHandling
 
         private void CreateLogComponentAssociations()
         {
-            SELogComponentAssociations = DSLogToolWrapper.ReadLogComponentAssociationsFromXML(Resources.SELogComponents);
-            DriverLogComponentAssociations = DSLogToolWrapper.ReadLogComponentAssociationsFromXML(Resources.DriverLogComponents);
+            SELogComponentAssociations = DSLogToolWrapper.ReadLogComponentAssociationsFromXML(Properties.Resources.SELogComponents);
+            DriverLogComponentAssociations = DSLogToolWrapper.ReadLogComponentAssociationsFromXML(Properties.Resources.DriverLogComponents);
         }
 
         private void CreateSEAppLogInfoForAllApplication()

@@ -15,6 +15,7 @@ namespace SpeechExecLogTool.DataHandling
         Info,
         Error,
         Fatal,
-        Multiple
+        Multiple,
+        Verbose
     }
 }

@@ -97,7 +97,7 @@ namespace SpeechExecLogTool.Forms
             col = griVariables.DisplayLayout.Bands[0].Columns[m_ds.T_Variable.C_IDColumn.ColumnName];
             col.Header.Caption = SELogToolStrings.COL_VARIABLE_NAME;
             col.ButtonDisplayStyle = ButtonDisplayStyle.Always;
-            col.Style = ColumnStyle.EditButton;
+            col.Style = Infragistics.Win.UltraWinGrid.ColumnStyle.EditButton;
             // Cells are read-only. A variable is picked through the edit button (ClickCellButton)
             // or by double-clicking a row.
             col.CellActivation = Activation.NoEdit;

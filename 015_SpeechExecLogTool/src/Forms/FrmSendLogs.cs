@@ -325,6 +325,7 @@ namespace SpeechExecLogTool.Forms
                         // recording a new one.
                         m_bNowUpdated = true;
                         m_bChecked = !m_bChecked;
+                        this.UpdateSendButtonEnabledState();
                     }
                 }
             }
