@@ -11,7 +11,6 @@ using Zentevik.GALNENIA.SpeechExec.AudioManager.Enums;
 using Zentevik.GALNENIA.SpeechExec.AudioManager.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.Common.EventHandling;
 using Zentevik.GALNENIA.SpeechExec.Core;
-using Zentevik.GALNENIA.SpeechExec.Core.State;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Resources;
 using SpExec.Core.UI.Resources;
 using SpeechExec.Core.WinAPI;
@@ -226,13 +225,18 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
       }
 
       FootControlWizard footcontrolwizard = new FootControlWizard();
+      // detects the model first: the pedals are read from the detected model
+      if (footcontrolwizard.GetDeviceInfoShowErrors() != enDevConfWizResult.Success)
+      {
+        throw new Exception();
+      }
       // gets the device settings from HID
       footcontrolwizard.GetDeviceSettings();
       return footcontrolwizard.PedalStyle;
     }
 
     /// <summary>
-    /// Returns the first non-null info found by index, or null if none is found. Errors are logged
+    /// Returns the info of the first connected foot control, or null if none is found. Errors are logged
     /// and rethrown.
     /// </summary>
     private SpeechMikeDeviceInfo GetFirstFootControlDeviceInfo()
@@ -241,14 +245,16 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
       SpeechMikeDeviceInfo deviceInfo = null;
       try
       {
-        NoOfFootControlDevices = SpeechMikeManager.I.GetNumberOfDevices(SpeechMikeDeviceType.DEVICE_TYPE_SPEECHMIKE);
+        // The index runs over all connected devices; the first foot control among them is taken.
+        NoOfFootControlDevices = SpeechMikeManager.I.GetNumberOfDevices(SpeechMikeDeviceType.DEVICE_TYPE_ALL);
         for(int inx=0; inx<NoOfFootControlDevices; inx++ )
         {
           deviceInfo = SpeechMikeManager.I.GetDeviceInfo(inx);
-          if (deviceInfo != null)
+          if (deviceInfo != null && deviceInfo.DeviceType == SpeechMikeDeviceType.DEVICE_TYPE_FOOTCONTROL)
           {
             break;
           }
+          deviceInfo = null;
         }
       }
       catch(Exception exception)

@@ -34,7 +34,12 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
         TranTrancriptionMode2320,
 
         Custom,
-        NotAvailable
+        NotAvailable,
+
+        AuthHandsFreeModeNoRec,
+        AuthHandsFreeModeWithAux,
+        TranHandsFreeModeNoAux,
+        TranHandsFreeModeWithAux
     };
     #endregion Enumerations
 }

@@ -13,6 +13,7 @@ using Zentevik.GALNENIA.SpeechExec.Common.Resources;
 using Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard.Resources;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Resources;
+using SystemSettings = Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
 
 namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
 {
@@ -335,7 +336,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
             {
                 // Exactly one foot control must be connected. Zero and more than one are reported
                 // as separate results.
-                int iNumberOfFCs = SpeechMikeManager.I.GetNumberOfDevices(SpeechMikeDeviceType.FootControlDevice);
+                int iNumberOfFCs = SpeechMikeManager.I.GetNumberOfDevices(SpeechMikeDeviceType.DEVICE_TYPE_FOOTCONTROL);
                 if (0 == iNumberOfFCs)
                 {
                     return enDevConfWizResult.NoDeviceConnected;
@@ -345,13 +346,13 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
                     return enDevConfWizResult.TooManyDevicesConnected;
                 }
 
-                int iNumberOfMicrophones = SpeechMikeManager.I.GetNumberOfDevices(SpeechMikeDeviceType.AllDevice);
-                int iNumberOfFCs1 = SpeechMikeManager.I.GetNumberOfDevices(SpeechMikeDeviceType.SpeechMikeDevice);
+                int iNumberOfMicrophones = SpeechMikeManager.I.GetNumberOfDevices(SpeechMikeDeviceType.DEVICE_TYPE_ALL);
+                int iNumberOfFCs1 = SpeechMikeManager.I.GetNumberOfDevices(SpeechMikeDeviceType.DEVICE_TYPE_SPEECHMIKE);
 
                 SpeechMikeDeviceInfo deviceInfo = null;
 
                 // The bound is the sum of two device counts plus one. For example, 3 devices of
-                // type AllDevice and 1 SpeechMikeDevice give indices 0 to 4. The first index whose
+                // type DEVICE_TYPE_ALL and 1 DEVICE_TYPE_SPEECHMIKE give indices 0 to 4. The first index whose
                 // LFH number is in m_htFootControlDevices wins, and null infos are skipped.
                 for (int iDev = 0; iDev < iNumberOfMicrophones + iNumberOfFCs1 + 1; iDev++)
                 {

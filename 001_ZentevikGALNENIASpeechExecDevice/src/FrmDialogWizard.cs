@@ -2,11 +2,8 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
-using Zentevik.GALNENIA.SpeechExec.Common.Logging;
-using Zentevik.GALNENIA.SpeechExec.AudioManager.SpeechControl;
 using Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard.Resources;
 using Zentevik.GALNENIA.SpeechExec.Common.EventHandling;
-using Zentevik.GALNENIA.SpeechExec.AudioManager.Control;
 using Zentevik.GALNENIA.SpeechExec.AudioManager.Enums;
 
 namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
@@ -36,10 +33,10 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
 		private Infragistics.Win.Misc.UltraPanel panWizardControl;
 
         /// <summary>
-        /// UnknownDevice falls into the default branch, which shows the SpeechMike wizard.
+        /// DEVICE_TYPE_UNKNOWN falls into the default branch, which shows the SpeechMike wizard.
         /// </summary>
         public FrmDialogWizard()
-			: this(SpeechMikeDeviceType.UnknownDevice)
+			: this(SpeechMikeDeviceType.DEVICE_TYPE_UNKNOWN)
 		{
 		}
 
@@ -62,14 +59,14 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
             InitializeComponent();
 
             // RS390 style form, make sure we do not display the first transparent
-			this.BackColor = SpeechExec.Core.UI.WinForms.Styling.StyleConstants.DefaultWindowBackgroundColor;
+			this.BackColor = global::SpeechExec.Core.UI.WinForms.Styling.StyleConstants.DefaultWindowBackgroundColor;
             RestoreSizeInFirstPaint = false;
             _openedFromNewUserWizard = openedFromNewUserWizard;
 
             // display SpeechMike Wizard by default or FootControl Wizard, dependending on the coming parameter
 			switch (devType)
 			{
-				case SpeechMikeDeviceType.FootControl:
+				case SpeechMikeDeviceType.DEVICE_TYPE_FOOTCONTROL:
 				{
 					FootControlWizard wiz = new FootControlWizard();
                     wiz.Dock = DockStyle.Fill;
@@ -167,12 +164,11 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
 
 						switch(retVal)
 						{
-							case enDevConfWizResult.Saved:
+							case enDevConfWizResult.Success:
 							{
-							    // SpeechMike texts are chosen only for UnknownDevice, which is
-							    // what the parameterless constructor passes; every other device
-							    // type gets the FootControl texts.
-							    MessageBox.Show((deviceType == SpeechMikeDeviceType.UnknownDevice) ? DevConfWizResources.MESSAGE_TEXT_TRANSFER_SUCCESSFUL_SPEECHMIKE : DevConfWizResources.MESSAGE_TEXT_TRANSFER_SUCCESSFUL_FOOTCONTROL,
+							    // The FootControl texts are for the foot control wizard; every
+							    // other device type gets the SpeechMike texts.
+							    MessageBox.Show((deviceType != SpeechMikeDeviceType.DEVICE_TYPE_FOOTCONTROL) ? DevConfWizResources.MESSAGE_TEXT_TRANSFER_SUCCESSFUL_SPEECHMIKE : DevConfWizResources.MESSAGE_TEXT_TRANSFER_SUCCESSFUL_FOOTCONTROL,
 								                    DevConfWizResources.TITLE_DEVICE_TRANSFER, MessageBoxButtons.OK, MessageBoxIcon.Information);
 							    break;
 							}
@@ -191,7 +187,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
                             }
 							default:
 							{
-							    MessageBox.Show((deviceType == SpeechMikeDeviceType.UnknownDevice) ? DevConfWizResources.MESSAGE_TEXT_TRANSFER_FAILED_SPEECHMIKE : DevConfWizResources.MESSAGE_TEXT_TRANSFER_FAILED_FOOTCONTROL,
+							    MessageBox.Show((deviceType != SpeechMikeDeviceType.DEVICE_TYPE_FOOTCONTROL) ? DevConfWizResources.MESSAGE_TEXT_TRANSFER_FAILED_SPEECHMIKE : DevConfWizResources.MESSAGE_TEXT_TRANSFER_FAILED_FOOTCONTROL,
 								                    DevConfWizResources.ERROR_OCCURED, MessageBoxButtons.OK, MessageBoxIcon.Error);
 							    break;
 							}
@@ -203,19 +199,19 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
 						// invalid parameter
 						if(comEx.ErrorCode == unchecked((int)0x80040010))
 						{
-							message = (deviceType == SpeechMikeDeviceType.UnknownDevice) ? DevConfWizResources.MESSAGE_TEXT_INVALID_DEVICE_ID_SPEECHMIKE : DevConfWizResources.MESSAGE_TEXT_INVALID_DEVICE_ID_FOOTCONTROL;
+							message = (deviceType != SpeechMikeDeviceType.DEVICE_TYPE_FOOTCONTROL) ? DevConfWizResources.MESSAGE_TEXT_INVALID_DEVICE_ID_SPEECHMIKE : DevConfWizResources.MESSAGE_TEXT_INVALID_DEVICE_ID_FOOTCONTROL;
 						}
 						else
 						{
 							message = comEx.Message;
 						}
 
-						MessageBox.Show(((deviceType == SpeechMikeDeviceType.UnknownDevice) ? DevConfWizResources.MESSAGE_TEXT_TRANSFER_FAILED_SPEECHMIKE_WITH_REASON : DevConfWizResources.MESSAGE_TEXT_TRANSFER_FAILED_FOOTCONTROL_WITH_REASON) + "\n" + message,
+						MessageBox.Show(((deviceType != SpeechMikeDeviceType.DEVICE_TYPE_FOOTCONTROL) ? DevConfWizResources.MESSAGE_TEXT_TRANSFER_FAILED_SPEECHMIKE_WITH_REASON : DevConfWizResources.MESSAGE_TEXT_TRANSFER_FAILED_FOOTCONTROL_WITH_REASON) + "\n" + message,
 							DevConfWizResources.ERROR_OCCURED, MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
 					catch (Exception error)
 					{
-                        MessageBox.Show(((deviceType == SpeechMikeDeviceType.UnknownDevice) ? DevConfWizResources.MESSAGE_TEXT_TRANSFER_FAILED_SPEECHMIKE_WITH_REASON : DevConfWizResources.MESSAGE_TEXT_TRANSFER_FAILED_FOOTCONTROL_WITH_REASON) + "\n" + error.Message,
+                        MessageBox.Show(((deviceType != SpeechMikeDeviceType.DEVICE_TYPE_FOOTCONTROL) ? DevConfWizResources.MESSAGE_TEXT_TRANSFER_FAILED_SPEECHMIKE_WITH_REASON : DevConfWizResources.MESSAGE_TEXT_TRANSFER_FAILED_FOOTCONTROL_WITH_REASON) + "\n" + error.Message,
 							DevConfWizResources.ERROR_OCCURED, MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
 

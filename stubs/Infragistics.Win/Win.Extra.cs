@@ -8,5 +8,7 @@ namespace Infragistics.Win
 	{
 		/// <summary>Image drawn stretched behind the element (labels draw it).</summary>
 		public Image ImageBackground { get; set; }
+		/// <summary>Fore colour of the disabled element (ignored).</summary>
+		public Color ForeColorDisabled { get; set; }
 	}
 }
