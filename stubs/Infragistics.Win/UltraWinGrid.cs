@@ -370,6 +370,15 @@ namespace Infragistics.Win.UltraWinGrid
 			get
 			{
 				object v = Value;
+				ValueList list = Column.ValueList as ValueList;
+				if (v != null && list != null)
+				{
+					// A value list shows the text of the item holding the value.
+					foreach (ValueListItem item in list.ValueListItems)
+					{
+						if (item.DataValue != null && item.DataValue.ToString() == v.ToString()) { return item.DisplayText; }
+					}
+				}
 				return v == null ? "" : v.ToString();
 			}
 		}
@@ -653,6 +662,13 @@ namespace Infragistics.Win.UltraWinGrid
 				List<UltraGridRow> list = new List<UltraGridRow>();
 				if (m_table != null && m_layout.Bands.Count > 0)
 				{
+					DataView dv = m_dataSource as DataView;
+					if (dv != null)
+					{
+						// A view shows its own rows in its own order.
+						foreach (DataRowView v in dv) { list.Add(GetRow(v.Row, m_layout.Bands[0], null)); }
+						return new RowsCollection(list);
+					}
 					foreach (DataRow dr in m_table.Rows)
 					{
 						if (dr.RowState == DataRowState.Deleted || dr.RowState == DataRowState.Detached) { continue; }
@@ -733,7 +749,8 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 			else
 			{
-				m_table = m_dataSource as DataTable;
+				DataView dv = m_dataSource as DataView;
+				m_table = dv != null ? dv.Table : m_dataSource as DataTable;
 			}
 
 			List<UltraGridBand> bands = m_layout.Bands.List;
@@ -813,7 +830,8 @@ namespace Infragistics.Win.UltraWinGrid
 
 		private void Table_RowChanged(object sender, DataRowChangeEventArgs e)
 		{
-			if (e.Action == DataRowAction.Add || e.Action == DataRowAction.Delete)
+			// Through a view, any change can move a row in or out of the view's filter.
+			if (e.Action == DataRowAction.Add || e.Action == DataRowAction.Delete || (m_dataSource is DataView && e.Action == DataRowAction.Change))
 			{
 				LayoutChanged();
 			}
