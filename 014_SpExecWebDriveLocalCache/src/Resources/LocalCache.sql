@@ -3,6 +3,9 @@
 --   rm -f LocalCache.sdf && sqlite3 LocalCache.sdf < LocalCache.sql
 -- Text keys compare case-insensitively, as SQL Server Compact's default collation does.
 PRAGMA page_size = 512;
+-- Readers do not block writers in WAL mode (the mode is kept in the file): a query on one
+-- connection may be open while another connection saves, as SQL Server Compact allowed.
+PRAGMA journal_mode = WAL;
 
 CREATE TABLE CacheItem (
     DictationId uniqueidentifier NOT NULL PRIMARY KEY,
