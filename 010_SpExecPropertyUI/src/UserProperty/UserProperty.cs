@@ -38,6 +38,20 @@ namespace SpExec.Property.Interface
         private IPropertyDataType _propertyDataType;
         private List<UserPropertyValidationConstraint> _constraints;
 
+        /// <summary>
+        /// The registration form's choice lists as seen from this class
+        /// (<c>UserProperty.UserDemographicsConstants.Industries</c>); the lists themselves are in
+        /// the namespace SpExec.Property.UI.UserProperty.
+        /// </summary>
+        public static class UserDemographicsConstants
+        {
+            /// <summary>Industries (fields of profession) by their stored value.</summary>
+            public static SelectableEnumValuePair[] Industries
+            {
+                get { return global::SpExec.Property.UI.UserProperty.UserDemographicsConstants.Industries; }
+            }
+        }
+
         /// <summary>Raised with the new value after <see cref="Value"/> changed.</summary>
         public event Action<object> ValueChanged;
 
