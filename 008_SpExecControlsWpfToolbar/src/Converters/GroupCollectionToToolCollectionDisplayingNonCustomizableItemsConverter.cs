@@ -24,7 +24,7 @@ namespace SpExec.Controls.Wpf.Toolbar.Converters
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            Trace.LogEnter("GroupCollectionToToolCollectionConverter", "Convert");
+            Trace.LogEnter("GroupCollectionToToolCollectionDisplayingNonCustomizableItemsConverter", "Convert");
 
             // Null or an unrecognised collection type yields an empty sequence, never null.
             IEnumerable<Tool> tools = Enumerable.Empty<Tool>();
@@ -65,7 +65,7 @@ namespace SpExec.Controls.Wpf.Toolbar.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            Trace.LogEnter("GroupCollectionToToolCollectionConverter", "ConvertBack");
+            Trace.LogEnter("GroupCollectionToToolCollectionDisplayingNonCustomizableItemsConverter", "ConvertBack");
             throw new NotImplementedException();
         }
     }
