@@ -29,5 +29,10 @@ namespace SpExec.Common.Environment
 		/// Role of the running application.
 		/// </summary>
 		public Role Role { get; set; }
+
+		/// <summary>
+		/// True for the standard edition of the product (folders open to every user).
+		/// </summary>
+		public bool IsStandard { get; set; }
 	}
 }

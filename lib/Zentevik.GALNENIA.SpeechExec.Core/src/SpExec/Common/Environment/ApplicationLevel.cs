@@ -9,5 +9,9 @@ namespace SpExec.Common.Environment
 		AudioExecutive,
 		Node,
 		Start,
+		Client,
+		Enterprise,
+		Premium,
+		RemoteAuthor,
 	}
 }

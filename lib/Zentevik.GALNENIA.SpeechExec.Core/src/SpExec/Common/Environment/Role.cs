@@ -10,5 +10,7 @@ namespace SpExec.Common.Environment
 		Server,
 		Client,
 		Dictation,
+		ForTranscribers,
+		StandardOfflineTranscriber,
 	}
 }

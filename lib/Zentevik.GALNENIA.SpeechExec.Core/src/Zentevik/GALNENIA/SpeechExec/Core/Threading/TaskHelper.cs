@@ -47,5 +47,34 @@ namespace Zentevik.GALNENIA.SpeechExec.Core.Threading
 		{
 			task.Start();
 		}
+
+		/// <summary>
+		/// Waits up to the given seconds for the task; true when it has finished (also faulted or
+		/// cancelled) in time.
+		/// </summary>
+		public virtual bool WaitForTaskToFinish(Task task, int timeoutSeconds)
+		{
+			try
+			{
+				return task.Wait(TimeSpan.FromSeconds(timeoutSeconds));
+			}
+			catch (AggregateException)
+			{
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// Starts all tasks and waits for every one of them; the faults of all failed tasks come
+		/// back together in one <see cref="AggregateException"/>.
+		/// </summary>
+		public virtual void StartAllTasksAndWaitForThemToFinish(params Task[] tasks)
+		{
+			foreach (Task task in tasks)
+			{
+				task.Start();
+			}
+			Task.WaitAll(tasks);
+		}
 	}
 }
