@@ -186,6 +186,20 @@ namespace Zentevik.GALNENIA.SpeechExec
             }
         }
 
+        /// <summary>
+        /// Logs entry into the calling member; the compiler fills in its name. Called with a
+        /// string, it logs that text as the member's argument instead.
+        /// </summary>
+        internal static void LogEnter([System.Runtime.CompilerServices.CallerMemberName] string functionName = "")
+        {
+            if (ModuleLogger != null && ModuleLogger.IsDebugEnabled)
+            {
+                innerLogStartupInfo();
+
+                ModuleLogger.Debug(functionName + "()");
+            }
+        }
+
         internal static void LogReturn(string ClassName, string functionName, string argumentFormat, params object[] args)
         {
             if (ModuleLogger != null && ModuleLogger.IsDebugEnabled)

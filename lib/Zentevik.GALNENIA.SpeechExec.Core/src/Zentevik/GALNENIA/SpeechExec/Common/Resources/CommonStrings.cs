@@ -45,5 +45,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Resources
 		{
 			get { return ResourceManager.GetString("MESSAGE_ERROR_FILE_CANNOT_BE_FOUND", Culture); }
 		}
+
+		/// <summary>
+		/// Looks up a localized string similar to Error.
+		/// </summary>
+		public static string ERROR
+		{
+			get { return ResourceManager.GetString("ERROR", Culture); }
+		}
+
+		/// <summary>
+		/// Looks up a localized string similar to Warning.
+		/// </summary>
+		public static string WARNING
+		{
+			get { return ResourceManager.GetString("WARNING", Culture); }
+		}
 	}
 }
