@@ -146,5 +146,28 @@ namespace SpExec.WebDrive.LocalCache.Tests
 
             Assert.Equal(Hash(3), Stored(item).CacheItemInfoWithHash.Hash);
         }
+
+        [Fact]
+        public void DuplicatesOfAnItemAreDeleted()
+        {
+            Downloaded("rec1.xml");
+            Downloaded("rec1.xml");
+
+            Repository.DeleteDuplicatedCacheItems(Item("rec1.xml"));
+
+            Assert.False(Repository.DoesCacheItemExist(Item("rec1.xml")));
+        }
+
+        [Fact]
+        public void OldItemLeftWithoutItsUpdateIsDeleted()
+        {
+            CacheItemInfo item = Downloaded("rec1.docx");
+            Repository.SetUpdateOperation(item, new CacheItemInfoWithHash(item, Hash(2)), false);
+            Repository.DeleteDuplicatedCacheItems(item);
+
+            Repository.DeleteOrphanedOldCacheItems();
+
+            Assert.Throws<CacheItemNotFoundException>(() => Repository.GetOldCacheItemBeforeUpdate(item.DictationId));
+        }
     }
 }
