@@ -88,7 +88,8 @@ namespace Infragistics.Win.UltraWinGrid
 	public partial class UltraGridOverride
 	{
 		/// <summary>Back colour of every second row.</summary>
-		public Appearance RowAlternateAppearance { get; set; }
+		public Appearance RowAlternateAppearance { get { return m_rowAlternateAppearance ?? (m_rowAlternateAppearance = new Appearance()); } set { m_rowAlternateAppearance = value; } }
+		private Appearance m_rowAlternateAppearance;
 		/// <summary>Whether the Delete key asks to delete the selected rows.</summary>
 		public DefaultableBoolean AllowDelete { get; set; }
 	}
@@ -199,7 +200,7 @@ namespace Infragistics.Win.UltraWinGrid
 		private void View_RowPrePaintQueue(object sender, DataGridViewRowPrePaintEventArgs e)
 		{
 			UltraGridOverride ov = DisplayLayout.Override;
-			Appearance app = e.RowIndex % 2 == 1 && ov.RowAlternateAppearance != null ? ov.RowAlternateAppearance : ov.RowAppearance;
+			Appearance app = e.RowIndex % 2 == 1 && !ov.RowAlternateAppearance.BackColor.IsEmpty ? ov.RowAlternateAppearance : ov.RowAppearance;
 			if (app != null && !app.BackColor.IsEmpty && e.RowIndex < View.Rows.Count)
 			{
 				View.Rows[e.RowIndex].DefaultCellStyle.BackColor = app.BackColor;

@@ -252,8 +252,9 @@ namespace Infragistics.Win.UltraWinGrid
 		public Appearance GroupByRowAppearance { get; set; }
 		/// <summary>Header look (ignored).</summary>
 		public Appearance HeaderAppearance { get; set; }
-		/// <summary>Row look (ignored).</summary>
-		public Appearance RowAppearance { get; set; }
+		/// <summary>Row look (its back colour is used; created on first use).</summary>
+		public Appearance RowAppearance { get { return m_rowAppearance ?? (m_rowAppearance = new Appearance()); } set { m_rowAppearance = value; } }
+		private Appearance m_rowAppearance;
 		/// <summary>Add-row look (ignored).</summary>
 		public Appearance TemplateAddRowAppearance { get; set; }
 		/// <summary>Cell border (ignored).</summary>

@@ -61,5 +61,29 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Resources
 		{
 			get { return ResourceManager.GetString("TEXT_CANCELING", Culture); }
 		}
+
+		/// <summary>
+		/// Looks up a localized string similar to Cancel.
+		/// </summary>
+		public static string TEXT_CANCEL
+		{
+			get { return ResourceManager.GetString("TEXT_CANCEL", Culture); }
+		}
+
+		/// <summary>
+		/// Looks up a localized string similar to OK.
+		/// </summary>
+		public static string TEXT_OK
+		{
+			get { return ResourceManager.GetString("TEXT_OK", Culture); }
+		}
+
+		/// <summary>
+		/// Looks up a localized string similar to Do not show this message again.
+		/// </summary>
+		public static string TEXT_DO_NOT_SHOW_AGAIN
+		{
+			get { return ResourceManager.GetString("TEXT_DO_NOT_SHOW_AGAIN", Culture); }
+		}
 	}
 }

@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+
+namespace Zentevik.GALNENIA.SpeechExec.Core.UI.ViewModel
+{
+	/// <summary>Numbers of the fields a view model keeps errors for.</summary>
+	public enum Field
+	{
+		/// <summary>The main text field.</summary>
+		TEXT,
+	}
+
+	/// <summary>
+	/// Base of the WinForms view models: property change notification and numbered errors (one
+	/// text per field number). Setting or clearing an error raises ErrorsChanged and a change of
+	/// the HasError indexer.
+	/// </summary>
+	public class ViewModelBase : INotifyPropertyChanged
+	{
+		private readonly Dictionary<int, string> m_errors = new Dictionary<int, string>();
+		private readonly ErrorFlags m_hasError;
+
+		/// <summary>Creates the view model.</summary>
+		public ViewModelBase()
+		{
+			m_hasError = new ErrorFlags(this);
+		}
+
+		/// <summary>A property changed.</summary>
+		public event PropertyChangedEventHandler PropertyChanged;
+
+		/// <summary>An error was set or cleared; the field number is given.</summary>
+		public event System.Action<int> ErrorsChanged;
+
+		/// <summary>Whether field [n] has an error.</summary>
+		public ErrorFlags HasError
+		{
+			get { return m_hasError; }
+		}
+
+		/// <summary>The error text of field <paramref name="field"/>, null when it has none.</summary>
+		public string GetError(int field)
+		{
+			string text;
+			return m_errors.TryGetValue(field, out text) ? text : null;
+		}
+
+		/// <summary>Raises PropertyChanged.</summary>
+		protected void OnPropertyChanged(string propertyName)
+		{
+			if (PropertyChanged != null)
+			{
+				PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+
+		/// <summary>Gives field <paramref name="field"/> the error <paramref name="message"/>.</summary>
+		protected void SetError(int field, string message)
+		{
+			string old;
+			if (m_errors.TryGetValue(field, out old) && old == message) { return; }
+			m_errors[field] = message;
+			OnErrorsChanged(field);
+		}
+
+		/// <summary>Clears the error of field <paramref name="field"/>.</summary>
+		protected void ClearError(int field)
+		{
+			if (m_errors.Remove(field)) { OnErrorsChanged(field); }
+		}
+
+		private void OnErrorsChanged(int field)
+		{
+			OnPropertyChanged("HasError");
+			if (ErrorsChanged != null) { ErrorsChanged(field); }
+		}
+
+		/// <summary>The error flags by field number.</summary>
+		public sealed class ErrorFlags
+		{
+			private readonly ViewModelBase m_owner;
+			internal ErrorFlags(ViewModelBase owner) { m_owner = owner; }
+
+			/// <summary>Whether field <paramref name="field"/> has an error.</summary>
+			public bool this[int field]
+			{
+				get { return m_owner.m_errors.ContainsKey(field); }
+			}
+		}
+	}
+}
