@@ -62,8 +62,9 @@ namespace SpExec.WebDrive.LocalCache.Tests
             Repository.SetDeleteOperation(xml);
 
             Repository.ExecuteCacheItemOperation(null, new[] { xml });
+            Downloaded("rec1.xml", 1, xml.DictationId);
 
-            Assert.Empty(Repository.GetUploadQueueContent(Subs, "author", null));
+            Assert.Equal(CacheItemStateInUploadQueue.NotInUploadQueue, Repository.GetCacheItemStateInUploadQueue(xml));
         }
     }
 }
