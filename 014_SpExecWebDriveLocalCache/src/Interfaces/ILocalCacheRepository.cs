@@ -7,7 +7,7 @@ namespace SpExec.WebDrive.LocalCache.Interfaces
     /// <summary>
     /// The local cache database of the cloud drive client: one row per cached file with its pending
     /// local operation, the state before a pending update, and the upload queue.
-    /// Every member except GetMatchingCacheItemByExtension throws
+    /// Every method other than Initialize and GetMatchingCacheItemByExtension throws
     /// LocalCacheRepositoryNotInitializedException until Initialize has run.
     /// </summary>
     public interface ILocalCacheRepository
