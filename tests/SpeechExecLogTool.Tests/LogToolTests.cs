@@ -165,6 +165,21 @@ namespace SpeechExecLogTool.Tests
         }
 
         [Fact]
+        public void Apply_ConfirmedByTheUser_AlsoWritesTheDiagnosticsFile()
+        {
+            m_env.Reset();
+            Ui.Run(() =>
+            {
+                using (FrmSpeechExecLogToolMain form = LoadedMainForm())
+                {
+                    form.Show();
+                    Ui.Answering(() => Ui.Call(form, "btnApply_Click", form, EventArgs.Empty), f => f.DialogResult = DialogResult.OK);
+                }
+            });
+            Assert.Contains("Application Directory: \t" + m_env.AppDir, File.ReadAllText(Path.Combine(m_env.LogDir, "SpeechExecSystemInfo.txt")));
+        }
+
+        [Fact]
         public void Apply_WithAnEnabledDriverLoggingIntoAMissingFolder_MarksTheRowAndSavesNothing()
         {
             m_env.Reset();
