@@ -197,7 +197,11 @@ namespace SpeechExecLogTool.Tests
         /// <summary>Calls a private method of an object.</summary>
         internal static object Call(object o, string name, params object[] args)
         {
-            return o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+            for (Type t = o.GetType(); ; t = t.BaseType)
+            {
+                MethodInfo m = t.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (m != null) { return m.Invoke(o, args); }
+            }
         }
     }
 }

@@ -306,6 +306,27 @@ namespace SpeechExecLogTool.Tests
         }
 
         [Fact]
+        public void ClickOnTheSendCell_TogglesThatFile()
+        {
+            m_env.Reset();
+            Ui.Run(() =>
+            {
+                StringCollection files = new StringCollection { Path.Combine(m_env.LogDir, "SEDict.log"), Path.Combine(m_env.LogDir, "UsbDeviceDriver.log") };
+                using (FrmSendLogs dlg = new FrmSendLogs(files))
+                {
+                    dlg.Show();
+                    UltraGrid grid = Ui.Field<UltraGrid>(dlg, "griLogFiles");
+                    DataGridView view = (DataGridView)grid.Controls[0];
+                    System.Drawing.Rectangle cell = view.GetCellDisplayRectangle(0, 1, false);
+
+                    Ui.Call(view, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0));
+
+                    Assert.Equal(new[] { files[0] }, dlg.LogFilesToSend.Cast<string>());
+                }
+            });
+        }
+
+        [Fact]
         public void ConfigurationInfo_ListsTheConfigFilesAndCopiesThem()
         {
             m_env.Reset();
