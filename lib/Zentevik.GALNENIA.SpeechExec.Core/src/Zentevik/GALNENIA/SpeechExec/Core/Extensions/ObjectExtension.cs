@@ -25,5 +25,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Core.Extensions
 			}
 			return member.Member.Name;
 		}
+
+		/// <summary>
+		/// The name of the property the expression reads, without an object to call it on.
+		/// </summary>
+		public static string GetPropertyName<T, TProperty>(Expression<Func<T, TProperty>> propertyExpression)
+		{
+			return GetPropertyName(default(T), propertyExpression);
+		}
 	}
 }
