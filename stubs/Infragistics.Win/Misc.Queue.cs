@@ -33,6 +33,12 @@ namespace Infragistics.Win.Misc
 
 namespace Infragistics.Win
 {
+	public partial class Appearance
+	{
+		/// <summary>Border alpha (ignored).</summary>
+		public Alpha BorderAlpha { get; set; }
+	}
+
 	/// <summary>The colours of the Office 2007 look.</summary>
 	public static class Office2007ColorTable
 	{

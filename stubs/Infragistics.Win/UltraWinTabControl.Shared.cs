@@ -1,6 +1,7 @@
 // Stand-in for the Infragistics WinForms tab control (Infragistics.Win.UltraWinTabControl): shared
 // controls (shown on every tab: the shared page moves into the selected tab's page), tab options and
 // the layout members the offline recognition panel (003) sets.
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -101,5 +102,22 @@ namespace Infragistics.Win.UltraWinTabControl
 			SharedControlsPage.Visible = true;
 			SharedControlsPage.BringToFront();
 		}
+	}
+}
+
+namespace Infragistics.Win.UltraWinTabControl
+{
+	/// <summary>Handler of active tab changes.</summary>
+	public delegate void ActiveTabChangedEventHandler(object sender, ActiveTabChangedEventArgs e);
+
+	/// <summary>Data of an active tab change.</summary>
+	public class ActiveTabChangedEventArgs : EventArgs
+	{
+		/// <summary>Creates the data.</summary>
+		public ActiveTabChangedEventArgs(UltraTab previousActiveTab, UltraTab tab) { PreviousActiveTab = previousActiveTab; Tab = tab; }
+		/// <summary>The tab active before.</summary>
+		public UltraTab PreviousActiveTab { get; private set; }
+		/// <summary>The active tab.</summary>
+		public UltraTab Tab { get; private set; }
 	}
 }

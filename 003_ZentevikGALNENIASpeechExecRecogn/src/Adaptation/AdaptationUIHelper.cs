@@ -307,8 +307,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.Adaptation
             if (AdaptationFinished != null)
             {
                 // BeginInvoke runs subscribers asynchronously on a pool thread, so a handler that
-                // touches UI must marshal to its own thread.
-                AdaptationFinished.BeginInvoke(null, null);
+                // touches UI must marshal to its own thread. It takes one target at a time.
+                foreach (Action handler in AdaptationFinished.GetInvocationList())
+                {
+                    handler.BeginInvoke(null, null);
+                }
             }
         }
 

@@ -33,8 +33,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.OfflineRecognition
         }
 
         /// <summary>
-        /// Only pending or running recognition and adaptation jobs get a progress bar; cancelled,
-        /// rejected and any other state keep the plain cell.
+        /// Only queued or running recognition jobs get a progress bar; canceling, rejected and any
+        /// other state keep the plain cell.
         /// </summary>
         private bool RenderCustomProgressIndicator(OfflineRecognitionState recognitionState)
         {
@@ -42,13 +42,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.OfflineRecognition
 
             switch ((OfflineRecognitionState)recognitionState)
             {
-                case OfflineRecognitionState.PendingRecognition:
-                case OfflineRecognitionState.Recognition:
-                case OfflineRecognitionState.PendingAdapt:
-                case OfflineRecognitionState.Adapt: return true;
+                case OfflineRecognitionState.Queued:
+                case OfflineRecognitionState.Recognizing:
+                case OfflineRecognitionState.Converting:
+                case OfflineRecognitionState.Synchronizing: return true;
 
-                case OfflineRecognitionState.RecognitionCancelled:
-                case OfflineRecognitionState.RecognitionRejected:
+                case OfflineRecognitionState.Canceling:
+                case OfflineRecognitionState.Rejected:
 
                 default: return false;
             }

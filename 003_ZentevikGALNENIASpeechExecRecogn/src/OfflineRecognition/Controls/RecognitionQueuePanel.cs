@@ -30,6 +30,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
 using Zentevik.GALNENIA.SpeechExec.Core.Exceptions;
+using RecognitionState = Zentevik.GALNENIA.SpeechExec.Recognition.Offline.OfflineRecognition.OfflineRecognitionState;
 
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.OfflineRecognition.Controls
 {
@@ -376,9 +377,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.OfflineRecognition
         {
             Trace.LogEnter(nameof(RecognitionQueuePanel), nameof(SwitchGridView));
 
-            // The grid is rebound only when the view actually changes. A repeated request for the
-            // same view refreshes only the task items and the grid style below.
-            if (this.m_actView != recView)
+            // The grid is rebound only when the view actually changes or nothing is bound yet. A
+            // repeated request for the same view refreshes only the task items and the grid style below.
+            if (this.m_actView != recView || this.griRecognition.DataSource == null)
             {
                 this.m_actView = recView;
                 // Runs after m_actView is set, because it decides grid and notice visibility from
@@ -758,9 +759,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.OfflineRecognition
 							// Path and date lists are filled in step, and the queue manager pairs
 							// them by index.
 							removeListDictation.Add(selRow.Cells[QueueManager.Queue.DictationPathColumn.ColumnName].Text);
-							// The date is parsed from the cell's display text with the current
-							// culture.
-							removeListDateTime.Add(Convert.ToDateTime(selRow.Cells[QueueManager.Queue.LastStateChangeDateColumn.ColumnName].Text));
+							// The date is the cell's value, so it matches the stored one exactly.
+							removeListDateTime.Add(Convert.ToDateTime(selRow.Cells[QueueManager.Queue.LastStateChangeDateColumn.ColumnName].Value));
 						}
 					}
 				}
@@ -863,7 +863,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.OfflineRecognition
 				// Rows are read in the view's creation-time order. Paths and dates share each
 				// index.
 				rejectedPaths[i] = this.m_dvRejected[i].Row[QueueManager.Queue.DictationPathColumn.ColumnName].ToString();
-				rejectedLastChangeDates[i] = Convert.ToDateTime(this.m_dvRejected[i].Row[QueueManager.Queue.LastStateChangeDateColumn.ColumnName].ToString());
+				rejectedLastChangeDates[i] = Convert.ToDateTime(this.m_dvRejected[i].Row[QueueManager.Queue.LastStateChangeDateColumn.ColumnName]);
 			}
 
 			RequeueDictations(rejectedPaths, rejectedLastChangeDates);
@@ -1138,7 +1138,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.OfflineRecognition
 			for (int i = 0; i < rejectedPaths.Length; i++)
 			{
 				rejectedPaths[i] = this.griRecognition.Selected.Rows[i].Cells[QueueManager.Queue.DictationPathColumn.ColumnName].Text;
-				rejectedLastChangeDates[i] = Convert.ToDateTime(this.griRecognition.Selected.Rows[i].Cells[QueueManager.Queue.LastStateChangeDateColumn.ColumnName].Text);
+				rejectedLastChangeDates[i] = Convert.ToDateTime(this.griRecognition.Selected.Rows[i].Cells[QueueManager.Queue.LastStateChangeDateColumn.ColumnName].Value);
 			}
 
 			RequeueDictations(rejectedPaths, rejectedLastChangeDates);
@@ -2115,8 +2115,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.OfflineRecognition
 		        switch (displayResult)
 		        {
 		            case DialogResult.Abort:
+		                _displayedAdvancedMessageBox = null;
 		                return OfflineRecognitionQueueStopType.Now;
 		            case DialogResult.Yes:
+		                _displayedAdvancedMessageBox = null;
 		                return OfflineRecognitionQueueStopType.WhenFinished;
 		        }
 

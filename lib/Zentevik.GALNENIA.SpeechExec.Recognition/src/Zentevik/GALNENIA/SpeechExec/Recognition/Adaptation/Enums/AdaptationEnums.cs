@@ -1,18 +1,5 @@
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.Adaptation.Enums
 {
-	/// <summary>What a dictation in the adaptation folder is used for.</summary>
-	public enum AdaptationMode
-	{
-		/// <summary>Acoustic adaptation only.</summary>
-		Acoustic,
-		/// <summary>Vocabulary extension only.</summary>
-		Vocabulary,
-		/// <summary>Both, chosen per dictation.</summary>
-		Mixed,
-		/// <summary>Both.</summary>
-		Full,
-	}
-
 	/// <summary>How an adaptation operation ended.</summary>
 	public enum AdaptationFinishReason
 	{

@@ -94,7 +94,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.Adaptation
 			}
 			if (notifyAdaptationManager)
 			{
-				manager.GetDictationsForAdaptation(Recognition.Adaptation.Enums.AdaptationMode.Full, false, param == null ? null : param.ProgressForm, null);
+				manager.GetDictationsForAdaptation(AdaptationMode.Full, false, param == null ? null : param.ProgressForm, null);
 			}
 			AdaptationInformation[] infos = manager.GetAdaptationInformation();
 			if (AdaptationFolderContentChanged != null) { AdaptationFolderContentChanged(infos); }

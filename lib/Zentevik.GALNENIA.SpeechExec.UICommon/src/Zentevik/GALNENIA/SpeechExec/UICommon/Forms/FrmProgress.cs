@@ -1,9 +1,10 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Forms.ProgressForms;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Resources;
 
-namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms.ProgressForms
+namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 {
 	/// <summary>
 	/// A progress dialog: a text, a progress bar and a cancel button. The cancel button raises
