@@ -42,6 +42,11 @@ namespace SpExec.WebDrive.Client.Activation.ClientSettings
 
         Archive = 5,
 
-        Todo = 6
+        Todo = 6,
+
+        /// <summary>
+        /// Server folder of recordings made; shown to a standard transcriber as Pending.
+        /// </summary>
+        RecMade = 7
     }
 }

@@ -76,7 +76,7 @@ namespace SpExec.WebDrive.Client.Activation.ClientSettings
         /// "WebDriveFolder_TypeName_Pending". A value with no named member turns into its number,
         /// and the lookup returns null.
         /// </summary>
-        public static string GetFolderTypeName(WebDriveFolderTypes folderType)
+        public static string GetFolderTypeName(this WebDriveFolderTypes folderType)
         {
             Trace.LogEnter("LiveFolderExtensions", "GetFolderTypeName");
 

@@ -6,7 +6,7 @@ using Zentevik.GALNENIA.SpeechExec;
 namespace SpExec.WebDrive.Client.Activation.ClientSettings
 {
     /// <summary>
-    /// Built from the client's settings dataset. Both flags are derived in the constructor and are
+    /// Built from the client's settings dataset. All flags are derived in the constructor and are
     /// false for a null dataset.
     /// </summary>
     public class SELiveClientSettingsChangedEventArgs : EventArgs
@@ -26,6 +26,16 @@ namespace SpExec.WebDrive.Client.Activation.ClientSettings
         /// 	<c>true</c> if Speech Exec Live is enabled, otherwise <c>false</c>
         /// </value>
         public bool IsSELiveAccountEnabled { get; internal set; }
+
+        /// <summary>
+        /// True when the account offers the transcription service and the client uses it.
+        /// </summary>
+        public bool IsTSEnabled { get; internal set; }
+
+        /// <summary>
+        /// True when the client uses the cloud speech recognition.
+        /// </summary>
+        public bool IsSREnabled { get; internal set; }
 
         /// <summary>
         /// The whole application settings dataset on the client
@@ -57,11 +67,17 @@ namespace SpExec.WebDrive.Client.Activation.ClientSettings
                 // Check if WebDrive account/service is turned on
                 IsSELiveAccountEnabled = AppSettingsExtensions.GetSettingValue(appSettingsDS.APPSETTINGS, WebDriveSettingIds.UseWebDrive, false);
 
+                IsTSEnabled = appSettingsDS.APPSETTINGS.GetSettingValue(WebDriveSettingIds.TranscriptionServiceEnabledInAccount, false)
+                    && appSettingsDS.APPSETTINGS.GetSettingValue(WebDriveSettingIds.UseTranscriptionService, false);
+                IsSREnabled = appSettingsDS.APPSETTINGS.GetSettingValue(WebDriveSettingIds.UseVoiceRecognition, false);
+
                 return;
             }
 
             IsSELiveConfigured = false;
             IsSELiveAccountEnabled = false;
+            IsTSEnabled = false;
+            IsSREnabled = false;
         }
     }
 }

@@ -322,7 +322,7 @@ namespace SpExec.WebDrive.Client.Activation.ClientSettings
                         // -1 is passed on when no subscription ID is stored.
                         int subscriptionId = ds.APPSETTINGS.GetSettingValue("WebDrive_SubscriptionId", -1);
 
-                        UserRole role = SystemSettings.AppType.I.IsAuthor ? UserRole.Author : UserRole.Typist;
+                        UserRole role = Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.AppType.I.IsAuthor ? UserRole.Author : UserRole.Transcriptionist;
                         var userAccount = new UserAccount(subscriptionId, userName, password, role);
                         var inspector = new ClientMessageInspector(userAccount);
                         var azureServicesEndpointBehavior = new ClientEndpointBehavior(inspector);

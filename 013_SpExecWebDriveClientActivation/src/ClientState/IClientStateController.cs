@@ -3,21 +3,20 @@ using System;
 namespace SpExec.WebDrive.Client.Activation.ClientState
 {
     /// <summary>
-    /// Describes member client state values. Client states are one input into the evaluation of the <see
-    /// cref="AggregatedClientState"/> values.
+    /// What the cloud drive client can do now, from its connection and its settings.
     /// </summary>
     public enum AggregatedClientState {
-        //  Never used explicitly.
-        AnIndeterminateValue = 0,
-        // One or more registered members are not available for use.
-        Offline,
-        // All registered members are available.
-        Online,
-        // The client has been explicitly disabled, regardless of member status. Only the client can explicitly
-        // change to this state, never a member.
-        Disabled,
-        // The AMSL instance identified will get this value.
-        Unconfigured };
+        // Not evaluated yet: no settings loaded.
+        Unknown = 0,
+        // The cloud drive is switched off or not configured: the client works locally.
+        NoConnectionAvailable,
+        // Configured and online, but the account's folders are not there yet: only transcriptions
+        // can be fetched.
+        ConnectionAvailable,
+        // Configured, but the service cannot be reached: work is queued until it can.
+        ConnectionProblem,
+        // Configured, online and the account's folders known: everything works.
+        FullFunctionality };
         
     /// <summary>
     /// ClientState holds the current value, while the event reports only changes, so a new listener

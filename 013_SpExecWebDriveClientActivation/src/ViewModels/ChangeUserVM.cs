@@ -8,7 +8,7 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels {
     using System.Windows.Threading;
     using Controllers;
     using Broker;
-    using SpExec.Core.UI;
+    using SpExec.Core.UI.Wpf.Windows;
     using SpExec.Core.UI.Wpf.Mvvm.Foundation;
     using SpExec.Core.UI.Wpf.Mvvm.Foundation.Behaviors;
     using SpExec.Core.UI.Wpf.Mvvm.Validation;
@@ -73,7 +73,7 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels {
             Accounts = new ObservableCollection<SubscriptionContext>();
             // AdvertVM must exist before UpdateAdvertisementVisibility, which reads
             // AdvertVM.IsVisible.
-            AdvertVM = ObjectFactory.GetInstance<AdvertisementVM>(AdvertisementType.ChangeUserPage);
+            AdvertVM = ObjectFactory.GetInstance<AdvertisementVM>(SEADPlacementType.SpeechLiveChangeUser);
             AdvertVM.FallbackImageSource = DefaultAdvertPath.ChangeUser;
             UpdateAdvertisementVisibility();
 

@@ -7,7 +7,7 @@ using SpExec.Core.UI.Wpf.Mvvm.Foundation;
 using Zentevik.GALNENIA.SpeechExec;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Core;
-using SpExec.Core.UI;
+using SpExec.Core.UI.Wpf.Windows;
 using SpExec.WebDrive.Client.Activation.Enums;
 using SpExec.WebDrive.Client.Activation.ClientSettings;
 using SpExec.WebDrive.Client.Controllers;
@@ -36,6 +36,8 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels
         private ConfigurationWizardPages _currentPage;
 
         private int _connectionTimeOut;
+
+        private bool _isFinished;
 
         private Dispatcher _dispatcher;
 
@@ -207,14 +209,15 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels
         public virtual bool IsAccountSuspended { get; private set; }
 
         /// <summary>
-        /// Returns null until an account page exists and has loaded its folders. Each read builds a
-        /// new settings set with fresh random row keys, so two reads never share row ids.
+        /// Returns null until the wizard was finished on its last page; closing it any other way
+        /// (the window's X, Cancel) leaves it null. Each read builds a new settings set with fresh
+        /// random row keys, so two reads never share row ids.
         /// </summary>
         public virtual DSAPPSETTINGS WebDriveSettings
         {
             get
             {
-                if (_changeUserVM == null && _activationVM == null)
+                if (!_isFinished || (_changeUserVM == null && _activationVM == null))
                 {
                     return null;
                 }
@@ -254,8 +257,8 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels
                     encryptedSessionInfo = Encryption.I.EncryptString(_activationVM.SessionInfo);
                 }
 
-                // These page view models are only set by OnAccountUpdateFinished. Before that they
-                // are null.
+                // These page view models are set by OnAccountUpdateFinished, which the wizard
+                // needs to reach its last page.
                 var isTranscriptionServiceAvailable = _transcriptionServicePageVM.IsTranscriptionServiceAvailable;
                 var isTranscriptionServiceAvailableAndEnabled = _transcriptionServicePageVM.IsTranscriptionServiceAvailableAndEnabled;
                 var isMultiSpeakersTranscriptionAvailable = _transcriptionServicePageVM.IsMultiSpeakersTranscriptionAvailable;
@@ -404,8 +407,9 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels
                     CurrentPage = ConfigurationWizardPages.VoiceRecognition;
                     break;
                 case ConfigurationWizardPages.VoiceRecognition:
-                    // Next on the last page closes the window. The caller reads WebDriveSettings
-                    // afterwards.
+                    // Next on the last page finishes the wizard and closes the window. The caller
+                    // reads WebDriveSettings afterwards.
+                    _isFinished = true;
                     window.Close();
                     break;
             }

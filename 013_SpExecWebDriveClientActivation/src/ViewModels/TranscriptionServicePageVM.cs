@@ -214,7 +214,7 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels
         {
             Trace.LogEnter("TranscriptionServicePageVM", "Load");
 
-            IsTranscriptionServiceEnabled = _Model.APPSETTINGS.GetSettingValue("WebDrive_UseTranscriptionService", true);
+            IsTranscriptionServiceEnabled = _Model.APPSETTINGS.GetSettingValue("WebDrive_UseTranscriptionService", false);
             // Stored as an int. The default 0 maps to whichever member has underlying value 0. Any
             // other stored int is cast as is, without checking it against the enum.
             SelectedNumberOfSpeakersOption = (NumberOfSpeakersOption)_Model.APPSETTINGS.GetSettingValue("WebDrive_TSNumberOfSpeakers", 0);

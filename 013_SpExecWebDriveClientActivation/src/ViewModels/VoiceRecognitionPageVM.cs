@@ -213,7 +213,7 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels
         {
             Trace.LogEnter("VoiceRecognitionPageVM", "Load");
 
-            IsVoiceRecognitionEnabled = _Model.APPSETTINGS.GetSettingValue("WebDrive_UseVoiceRecognition", true);
+            IsVoiceRecognitionEnabled = _Model.APPSETTINGS.GetSettingValue("WebDrive_UseVoiceRecognition", false);
             // Both language lists default to empty strings, which SetLanguages splits into a
             // single empty code.
             SetLanguages(_Model.APPSETTINGS.GetSettingValue("WebDrive_VoiceRecognitionSupportedLanguages", ""), _Model.APPSETTINGS.GetSettingValue("WebDrive_VoiceRecognitionPreferredLanguages", ""));

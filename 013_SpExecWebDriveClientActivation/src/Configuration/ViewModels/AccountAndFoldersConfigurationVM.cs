@@ -3,7 +3,7 @@ namespace SpExec.WebDrive.Client.Activation.Configuration.ViewModels {
     using System.Linq;
     using System.Collections.ObjectModel;
     using System.Collections.Generic;
-    using SpExec.Core.UI;
+    using SpExec.Core.UI.Wpf.Windows;
     using SpExec.Core.UI.Wpf.Mvvm.Foundation;
     using System.ComponentModel;
     using SpExec.WebDrive.Client.Activation.ClientSettings;
@@ -111,14 +111,14 @@ namespace SpExec.WebDrive.Client.Activation.Configuration.ViewModels {
             if (IsTranscribe) {
                 // Body folders are excluded here because they go into the pending folder drop down
                 // instead. A folder therefore appears in only one of the two lists.
-                IEnumerable<IFolderVM> pendingFoldersOwned = _Model.LIVEFOLDERS.Where(folder => folder.FolderTypeForCurrentUser != (int)FolderTypeForCurrentUser.Body && folder.IsValidFolderTypeForProduct()).Select(folder => FolderVM.CreateFromLIVEFOLDERSRow(folder));
+                IEnumerable<IFolderVM> pendingFoldersOwned = _Model.LIVEFOLDERS.Where(folder => folder.FolderTypeForCurrentUser != (int)WebDriveFolderTypes.Pending && folder.IsValidFolderTypeForProduct()).Select(folder => FolderVM.CreateFromLIVEFOLDERSRow(folder));
 
                 // The "pending folder used for transcribe" proxy only has to show in the UI; it must NOT be saved into the SEAccountLiveFolder table.
                 folderList = pendingFoldersOwned.Union(new TranscribePendingFolderProxyVM[] { _TranscribePendingFolderProxy }).Cast<IFolderVM>().OrderBy(folder => folder.FolderTypeName).ThenBy(folder => folder.FriendlyName);
 
                 // Only Body folders the current user does not own can be chosen as the pending
                 // folder.
-                foreach(FolderVM folder in _Model.LIVEFOLDERS.Where(folder => folder.IsOwnedByCurrentUser == false && folder.FolderTypeForCurrentUser == (int)FolderTypeForCurrentUser.Body).OrderBy(folder => folder.GetFriendlyName()).Select(folder => FolderVM.CreateFromLIVEFOLDERSRow(folder))) {
+                foreach(FolderVM folder in _Model.LIVEFOLDERS.Where(folder => folder.IsOwnedByCurrentUser == false && folder.FolderTypeForCurrentUser == (int)WebDriveFolderTypes.Pending).OrderBy(folder => folder.GetFriendlyName()).Select(folder => FolderVM.CreateFromLIVEFOLDERSRow(folder))) {
                     PendingFolderVMList.Add(folder);
                 }
 
@@ -146,9 +146,9 @@ namespace SpExec.WebDrive.Client.Activation.Configuration.ViewModels {
                 FolderList.Add(folder);
             }
 
-            // A workgroup subtyper also sees local folders. They are appended after the sorted
-            // cloud folders, in table order.
-            if ( ApplicationInfo.I.Role == Role.Subtyper && ApplicationInfo.I.Level == ApplicationLevel.Workgroup ) {
+            // A client typist also sees the local folders (the TODO folder LoadSettings adds). They
+            // are appended after the sorted cloud folders, in table order.
+            if ( ApplicationInfo.I.Role == Role.Typist && ApplicationInfo.I.Level == ApplicationLevel.Client ) {
                 folderList = _Model.FOLDERS.Select(folder => TodoFolderVM.CreateFromFOLDERSRow(folder));
                 foreach(IFolderVM folder in folderList) {
                     FolderList.Add(folder);
@@ -268,7 +268,7 @@ namespace SpExec.WebDrive.Client.Activation.Configuration.ViewModels {
                 Save();
 
                 ConfigurationWizardVM configurationWizardVM = ObjectFactory.GetInstance<ConfigurationWizardVM>(false,
-                    Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.AppType.I.IsAuthor ? UserRole.Author : UserRole.Typist, // next dialog opens with role according to app
+                    Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.AppType.I.IsAuthor ? UserRole.Author : UserRole.Transcriptionist, // next dialog opens with role according to app
                     CurrentUserEmail, // next dialog opens with account currently selected
                     _Model.APPSETTINGS.GetSettingValue<String>("WebDrive_AccountPassword", String.Empty), // next dialog opens with password for current account
                     Dispatcher);

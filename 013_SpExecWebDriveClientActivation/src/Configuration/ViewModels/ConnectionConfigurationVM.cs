@@ -32,15 +32,15 @@ namespace SpExec.WebDrive.Client.Activation.Configuration.ViewModels
         {
             Trace.LogEnter("ConnectionConfigurationVM", "Load");
 
-            // The type is stored as an integer and defaults to SYSTEM when the setting is absent.
-            var proxyServerType = (WebDriveConnectionProxyType)_Model.APPSETTINGS.GetSettingValue("WebDrive_ProxyType", (int)WebDriveConnectionProxyType.SYSTEM);
+            // The type is stored as an integer and defaults to UseDefaultProxy when the setting is absent.
+            var proxyServerType = (WebDriveConnectionProxyType)_Model.APPSETTINGS.GetSettingValue("WebDrive_ProxyType", (int)WebDriveConnectionProxyType.UseDefaultProxy);
             switch (proxyServerType)
             {
-                case WebDriveConnectionProxyType.SYSTEM:
+                case WebDriveConnectionProxyType.UseDefaultProxy:
                     // Only one of the two flags is set here. The other keeps its default of false.
                     UseDefaultProxyServer = true;
                     break;
-                case WebDriveConnectionProxyType.CUSTOM:
+                case WebDriveConnectionProxyType.CustomProxyServer:
                     // This flag is set before the address, port and user name are read. Its setter
                     // validates them while they are still unset. Each of their setters then
                     // validates again with this flag already true, so the final error state
@@ -48,7 +48,7 @@ namespace SpExec.WebDrive.Client.Activation.Configuration.ViewModels
                     CustomProxyServer = true;
                     break;
                 default:
-                    // Any stored value other than SYSTEM or CUSTOM ends construction with this
+                    // Any stored value other than UseDefaultProxy or CustomProxyServer ends construction with this
                     // exception, so the screen never opens on an unknown type.
                     throw new InvalidOperationException("Unknown proxy server type in ConnectionConfigurationVM.Load");
             }
@@ -67,8 +67,8 @@ namespace SpExec.WebDrive.Client.Activation.Configuration.ViewModels
             Trace.LogEnter("ConnectionConfigurationVM", "Save");
 
             // The stored type depends only on UseDefaultProxyServer, so if both flags are false it
-            // is saved as CUSTOM.
-            var proxyServerType = UseDefaultProxyServer ? WebDriveConnectionProxyType.SYSTEM : WebDriveConnectionProxyType.CUSTOM;
+            // is saved as CustomProxyServer.
+            var proxyServerType = UseDefaultProxyServer ? WebDriveConnectionProxyType.UseDefaultProxy : WebDriveConnectionProxyType.CustomProxyServer;
             { _Model.APPSETTINGS.SetSettingValue("WebDrive_ProxyType", (int)proxyServerType); }
             { _Model.APPSETTINGS.SetSettingValue("WebDrive_ProxyServerAddress", ProxyServerAddress); }
             { _Model.APPSETTINGS.SetSettingValue("WebDrive_ProxyServerPort", ProxyServerPort); }

@@ -62,7 +62,7 @@ namespace SpExec.WebDrive.Client.Activation.Configuration.ViewModels {
                 VoiceRecognitionPageVM.SelectedLanguageCode = _Model.APPSETTINGS.GetSettingValue("WebDrive_SelectedVoiceRecognitionLanguage", "alw-ASK");
             };
 
-            AdvertVM = new AdvertisementVM(Advert.SEADPlacementType.AdvertBar);
+            AdvertVM = new AdvertisementVM(Advert.SEADPlacementType.SpeechLiveSettings);
             AdvertVM.FallbackImageSource = @"pack://application:,,,/SpeechExec.WebDrive.Client.Activation;Component/Resources/Images/DefaultAds/SpeechDriveSettings_{0}.png";
             // The advert is started here. In this class it is stopped only after a successful
             // save.
