@@ -178,7 +178,7 @@ namespace Infragistics.Win.UltraWinGrid
 			if (m_queueHooks) { return; }
 			m_queueHooks = true;
 			View.CellPainting += View_CellPaintingQueue;
-			View.RowPrePaint += View_RowPrePaintQueue;
+			View.CellFormatting += View_CellFormattingQueue;
 			View.KeyDown += View_KeyDownQueue;
 			View.ColumnHeaderMouseClick += View_ColumnHeaderMouseClickQueue;
 			View.CurrentCellChanged += delegate
@@ -197,14 +197,11 @@ namespace Infragistics.Win.UltraWinGrid
 			View.SizeChanged += delegate { OnAfterRowRegionSize(new RowScrollRegionEventArgs()); OnAfterColRegionSize(new ColScrollRegionEventArgs()); };
 		}
 
-		private void View_RowPrePaintQueue(object sender, DataGridViewRowPrePaintEventArgs e)
+		private void View_CellFormattingQueue(object sender, DataGridViewCellFormattingEventArgs e)
 		{
 			UltraGridOverride ov = DisplayLayout.Override;
 			Appearance app = e.RowIndex % 2 == 1 && !ov.RowAlternateAppearance.BackColor.IsEmpty ? ov.RowAlternateAppearance : ov.RowAppearance;
-			if (app != null && !app.BackColor.IsEmpty && e.RowIndex < View.Rows.Count)
-			{
-				View.Rows[e.RowIndex].DefaultCellStyle.BackColor = app.BackColor;
-			}
+			if (!app.BackColor.IsEmpty) { e.CellStyle.BackColor = app.BackColor; }
 		}
 
 		private void View_CellPaintingQueue(object sender, DataGridViewCellPaintingEventArgs e)
