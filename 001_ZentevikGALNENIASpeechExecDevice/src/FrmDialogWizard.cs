@@ -160,7 +160,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
 					try
 					{
 						// upload settings
-						enDevConfWizResult retVal = wizardControl.UploadDeviceSettings();
+						enDevConfWizResult retVal = RetVal = wizardControl.UploadDeviceSettings();
 
 						switch(retVal)
 						{
