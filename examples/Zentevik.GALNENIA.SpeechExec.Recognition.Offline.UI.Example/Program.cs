@@ -18,8 +18,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.Example
 	/// Shows the offline recognition panel over a queue of made-up dictations (recognised by the
 	/// engine stand-in from the text beside each audio file) and an adaptation folder.
 	/// Options: --data DIR (work folder, made afresh), --run-queue (start recognition), --tab KEY
-	/// (ITEM_TAB_ACTIVE/FINISHED/REJECTED/ADAPTATION), --vocabulary (start the vocabulary extension),
-	/// --auto (click through the adaptation dialogs), --step-delay MS, --exit-after S.
+	/// (ITEM_TAB_ACTIVE/FINISHED/REJECTED/ADAPTATION), --adaptation (the start adaptation dialog),
+	/// --vocabulary (the vocabulary extension straight away), --auto (click through the adaptation
+	/// dialogs, vocabulary first), --step-delay MS, --exit-after S.
 	/// </summary>
 	internal static class Program
 	{
@@ -55,6 +56,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.Example
 				string tab = Option(args, "--tab");
 				if (tab != null) { SelectTab(panel, tab); }
 				if (args.Contains("--vocabulary")) { form.BeginInvoke((MethodInvoker)(() => AdaptationUIHelper.StartVocabularyExtension(form))); }
+				if (args.Contains("--adaptation")) { form.BeginInvoke((MethodInvoker)(() => AdaptationUIHelper.ShowAdaptationForm(form, panel.AdaptationFolderMonitor))); }
 			};
 			if (args.Contains("--auto")) { StartAutoPilot(); }
 			string exitAfter = Option(args, "--exit-after");
@@ -83,7 +85,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.Example
 			}
 		}
 
-		/// <summary>Clicks through the adaptation dialogs: Next/Close when done, then Add words.</summary>
+		/// <summary>Clicks through the adaptation dialogs: Next/Close once an operation is done, and Add words.</summary>
 		private static void StartAutoPilot()
 		{
 			Timer timer = new Timer { Interval = 1500 };
@@ -91,13 +93,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.Example
 			{
 				foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
 				{
-					Control[] found = f.Name == "FrmAddUnknownWords" ? f.Controls.Find("btnOK", true)
-						: f.Name == "FrmAdaptationProgress" ? f.Controls.Find("btnStopClose", true) : new Control[0];
+					Control[] found = f.Name == "FrmTaskDialog" ? f.Controls.Find("btnOption0", true)
+						: f.Name == "FrmAddUnknownWords" ? f.Controls.Find("btnOK", true)
+						: f.Name == "FrmAdaptationProgress" ? f.Controls.Find("btnStopClose", true)
+						: f.Name == "FrmProgress" ? f.Controls.Find("btnCancel", true) : new Control[0];
 					Button button = found.FirstOrDefault() as Button;
-					if (button != null && button.Enabled && (f.Name != "FrmAdaptationProgress" || button.Text != "Stop"))
+					if (button != null && button.Enabled && button.Text != "Stop")
 					{
 						Console.WriteLine("auto: " + f.Text + " -> " + button.Text);
-						button.PerformClick();
+						f.BeginInvoke((MethodInvoker)button.PerformClick);
 						return;
 					}
 				}

@@ -83,7 +83,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.Adaptation
 		{
 			Trace.LogEnter("AdaptationManager", "GetDictationsForAdaptation", "{0}, {1}", mode, includeProcessed);
 			Dictionary<DragonProfile, IDictationProperty[]> result = new Dictionary<DragonProfile, IDictationProperty[]>();
-			if (progress != null) { progress.SetProgressLabel(Strings.ADAPTATION_COLLECTING_DICTATIONS); }
 			List<AdaptationDictation> all = ReadDictations(includeProcessed);
 			AdaptationDictation[] matching = all.Where(d => Matches(d.AdaptationMode, mode)).ToArray();
 			if (Profile != null && matching.Length > 0 && (profile == null || profile.Equals(Profile)))
