@@ -29,6 +29,10 @@ namespace SpExec.WebDrive.Client.Controllers
 
         public void AfterReceiveReply(ref Message reply, object correlationState)
         {
+            // Mono's WCF client leaves an ambient transaction on the calling thread when it opens
+            // a channel; the local cache's database connections would enlist in it and lock each
+            // other out. The client uses no ambient transactions, so none is kept.
+            System.Transactions.Transaction.Current = null;
         }
     }
 }
