@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 
 namespace Zentevik.GALNENIA.SpeechExec.Common.Utility
@@ -37,6 +38,47 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Utility
 			string directory = Path.GetDirectoryName(path);
 			string name = Path.GetFileNameWithoutExtension(path);
 			return string.IsNullOrEmpty(directory) ? name : Path.Combine(directory, name);
+		}
+
+		/// <summary>
+		/// The folder of the product information (registration) file, shared by the product's programs:
+		/// the common application data folder plus "Zentevik Speech/SpeechExec/ProductInfo".
+		/// </summary>
+		public static string PRODUCT_INFO_FOLDER = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Zentevik Speech", "SpeechExec", "ProductInfo");
+
+		/// <summary>
+		/// True when the file exists; false for a null or empty path or when the check fails.
+		/// </summary>
+		public static bool CommonFastFileExists(string path)
+		{
+			try
+			{
+				return !string.IsNullOrEmpty(path) && File.Exists(path);
+			}
+			catch (Exception)
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Deletes the file (also a read-only one); false when it could not be deleted.
+		/// </summary>
+		public static bool deleteFileSafe(string path)
+		{
+			try
+			{
+				if (File.Exists(path))
+				{
+					File.SetAttributes(path, FileAttributes.Normal);
+					File.Delete(path);
+				}
+				return true;
+			}
+			catch (Exception)
+			{
+				return false;
+			}
 		}
 	}
 }

@@ -67,5 +67,25 @@ namespace Zentevik.GALNENIA.SpeechExec.Core.Threading
 		{
 			Process.Start(file, args);
 		}
+
+		/// <summary>
+		/// Starts the program in the folder with administrator rights (the "runas" verb) and waits up
+		/// to timeout milliseconds for it to end; its exit code, or -1 when it did not end in time.
+		/// </summary>
+		public virtual int StartElevated(string appName, string appDirectory, string args, int timeout)
+		{
+			ProcessStartInfo startInfo = new ProcessStartInfo(System.IO.Path.Combine(appDirectory, appName), args);
+			startInfo.WorkingDirectory = appDirectory;
+			startInfo.UseShellExecute = true;
+			startInfo.Verb = "runas";
+			using (Process process = Process.Start(startInfo))
+			{
+				if (!process.WaitForExit(timeout))
+				{
+					return -1;
+				}
+				return process.ExitCode;
+			}
+		}
 	}
 }
