@@ -42,5 +42,22 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
 				return key != null ? key.GetValue(valueName) : null;
 			}
 		}
+
+		/// <summary>
+		/// The UI language the user chose (value "UILanguage" under HKEY_LOCAL_MACHINE), e.g. "en"; null when not set.
+		/// </summary>
+		public virtual string UILanguage
+		{
+			get { return GetRegValue(Registry.LocalMachine, "UILanguage") as string; }
+		}
+
+		/// <summary>
+		/// The country of the installation as ISO two-letter code (value "TwoLetterCountryCode" under
+		/// HKEY_LOCAL_MACHINE), e.g. "DE"; null when not set.
+		/// </summary>
+		public virtual string TwoLetterCountryCode
+		{
+			get { return GetRegValue(Registry.LocalMachine, "TwoLetterCountryCode") as string; }
+		}
 	}
 }
