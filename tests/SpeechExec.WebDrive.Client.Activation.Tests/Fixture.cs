@@ -93,8 +93,48 @@ namespace SpeechExec.WebDrive.Client.Activation.Tests
     {
         internal int Deinitialized;
 
+        internal System.Func<string, string, SpExec.WebDrive.Client.WebDriveServer.SubscriptionListContext> Subscriptions = (email, password) => null;
+        internal System.Func<string, object> Service = method => null;
+
         internal FakeAzureController() : base(null, null, 0) { }
 
         public override void DeinitializeSELiveServiceClients() { Deinitialized++; }
+
+        public override SpExec.WebDrive.Client.WebDriveServer.SubscriptionListContext GetAssociatedSubscriptionList(string email, string password, int role)
+        {
+            return Subscriptions(email, password);
+        }
+
+        public override SpExec.WebDrive.Client.WebDriveServer.SELiveService GetSELiveServiceClient(string regionalServiceServerAddress, System.ServiceModel.Description.IEndpointBehavior endpointBehaviour)
+        {
+            return (SpExec.WebDrive.Client.WebDriveServer.SELiveService)new ServiceProxy(Service).GetTransparentProxy();
+        }
+    }
+
+    /// <summary>
+    /// The regional service: each call answers what the test's function gives for the operation
+    /// (an exception is thrown as the call's fault).
+    /// </summary>
+    internal class ServiceProxy : System.Runtime.Remoting.Proxies.RealProxy
+    {
+        private readonly System.Func<string, object> _answer;
+
+        internal ServiceProxy(System.Func<string, object> answer) : base(typeof(SpExec.WebDrive.Client.WebDriveServer.SELiveService))
+        {
+            _answer = answer;
+        }
+
+        public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg)
+        {
+            var call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)msg;
+            try
+            {
+                return new System.Runtime.Remoting.Messaging.ReturnMessage(_answer(call.MethodName), null, 0, call.LogicalCallContext, call);
+            }
+            catch (Exception e)
+            {
+                return new System.Runtime.Remoting.Messaging.ReturnMessage(e, call);
+            }
+        }
     }
 }
