@@ -46,13 +46,13 @@ namespace SpExec.Recorder.UI.Wpf.Converters
             {
                 switch ((RecordMode) value)
                 {
-                    case RecordMode.DRM_Insert:
+                    case RecordMode.Insert:
                         image += "Insert.png";
                         break;
-                    case RecordMode.DRM_Overwrite:
+                    case RecordMode.Overwrite:
                         image += "Overwrite.png";
                         break;
-                    case RecordMode.DRM_Append:
+                    case RecordMode.Append:
                         image += "Append.png";
                         break;
                     default:

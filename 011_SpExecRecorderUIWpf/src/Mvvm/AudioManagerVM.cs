@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Interop;
+using Zentevik.GALNENIA.SpeechExec;
 using Zentevik.GALNENIA.SpeechExec.AudioManager;
 using Zentevik.GALNENIA.SpeechExec.AudioManager.ExtensionMethods;
 using Zentevik.GALNENIA.SpeechExec.Common;
@@ -152,8 +153,6 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm
             _audioManager.DeleteHappenedChanged += AudioManager_DeleteHappenedChanged;
             _audioManager.SpokenInstructionChanged += AudioManager_SpokenInstructionChanged;
             _audioManager.IsDictationOpenedReadOnlyChanged += AudioManager_IsDictationOpenedReadOnlyChanged;
-            // AudioControlDeviceEventOccured and ChannelModeChanged are subscribed here but
-            // Deinitialize does not remove them.
             _audioManager.AudioControlDeviceEventOccured += AudioManager_AudioControlDeviceEventOccured;
             _audioManager.AudioSettingsFeatures.VolumeChanged += AudioSettingsFeatures_VolumeChanged;
             _audioManager.AudioSettingsFeatures.BalanceChanged += AudioSettingsFeatures_BalanceChanged;
@@ -304,6 +303,24 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm
             try
             {
                 _audioManager.IsDictationOpenedReadOnlyChanged -= AudioManager_IsDictationOpenedReadOnlyChanged;
+            }
+            catch
+            {
+                //ignoring error as we are anyway closing the application here.
+            }
+
+            try
+            {
+                _audioManager.AudioControlDeviceEventOccured -= AudioManager_AudioControlDeviceEventOccured;
+            }
+            catch
+            {
+                //ignoring error as we are anyway closing the application here.
+            }
+
+            try
+            {
+                _audioManager.AudioSettingsFeatures.ChannelModeChanged -= AudioSettingsFeatures_ChannelModeChanged;
             }
             catch
             {
@@ -1245,9 +1262,9 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm
                 if (_customTitleBarText != value)
                 {
                     _customTitleBarText = value;
-                    // Custom text only affects the title in the custom style; in any other style
-                    // it is stored and used once the style switches to custom.
-                    if (TitleBarTextStyle == TitleBarTextStyle.Custom)
+                    // Custom text only affects the title in the custom text style; in any other
+                    // style it is stored and used once the style switches to custom text.
+                    if (TitleBarTextStyle == TitleBarTextStyle.CustomText)
                     {
                         UpdateBaseTitle();
                     }

@@ -201,7 +201,7 @@ namespace SpExec.Recorder.UI.Wpf.Windows {
                 // The dictionary is merged before the lookup so that styleKey can be resolved from
                 // it.
                 Resources.MergedDictionaries.Add(dictionary);
-                FrameworkElement recorderControl = FindName("recorderControl") as FrameworkElement;
+                FrameworkElement recorderControl = FindRecorderControl();
                 recorderControl.Style = (Style)Resources[styleKey];
             }
         }

@@ -37,7 +37,7 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm.Layout
 
 		public virtual string GetAdditionalTitleString(TitleBarAdditionalInfoType infoType, int audioPosition, int audioLength)
 		{
-			this.LogEnter("{0}, {1}, {2}, {3}", infoType, audioPosition, audioLength);
+			this.LogEnter("{0}, {1}, {2}", infoType, audioPosition, audioLength);
 
 			switch (infoType)
 			{
