@@ -6,9 +6,6 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinToolTip
 {
-	/// <summary>How tips are drawn (all as plain tips here).</summary>
-	public enum ToolTipDisplayStyle { Default, Standard, BalloonTip, Office2007, WindowsVista, Office2013 }
-
 	/// <summary>The tip of one control.</summary>
 	public class UltraToolTipInfo
 	{

@@ -18,7 +18,7 @@ namespace Infragistics.Win
 	public enum GradientAlignment { Default, Element, Client, Container, Form }
 
 	/// <summary>Border styles of UI elements.</summary>
-	public enum UIElementBorderStyle { Default, None, Dotted, Dashed, Solid, Inset, Raised, InsetSoft, RaisedSoft, Rounded1, Rounded4, TwoColor, WindowsVista }
+	public enum UIElementBorderStyle { Default, None, Dotted, Dashed, Solid, Inset, Raised, InsetSoft, RaisedSoft, Rounded1, Rounded4, TwoColor, WindowsVista, Rounded }
 
 	/// <summary>Text trimming modes.</summary>
 	public enum TextTrimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath, PathEllipsis, EllipsisCharacterWithLineLimit, EllipsisWordWithLineLimit }

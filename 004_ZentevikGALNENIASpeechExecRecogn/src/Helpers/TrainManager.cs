@@ -84,8 +84,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers
                     bool start = false;
                     // Analog and USB sources skip the audio setup check; every other source must
                     // pass it first, and the user may decline.
-                    if (profile.DictationSource == (int) DictationSource.Analog ||
-                        profile.DictationSource == (int) DictationSource.USB)
+                    if (profile.DictationSource == DictationSource.Analog ||
+                        profile.DictationSource == DictationSource.USB)
                     {
                         start = true;
                     }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Zentevik.GALNENIA.SpeechExec.Trace;
 using SpeechExec.Recognition.Settings.UI.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Enums;
 

@@ -10,11 +10,9 @@ using Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers;
-using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Printing;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Recognition.Helpers;
 using SpeechExec.Recognition.Settings.UI.Enums;
-using SpExec.Recorder.Core.Players;
 using SpExec.Recorder.Types.Audio;
 
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Helpers

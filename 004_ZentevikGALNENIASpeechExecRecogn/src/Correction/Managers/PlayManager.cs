@@ -3,14 +3,9 @@ using System;
 using Zentevik.GALNENIA.SpeechExec.AudioManager;
 using Zentevik.GALNENIA.SpeechExec.Common.EventHandling;
 using Zentevik.GALNENIA.SpeechExec.Core;
-using Zentevik.GALNENIA.SpeechExec.ExtKey;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Dragon;
-using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Output;
-using Zentevik.GALNENIA.SpeechExec.Resources;
 using SpExec.Recorder.Types.Audio;
 using System.Collections.Generic;
-using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Common;
-using Zentevik.GALNENIA.SpeechExec.UICommon.Dialogs;
 
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
 {

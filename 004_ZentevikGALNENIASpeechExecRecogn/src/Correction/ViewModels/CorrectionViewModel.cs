@@ -17,11 +17,9 @@ using FormFinishReason = Zentevik.GALNENIA.SpeechExec.Recognition.UI.Enums.FormF
 using SpeechExec.Recognition.Settings.UI.Enums;
 using SpeechExec.Recognition.Settings.UI.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers;
-using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Common;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers;
-using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.VendorSpecific;
 
 using Zentevik.GALNENIA.SpeechExec.Common.EventHandling;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;

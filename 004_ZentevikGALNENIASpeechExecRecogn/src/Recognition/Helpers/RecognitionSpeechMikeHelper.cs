@@ -6,7 +6,6 @@ using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar;
 using SpeechExec.Recognition.Settings.UI.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel;
-using Zentevik.GALNENIA.SpeechExec.SpeechMagicCommon;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Enums;
 using System.Diagnostics;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings.DSUserData;
@@ -84,12 +83,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Recognition.Helpers
                 foreach (HotkeyItem hotkeyItem in userHotkeys)
                 {
                     if ((hotkeyItem != null) && (hotkeyItem.IsSpeechMikeItem) && (hotkeyItem.HotkeyTab.HasFlag(Enums.HotkeyTab.Recognizer)) &&
-                        (hotkeyItem.SpeechMikeCode != 0))
+                        (hotkeyItem.SpeechMikeCode != 0) && hotkeyItem.DeviceButtonCode.ToDragonCommandBindingKeys().HasValue)
                     {
                         // Each button may be bound by only one hotkey, because Dictionary.Add
                         // throws ArgumentException on a duplicate key. Items with SpeechMikeCode 0
                         // or without the Recognizer tab are left out.
-                        _smFunctionHotkeys.Add(hotkeyItem.DeviceButtonCode.ToDragonCommandBindingKeys(), hotkeyItem);
+                        _smFunctionHotkeys.Add(hotkeyItem.DeviceButtonCode.ToDragonCommandBindingKeys().Value, hotkeyItem);
                     }
                 }
             }

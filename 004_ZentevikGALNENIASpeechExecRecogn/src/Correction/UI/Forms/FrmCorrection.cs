@@ -4,14 +4,12 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-using Zentevik.GALNENIA.SpeechExec.Common.Dragon;
 using Zentevik.GALNENIA.SpeechExec.Common.EventHandling;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Dragon;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums;
-using Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Settings;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels;
@@ -19,12 +17,10 @@ using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Resources;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Styling;
-using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Utilities;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 
 using SpeechExec.Core.UI.Help;
-using SpeechExec.Core.UI.Resources;
 using SpeechExec.Core.UI.WinForms.Forms;
 using SpeechExec.Core.UI.WinForms.Styling;
 

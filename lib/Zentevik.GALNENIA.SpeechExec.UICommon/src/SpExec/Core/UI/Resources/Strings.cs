@@ -37,5 +37,20 @@ namespace SpExec.Core.UI.Resources
 		{
 			get { return ResourceManager.GetString("ERROR_GENERIC_TITLE", Culture); }
 		}
+		/// <summary>
+		/// Looks up a localized string similar to Windows is shutting down. Do you want to close the correction and lose the changes that were not saved?.
+		/// </summary>
+		public static string MESSAGE_CONFIRM_SYSTEM_SHUTDOWN
+		{
+			get { return ResourceManager.GetString("MESSAGE_CONFIRM_SYSTEM_SHUTDOWN", Culture); }
+		}
+
+		/// <summary>
+		/// Looks up a localized string similar to System shutdown.
+		/// </summary>
+		public static string MESSAGE_TITLE_CONFIRM_SYSTEM_SHUTDOWN
+		{
+			get { return ResourceManager.GetString("MESSAGE_TITLE_CONFIRM_SYSTEM_SHUTDOWN", Culture); }
+		}
 	}
 }

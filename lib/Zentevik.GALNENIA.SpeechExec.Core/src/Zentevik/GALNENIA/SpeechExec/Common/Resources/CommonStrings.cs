@@ -55,6 +55,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Resources
 		}
 
 		/// <summary>
+		/// Looks up a localized string similar to Close.
+		/// </summary>
+		public static string CLOSE
+		{
+			get { return ResourceManager.GetString("CLOSE", Culture); }
+		}
+
+		/// <summary>
 		/// Looks up a localized string similar to Warning.
 		/// </summary>
 		public static string WARNING

@@ -62,6 +62,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Utility
 		}
 
 		/// <summary>
+		/// The folder of the program's files for the current UI language: the language subfolder
+		/// (e.g. "en") of the program folder when it exists, else the program folder.
+		/// </summary>
+		public static string getSpeechExecAppDirectoryForActualLanguage()
+		{
+			string appDirectory = AppDomain.CurrentDomain.BaseDirectory;
+			string languageDirectory = Path.Combine(appDirectory, System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName);
+			return Directory.Exists(languageDirectory) ? languageDirectory : appDirectory;
+		}
+
+		/// <summary>
 		/// Deletes the file (also a read-only one); false when it could not be deleted.
 		/// </summary>
 		public static bool deleteFileSafe(string path)

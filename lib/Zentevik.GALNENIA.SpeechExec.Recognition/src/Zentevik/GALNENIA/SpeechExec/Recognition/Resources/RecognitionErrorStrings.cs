@@ -6,7 +6,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Resources
 	/// <summary>
 	/// Error texts of the recognition layer, looked up in RecognitionErrorStrings.resx.
 	/// </summary>
-	internal class RecognitionErrorStrings
+	public class RecognitionErrorStrings
 	{
 		private static ResourceManager resourceMan;
 
@@ -60,6 +60,45 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Resources
 		internal static string OFFLINE_RECOGNITION_QUEUE_DRAGON_IN_USE
 		{
 			get { return ResourceManager.GetString("OFFLINE_RECOGNITION_QUEUE_DRAGON_IN_USE", Culture); }
+		}
+		/// <summary>
+		/// Looks up a localized string similar to General training.
+		/// </summary>
+		public static string DRAGON_DIALOG_GENERAL_TRAINING
+		{
+			get { return ResourceManager.GetString("DRAGON_DIALOG_GENERAL_TRAINING", Culture); }
+		}
+
+		/// <summary>
+		/// Looks up a localized string similar to The general training of the recognition engine is in progress..
+		/// </summary>
+		public static string DRAGON_GENERAL_TRAINING_IN_PROGRESS
+		{
+			get { return ResourceManager.GetString("DRAGON_GENERAL_TRAINING_IN_PROGRESS", Culture); }
+		}
+
+		/// <summary>
+		/// Looks up a localized string similar to Audio setup.
+		/// </summary>
+		public static string DRAGON_DIALOG_AUDIO_SETUP
+		{
+			get { return ResourceManager.GetString("DRAGON_DIALOG_AUDIO_SETUP", Culture); }
+		}
+
+		/// <summary>
+		/// Looks up a localized string similar to The audio setup of the recognition engine is in progress..
+		/// </summary>
+		public static string DRAGON_AUDIO_SETUP_IN_PROGRESS
+		{
+			get { return ResourceManager.GetString("DRAGON_AUDIO_SETUP_IN_PROGRESS", Culture); }
+		}
+
+		/// <summary>
+		/// Looks up a localized string similar to The audio setup of the user profile has not been done..
+		/// </summary>
+		public static string DRAGON_USER_IS_NOT_CALIBRATED
+		{
+			get { return ResourceManager.GetString("DRAGON_USER_IS_NOT_CALIBRATED", Culture); }
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using SpeechExec.Core.UI.WinForms.Forms;
 using SpeechExec.Core.UI.WinForms.Styling;
 
 namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
@@ -9,7 +10,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 	/// Base of the product's WinForms dialogs: the common background, and the size the user last
 	/// gave a form of the same name, restored when the form first paints.
 	/// </summary>
-	public class FrmBase : Form
+	public class FrmBase : FrmCoreBase
 	{
 		private static readonly Dictionary<string, Size> m_savedSizes = new Dictionary<string, Size>();
 		private bool m_bRestoreSizeInFirstPaint = true;
