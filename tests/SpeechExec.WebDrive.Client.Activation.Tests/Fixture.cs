@@ -1,13 +1,10 @@
 using System;
-using System.Linq;
 using SpExec.Common.Environment;
 using SpExec.WebDrive.Client.Activation.ClientSettings;
 using SpExec.WebDrive.Client.Controllers;
 using SpExec.WebDrive.Client.WebDriveServer;
-using Zentevik.GALNENIA.SpeechExec.Common.Enums;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.Core.Threading;
-using SpExec.WebDrive.LocalCache;
 
 namespace SpeechExec.WebDrive.Client.Activation.Tests
 {
@@ -49,12 +46,6 @@ namespace SpeechExec.WebDrive.Client.Activation.Tests
             ApplicationInfo.I.Level = level;
             ApplicationInfo.I.Role = role;
             ApplicationInfo.I.IsStandard = isStandard;
-        }
-
-        /// <summary>Local cache paths of an author product.</summary>
-        internal static void RegisterPathProvider()
-        {
-            ObjectFactory.RegisterInstance(new LocalCacheFolderPathProvider(WorklistAppType.Author, true));
         }
     }
 

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using SpExec.Common.Environment;
 using SpExec.WebDrive.Client.Activation.ClientSettings;
+using SpExec.WebDrive.LocalCache;
+using Zentevik.GALNENIA.SpeechExec.Common.Enums;
+using Zentevik.GALNENIA.SpeechExec.Core;
 using Xunit;
 
 namespace SpeechExec.WebDrive.Client.Activation.Tests
@@ -72,7 +75,8 @@ namespace SpeechExec.WebDrive.Client.Activation.Tests
         [Fact]
         public void FolderLookUpsAndVisibility()
         {
-            Fixture.RegisterPathProvider();
+            var paths = new LocalCacheFolderPathProvider(WorklistAppType.Author, true);
+            ObjectFactory.RegisterInstance(paths);
             var ds = Fixture.Settings();
             ds.LIVEFOLDERS.AddOrUpdateWebDriveFolder(7, Fixture.Folder(Fixture.Shared, WebDriveFolderTypes.Archive, false, "Ann", (int)WebDriveFolderTypes.Finished));
             _controller.LoadSettings(ds);
@@ -88,6 +92,7 @@ namespace SpeechExec.WebDrive.Client.Activation.Tests
             Assert.False(_controller.GetSELiveFolderVisibility(WebDriveFolderTypes.Archive));
             Assert.Single(_events);
             Assert.Throws<IndexOutOfRangeException>(() => _controller.GetSELiveFolderVisibility(WebDriveFolderTypes.Suspended));
+            ObjectFactory.UnregisterInstance(paths);
         }
     }
 }

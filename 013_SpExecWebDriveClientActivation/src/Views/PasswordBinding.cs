@@ -9,10 +9,13 @@ namespace SpExec.WebDrive.Client.Activation.Views
     /// </summary>
     public static class PasswordBinding
     {
+        // A default no bound value equals, so the first bound value (also null or "") attaches the box.
+        private static readonly string Unset = new string('\0', 1);
+
         /// <summary>The bound password.</summary>
         public static readonly DependencyProperty PasswordProperty = DependencyProperty.RegisterAttached(
             "Password", typeof(string), typeof(PasswordBinding),
-            new FrameworkPropertyMetadata(string.Empty, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnPasswordChanged));
+            new FrameworkPropertyMetadata(Unset, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnPasswordChanged));
 
         /// <summary>Gets the bound password.</summary>
         public static string GetPassword(DependencyObject box) { return (string)box.GetValue(PasswordProperty); }
@@ -28,9 +31,10 @@ namespace SpExec.WebDrive.Client.Activation.Views
                 return;
             }
             box.PasswordChanged -= OnBoxPasswordChanged;
-            if (box.Password != (string)e.NewValue)
+            string password = (string)e.NewValue ?? string.Empty;
+            if (box.Password != password)
             {
-                box.Password = (string)e.NewValue ?? string.Empty;
+                box.Password = password;
             }
             box.PasswordChanged += OnBoxPasswordChanged;
         }
