@@ -109,14 +109,14 @@ namespace SpExec.WebDrive.Client.Activation.Configuration.ViewModels {
             IEnumerable<IFolderVM> folderList = null;
             
             if (IsTranscribe) {
-                // Body folders are excluded here because they go into the pending folder drop down
+                // Pending folders are excluded here because they go into the pending folder drop down
                 // instead. A folder therefore appears in only one of the two lists.
                 IEnumerable<IFolderVM> pendingFoldersOwned = _Model.LIVEFOLDERS.Where(folder => folder.FolderTypeForCurrentUser != (int)WebDriveFolderTypes.Pending && folder.IsValidFolderTypeForProduct()).Select(folder => FolderVM.CreateFromLIVEFOLDERSRow(folder));
 
                 // The "pending folder used for transcribe" proxy only has to show in the UI; it must NOT be saved into the SEAccountLiveFolder table.
                 folderList = pendingFoldersOwned.Union(new TranscribePendingFolderProxyVM[] { _TranscribePendingFolderProxy }).Cast<IFolderVM>().OrderBy(folder => folder.FolderTypeName).ThenBy(folder => folder.FriendlyName);
 
-                // Only Body folders the current user does not own can be chosen as the pending
+                // Only Pending folders the current user does not own can be chosen as the pending
                 // folder.
                 foreach(FolderVM folder in _Model.LIVEFOLDERS.Where(folder => folder.IsOwnedByCurrentUser == false && folder.FolderTypeForCurrentUser == (int)WebDriveFolderTypes.Pending).OrderBy(folder => folder.GetFriendlyName()).Select(folder => FolderVM.CreateFromLIVEFOLDERSRow(folder))) {
                     PendingFolderVMList.Add(folder);
