@@ -13,5 +13,9 @@ namespace SpExec.Common.Environment
 		Enterprise,
 		Premium,
 		RemoteAuthor,
+		/// <summary>The standard workstation editions (dictation and transcription).</summary>
+		Workstation,
+		/// <summary>The professional editions (dictation and transcription).</summary>
+		Professional,
 	}
 }

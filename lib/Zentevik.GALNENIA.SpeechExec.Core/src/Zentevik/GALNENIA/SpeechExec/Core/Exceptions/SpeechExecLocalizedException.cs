@@ -9,6 +9,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Core.Exceptions
 	public class SpeechExecLocalizedException : SpeechExecBaseException
 	{
 		/// <summary>
+		/// Creates the exception with one message for the log and the user.
+		/// </summary>
+		public SpeechExecLocalizedException(string message)
+			: this(message, message)
+		{
+		}
+
+		/// <summary>
 		/// Creates the exception with a log message and a message for the user.
 		/// </summary>
 		public SpeechExecLocalizedException(string message, string localizedMessage)
