@@ -50,6 +50,8 @@ namespace SpExec.WebDrive.Client.Tests
 
         protected ClientTestBase()
         {
+            // Mono's WCF client leaves an ambient transaction on the thread that opened a channel.
+            System.Transactions.Transaction.Current = null;
             Root = Path.Combine(Path.GetTempPath(), "wdc-tests-" + Guid.NewGuid().ToString("N"));
             State = SELiveServer.Program.CreateDemoState("http://127.0.0.1:" + BrokerPort + "/regional");
             Blobs = new BlobStore(SELiveServer.Program.DefaultAccount, SELiveServer.Program.DefaultKey, SELiveServer.Program.DefaultBlobEndpoint);
@@ -83,7 +85,7 @@ namespace SpExec.WebDrive.Client.Tests
             var repository = ObjectFactory.GetInstance<ILocalCacheRepository>();
             ObjectFactory.UnregisterInstance(typeof(ILocalCacheRepository));
             ((IDisposable)repository).Dispose();
-            foreach (Type type in new[] { typeof(LocalCacheFolderPathProvider), typeof(ConnectionManager), typeof(SELiveService), typeof(ISELiveBroker), typeof(AzureController) })
+            foreach (Type type in new[] { typeof(LocalCacheFolderPathProvider), typeof(ConnectionManager), typeof(SELiveService), typeof(ISELiveBroker), typeof(AzureController), typeof(MainController), typeof(Helpers.LocalCacheHelper), typeof(WebDriveUtility) })
             {
                 ObjectFactory.UnregisterInstance(type);
             }
@@ -99,11 +101,18 @@ namespace SpExec.WebDrive.Client.Tests
         }
 
         /// <summary>Writes a dictation and copies it into the drive.</summary>
-        protected string UploadNewDictation(string name, int audioLength = 1000)
+        protected string UploadNewDictation(string name, int audioLength = 1000, string state = "Dictated")
         {
-            string audio = WriteDictation(name, audioLength);
+            string audio = WriteDictation(name, audioLength, state);
             Assert.True(new CopyDictationVM(View).DoCopy(audio, false), View.Errors);
             return audio;
+        }
+
+        /// <summary>What the host's upload queue worker does for a queued dictation.</summary>
+        protected void PushQueued(string audio)
+        {
+            Guid dictationId = State.Files.Single(f => f.Name == Path.GetFileName(audio) + ".xml").DictationId;
+            Assert.True(new Helpers.SynchronizationHelper().SynchronizeDictationFromUploadQueue(dictationId, View), View.Errors);
         }
 
         protected string[] ServerFileNames()
