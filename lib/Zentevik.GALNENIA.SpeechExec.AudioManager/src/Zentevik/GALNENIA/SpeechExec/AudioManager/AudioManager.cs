@@ -10,7 +10,7 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
 	/// plays play lists and winds, and reports state, position and level. Events are raised on the
 	/// thread that opened the audio when it has a synchronization context (the UI thread).
 	/// </summary>
-	public class AudioManager
+	public partial class AudioManager
 	{
 		private readonly SmXAudio _smAudio;
 		private SynchronizationContext _context;
@@ -141,6 +141,8 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
 		{
 			Trace.LogEnter("AudioManager", "Stop");
 			_smAudio.Stop();
+			// The recorder's playing, winding and recording stop too (AudioManager.Recorder.cs).
+			StopRecorder();
 		}
 
 		private void SmAudio_StateChanged(SmXAudioState smState)

@@ -18,7 +18,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems
 		SRCorrectionDialog, SRLaunchAddToVocabDlg, SRLaunchSpellDlg, SROpenVocEditor, SRSelectTrainWord, SROpenRecorderOptionsDlg,
 		SRFindText, SRReplaceText, SRFontSize, SRPrint, SRPrintHelpMultipleTopics, SRRtfCopy, SRRtfPaste, SRRtfPrint,
 		SRRtfPrintPreview, SRRtfUndo, SRSelectLeftPane, SRSelectRightPane, SRShowActiveCategory, SRShowIcons,
-		SRShowRecorderRule, SRSnapToGrid, SROpenLink, SRBuildingPreview
+		SRShowRecorderRule, SRSnapToGrid, SROpenLink, SRBuildingPreview,
+		enuHFIDRecorderStart = 200, enuHFIDToggleRecord, enuHFIDRecorderStop, enuHFIDRecordNext,
+		enuHFIDRecordKeep, enuHFIDRecordRedo, enuHFIDRecordDelete, enuHFIDPrepareStop,
+		enuHFIDTogglePrepareStop, enuHFIDToggleEditorMode, enuHFIDToggleContinueMode, enuHFIDModeInsertFromCursor,
+		enuHFIDModeInsertModeByCueing, enuHFIDPlaybackPause, enuHFIDPlaybackCueToStart, enuHFIDCueToEnd,
+		enuHFIDPlaybackCueToCursor, enuHFIDPlaybackCueToLastMarkReturnPoint, enuHFIDPlaybackPreviousSentence, enuHFIDPlaybackNextSentence,
+		enuHFIDCuePrevPageOrPara, enuHFIDCueNextPageOrPara, enuHFIDSaveRecord, enuHFIDCreateBookmark,
+		enuHFIDOpenRecord, enuHFIDCloseRecord, enuHFIDToggleRepairMode, enuHFIDOpenTextFileToRecord,
+		enuHFIDOpenRemoteRecord, enuHFIDMarkRecord, enuHFIDCallPrioritization
 	}
 
 	/// <summary>
@@ -116,5 +124,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems
 		public int SpeechMikeCode { get; set; }
 		/// <summary>The device event of the button.</summary>
 		public enAudioControlDeviceEvent DeviceButtonCode { get; set; }
+		/// <summary>The key combination as the menus show it, e.g. "Ctrl+F9".</summary>
+		public string ShortcutString { get; set; }
 	}
 }
