@@ -733,6 +733,8 @@ namespace Infragistics.Win.UltraWinToolbars
 		private readonly List<UltraToolbarsDockArea> m_dockAreas = new List<UltraToolbarsDockArea>();
 		private readonly List<Control> m_drawn = new List<Control>();
 		private Control m_container;
+		private Control m_hookedTarget;
+		private int m_renderedWidth;
 		private int m_updating;
 		private bool m_dirty;
 
@@ -857,6 +859,19 @@ namespace Infragistics.Win.UltraWinToolbars
 				return;
 			}
 			m_dirty = false;
+			if (m_hookedTarget != target)
+			{
+				// Rows are wrapped to the width, so a new width lays the toolbars out again.
+				m_hookedTarget = target;
+				target.SizeChanged += delegate
+				{
+					if (target.ClientSize.Width != m_renderedWidth)
+					{
+						Invalidate();
+					}
+				};
+			}
+			m_renderedWidth = target.ClientSize.Width;
 			target.SuspendLayout();
 			foreach (Control drawn in m_drawn)
 			{
@@ -873,8 +888,10 @@ namespace Infragistics.Win.UltraWinToolbars
 				Panel rowPanel = new Panel { Location = new Point(0, top), Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right };
 				int left = 0;
 				int height = 0;
+				int available = Math.Max(target.ClientSize.Width, 200);
 				foreach (UltraToolbar toolbar in row.OrderBy(t => t.DockedColumn))
 				{
+					Size preferred;
 					bool large = toolbar.Settings.UseLargeImages == DefaultableBoolean.True;
 					ToolStrip strip = toolbar.IsMainMenuBar ? new MenuStrip() : new ToolStrip();
 					strip.Name = toolbar.Key;
@@ -883,12 +900,23 @@ namespace Infragistics.Win.UltraWinToolbars
 					strip.AutoSize = true;
 					strip.CanOverflow = false;
 					FillItems(strip.Items, toolbar.Tools, false, large);
+					preferred = strip.GetPreferredSize(Size.Empty);
+					if (left > 0 && left + preferred.Width > available)
+					{
+						// The row is full: the toolbar goes on a new row below.
+						rowPanel.Size = new Size(available, height);
+						target.Controls.Add(rowPanel);
+						m_drawn.Add(rowPanel);
+						top += height;
+						rowPanel = new Panel { Location = new Point(0, top), Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right };
+						left = 0;
+						height = 0;
+					}
 					strip.Location = new Point(left, 0);
 					rowPanel.Controls.Add(strip);
-					Size size = strip.GetPreferredSize(Size.Empty);
-					strip.Size = size;
-					left += size.Width;
-					height = Math.Max(height, size.Height);
+					strip.Size = preferred;
+					left += preferred.Width;
+					height = Math.Max(height, preferred.Height);
 				}
 				rowPanel.Size = new Size(Math.Max(left, target.ClientSize.Width), height);
 				target.Controls.Add(rowPanel);

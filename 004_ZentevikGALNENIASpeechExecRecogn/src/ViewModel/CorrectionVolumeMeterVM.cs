@@ -127,6 +127,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel
                 // RecognitionState.Paused gives "AUDIO_STATE_PAUSED", so renaming an enum member
                 // also requires renaming its resource keys.
                 string stateText = ToolbarStrings.ResourceManager.GetString("AUDIO_STATE_" + recognitionState.ToString().ToUpper());
+                if (stateText == null)
+                {
+                    return string.Empty;
+                }
                 // Labels longer than 20 characters are replaced by the SHORT_ resource for the
                 // same state so the meter label stays short; the short text is not length-checked
                 // again.

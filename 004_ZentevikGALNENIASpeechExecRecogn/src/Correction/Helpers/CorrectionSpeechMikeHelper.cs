@@ -165,10 +165,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Helpers
             switch (_deviceEventTimerEvent)
             {
                 case enAudioControlDeviceEvent.RewindTrigger:
-                    PlayManager.I.NextAction = AudioState.Rewind;
+                    PlayManager.I.NextAction = AudioState.Rewinding;
                     break;
                 case enAudioControlDeviceEvent.FastforwardTrigger:
-                    PlayManager.I.NextAction = AudioState.FastForward;
+                    PlayManager.I.NextAction = AudioState.FastForwarding;
                     break;
             }
 
@@ -254,11 +254,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Helpers
             {
                 case enAudioControlDeviceEvent.PlayTriggerPlayBtn:
                 case enAudioControlDeviceEvent.PlayTriggerDock:
-                    PlayManager.I.NextAction = AudioState.Play;
+                    PlayManager.I.NextAction = AudioState.Playing;
                     break;
                 case enAudioControlDeviceEvent.PlayHoldStopPlayBtn:
                 case enAudioControlDeviceEvent.PlayHoldStopDock:
-                    PlayManager.I.NextAction = AudioState.Stop;
+                    PlayManager.I.NextAction = AudioState.Paused;
                     break;
                 case enAudioControlDeviceEvent.RecordTriggerRecBtn:
                     if (!_correctionVM.IsReadOnly)
@@ -267,12 +267,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Helpers
                 case enAudioControlDeviceEvent.RewindTrigger:
                     // Press sequence: resume play, arm the hold timer, then step back once. If the
                     // button is still held when the timer fires, NextAction becomes Rewind.
-                    PlayManager.I.NextAction = AudioState.Play;
+                    PlayManager.I.NextAction = AudioState.Playing;
                     this.StartDeviceEventTimer(ControlDeviceEvent);
                     _correctionVM.ExecutePlayerFunctionality(RecorderToolbarItems.RewindOne);
                     break;
                 case enAudioControlDeviceEvent.FastforwardTrigger:
-                    PlayManager.I.NextAction = AudioState.Play;
+                    PlayManager.I.NextAction = AudioState.Playing;
                     this.StartDeviceEventTimer(ControlDeviceEvent);
                     _correctionVM.ExecutePlayerFunctionality(RecorderToolbarItems.ForwardOne);
                     break;
@@ -280,26 +280,26 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Helpers
                     // Release only returns to Play if rewinding or playing, and not when the other
                     // wind direction has already been requested, so releasing one button does not
                     // cancel the other's wind.
-                    if (PlayManager.I.AudioState != AudioState.Rewind && PlayManager.I.AudioState != AudioState.Play)
+                    if (PlayManager.I.AudioState != AudioState.Rewinding && PlayManager.I.AudioState != AudioState.Playing)
                         break;
-                    if (PlayManager.I.NextAction == AudioState.FastForward)
+                    if (PlayManager.I.NextAction == AudioState.FastForwarding)
                         break;
-                    PlayManager.I.NextAction = AudioState.Play;
+                    PlayManager.I.NextAction = AudioState.Playing;
                     break;
                 case enAudioControlDeviceEvent.FastforwardHoldStop:
-                    if (PlayManager.I.AudioState != AudioState.FastForward && PlayManager.I.AudioState != AudioState.Play)
+                    if (PlayManager.I.AudioState != AudioState.FastForwarding && PlayManager.I.AudioState != AudioState.Playing)
                         break;
-                    if (PlayManager.I.NextAction == AudioState.Rewind)
+                    if (PlayManager.I.NextAction == AudioState.Rewinding)
                         break;
-                    PlayManager.I.NextAction = AudioState.Play;
+                    PlayManager.I.NextAction = AudioState.Playing;
                     break;
                 case enAudioControlDeviceEvent.StopTriggerDock:
                     // The dock stop button acts as a toggle: stop when anything is active, play
                     // when already stopped.
-                    if (PlayManager.I.AudioState != AudioState.Stop)
-                        PlayManager.I.NextAction = AudioState.Stop;
+                    if (PlayManager.I.AudioState != AudioState.Paused)
+                        PlayManager.I.NextAction = AudioState.Paused;
                     else
-                        PlayManager.I.NextAction = AudioState.Play;
+                        PlayManager.I.NextAction = AudioState.Playing;
                     break;
                 case enAudioControlDeviceEvent.SelectSelectedInsert:
                 case enAudioControlDeviceEvent.InsertSelectedTrigger:

@@ -142,6 +142,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
         private bool _firstAutoSave = true;  // flag to apply autosave after editing started
         private int _autoSaveTime = 60; // in seconds
         private bool _isAutoSaveEnabled = true;
+        private bool _autoSaveTimerInitialized;
         public bool IsAutoSaveEnabled
         {
             get { return _isAutoSaveEnabled; }
@@ -158,6 +159,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
             Trace.LogEnter("CorrectionViewModel", "InitializeAutoSaveTimer", "{0}, {1}", autoSaveIntervalAfterOpen, autoSavePeriod);
 
             _autoSaveTime = autoSavePeriod;
+            _autoSaveTimerInitialized = true;
             // Seconds to milliseconds, so 30 becomes 30000.
             _timerAutoSave.Interval = autoSaveIntervalAfterOpen * 1000; // convert to millius
             _timerAutoSave_Start();
@@ -266,19 +268,19 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
             string text;
             switch (state)
             {
-                case AudioState.Stop:
+                case AudioState.Paused:
                     text = OurResources.ToolbarStrings.AUDIO_STATE_STOP;
                     break;
 
-                case AudioState.Playback:
+                case AudioState.Playing:
                     text = OurResources.ToolbarStrings.AUDIO_STATE_PLAYBACK;
                     break;
 
-                case AudioState.FastForward:
+                case AudioState.FastForwarding:
                     text = OurResources.ToolbarStrings.AUDIO_STATE_FASTFORWARD;
                     break;
 
-                case AudioState.FastRewind:
+                case AudioState.Rewinding:
                     text = OurResources.ToolbarStrings.AUDIO_STATE_FASTREWIND;
                     break;
 
@@ -401,21 +403,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
         {
             Trace.LogEnter("CorrectionViewModel", "PreparePlay");
 
-            PlayManager.I.NextAction = AudioState.Playback;
+            PlayManager.I.NextAction = AudioState.Playing;
         }
 
         public void PrepareFastForward()
         {
             Trace.LogEnter("CorrectionViewModel", "PrepareFastForward");
 
-            PlayManager.I.NextAction = AudioState.FastForward;
+            PlayManager.I.NextAction = AudioState.FastForwarding;
         }
 
         public void PrepareFastRewind()
         {
             Trace.LogEnter("CorrectionViewModel", "PrepareFastRewind");
 
-            PlayManager.I.NextAction = AudioState.FastRewind;
+            PlayManager.I.NextAction = AudioState.Rewinding;
         }
 
         #endregion
@@ -485,36 +487,36 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
             {
                 UncheckAllAudioStateButton();
 
-                // While stopped, a pending NextAction wins. For example, Stop with NextAction =
-                // Playback checks Playback and treats playback as started. Stop with no NextAction
+                // While paused, a pending NextAction wins. For example, Paused with NextAction =
+                // Playing checks Playback and treats playback as started. Paused with no NextAction
                 // ends playback. In any other state the actual state is used.
-                AudioState stateNew = PlayManager.I.AudioState == AudioState.Stop ? (PlayManager.I.NextAction == null ? PlayManager.I.AudioState : (AudioState)PlayManager.I.NextAction) : PlayManager.I.AudioState;
+                AudioState stateNew = PlayManager.I.AudioState == AudioState.Paused ? (PlayManager.I.NextAction == null ? PlayManager.I.AudioState : (AudioState)PlayManager.I.NextAction) : PlayManager.I.AudioState;
 
                 switch (stateNew)
                 {
 
-                    case AudioState.Stop:
+                    case AudioState.Paused:
                         PlaybackFinished();
                         break;
 
-                    case AudioState.Playback:
+                    case AudioState.Playing:
                         _correctionControl.SetChecked(RecorderToolbarItems.Playback, true);
                         PlaybackStarted(true);
                         break;
 
-                    case AudioState.FastForward:
+                    case AudioState.FastForwarding:
                         _correctionControl.SetChecked(RecorderToolbarItems.FastForward, true);
                         PlaybackStarted(false);
                         break;
 
-                    case AudioState.FastRewind:
+                    case AudioState.Rewinding:
                         _correctionControl.SetChecked(RecorderToolbarItems.FastRewind, true);
                         PlaybackStarted(false);
                         break;
                 }
 
                 // The status text, volume meter and toolbar use the actual state, not the derived
-                // one. During a pending start they can therefore still show Stop while Playback is
+                // one. During a pending start they can therefore still show Paused while Playback is
                 // checked.
                 AudioState stateCurrent = PlayManager.I.AudioState;
 
@@ -613,9 +615,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
                 {
                     _correctionControl.IsRTFReadOnly = value;
                 }
-                // Autosave runs only while the text is editable. Making the text read-only also
-                // stops autosave, and clearing the flag re-enables the timer.
-                _timerAutoSave.Enabled = !value;
+                // Autosave runs only while the text is editable, autosave is enabled and its timer
+                // was set up by InitializeAutoSaveTimer. Making the text read-only stops autosave.
+                _timerAutoSave.Enabled = !value && IsAutoSaveEnabled && _autoSaveTimerInitialized;
             }
         }
 
@@ -754,7 +756,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
                 case RecorderToolbarItems.Playback:   // playback
                     // The transport buttons toggle. Clicking the button of the state that is
                     // already active stops the audio instead.
-                    if (PlayManager.I.AudioState != AudioState.Playback)
+                    if (PlayManager.I.AudioState != AudioState.Playing)
                     {
                         PreparePlay();
                     }
@@ -765,7 +767,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
                     break;
 
                 case RecorderToolbarItems.FastForward: // fast forward
-                    if (PlayManager.I.AudioState != AudioState.FastForward)
+                    if (PlayManager.I.AudioState != AudioState.FastForwarding)
                     {
                         PrepareFastForward();
                     }
@@ -776,7 +778,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
                     break;
 
                 case RecorderToolbarItems.FastRewind: // fast rewind
-                    if (PlayManager.I.AudioState != AudioState.FastRewind)
+                    if (PlayManager.I.AudioState != AudioState.Rewinding)
                     {
                         PrepareFastRewind();
                     }

@@ -55,6 +55,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
         private bool _isReadOnly;
         private bool _isRTFReadOnly;
         private bool _loading;
+        private bool _updatingToolbar;
         private int _speed;
         private int _pitch;
 
@@ -77,6 +78,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                 HideSelection = false,
                 AcceptsTab = true,
                 DetectUrls = false,
+                BackColor = Color.White,
                 Name = "_rtb"
             };
             _toolbar = new CorrectionToolbar { Dock = DockStyle.Top, Name = "_toolbar" };
@@ -774,6 +776,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
         private void Toolbar_FontChanged(RTFToolbarItems item, string value)
         {
             Trace.LogEnter("CorrectionControl", "Toolbar_FontChanged", "{0}, {1}", item, value);
+            if (_updatingToolbar)
+            {
+                return;
+            }
             Font current = _rtb.SelectionFont ?? _rtb.Font;
             try
             {
@@ -808,6 +814,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             if (font == null)
             {
                 return;
+            }
+            _updatingToolbar = true;
+            try
+            {
+                _toolbar.SetFont(RTFToolbarItems.FontName, font.Name);
+                _toolbar.SetFont(RTFToolbarItems.FontSize, font.SizeInPoints.ToString(CultureInfo.CurrentCulture));
+            }
+            finally
+            {
+                _updatingToolbar = false;
             }
             _toolbar.SetChecked(RTFToolbarItems.Bold, font.Bold);
             _toolbar.SetChecked(RTFToolbarItems.Italic, font.Italic);

@@ -258,18 +258,18 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms
                         System.Windows.Forms.Application.DoEvents();
                         switch (state)
                         {
-                            case AudioState.Play:
+                            case AudioState.Playing:
                                 _correctionViewModel.Play();
                                 break;
-                            case AudioState.FastRewind:
+                            case AudioState.Rewinding:
                                 _correctionViewModel.FastRewind();
                                 break;
-                            case AudioState.FastForward:
+                            case AudioState.FastForwarding:
                                 _correctionViewModel.FastForward();
                                 break;
-                            // Stop still shows and closes the progress window without starting
+                            // Paused still shows and closes the progress window without starting
                             // anything.
-                            case AudioState.Stop:
+                            case AudioState.Paused:
                         // Do nothing
                                 break;
                         }

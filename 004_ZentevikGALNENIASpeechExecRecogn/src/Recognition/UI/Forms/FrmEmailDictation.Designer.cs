@@ -47,7 +47,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Recognition.UI.Forms
             }
             set
             {
-                cmbEmailSendOption.SelectedIndex = (int)value;
+                // The list leaves out NotSet (0), so each option sits one place before its number.
+                cmbEmailSendOption.SelectedIndex = (int)value - 1;
             }
         }
 

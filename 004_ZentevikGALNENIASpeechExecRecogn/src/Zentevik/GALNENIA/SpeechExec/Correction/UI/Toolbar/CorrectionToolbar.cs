@@ -736,7 +736,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Correction.UI.Toolbar
                 sizeItems.ValueListItems.Add(item);
             }
             _cbFontSize.ValueList = sizeItems;
-            _cbFontSize.InstanceProps.ButtonGroup = "font";
+            _cbFontSize.InstanceProps.ButtonGroup = ButtonGroup_Font;
             _cbFontSize.InstanceProps.Width = 45;
             _dictToolbarItems.Add(_cbFontSize.Key, _cbFontSize);
 
