@@ -121,7 +121,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.Tests
 		[InlineData("btnOption2", OfflineRecognitionQueueState.FinishedSuccessfully, 3)]
 		public void StopAsksAbortWaitOrKeep(string option, OfflineRecognitionQueueState end, int finished)
 		{
-			SpeechEngine.StepDelay = 150;
+			SpeechEngine.StepDelay = 300;
 			Host(3);
 			OfflineRecognitionQueueState last = OfflineRecognitionQueueState.Idle;
 			m_queue.QueueStateChange += s => last = s;
