@@ -13,7 +13,7 @@ namespace SpeechExecLogTool.Forms
 
     using SpeechExecLogTool.DataHandling;
     using SpeechExecLogTool.DataSets;
-    using SpeechExecLogTool.Forms.TemplateForms;
+    using Zentevik.GALNENIA.SpeechExec.UICommon.Forms.TemplateForms;
     using SpeechExecLogTool.Resources;
 
     #endregion

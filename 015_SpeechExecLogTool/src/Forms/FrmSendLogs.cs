@@ -10,7 +10,7 @@ using Infragistics.Win;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinGrid;
 using SpeechExecLogTool.DataSets;
-using SpeechExecLogTool.Forms.TemplateForms;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Forms.TemplateForms;
 using SpeechExecLogTool.Resources;
 
 #endregion
