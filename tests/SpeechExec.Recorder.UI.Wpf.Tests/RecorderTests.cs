@@ -254,6 +254,24 @@ namespace SpeechExec.Recorder.UI.Wpf.Tests
 		}
 
 		[Fact]
+		public void SpokenInstructionDuringRecordingReturnsToRecording()
+		{
+			var vm = Open("spoken_in_recording.wav");
+			vm.RecordCommand.Execute(null);
+			Thread.Sleep(150);
+
+			vm.RecordSpokenInstructionCommand.Execute(null);
+			Assert.Equal(AudioState.SpokenInstructionRecording, vm.State);
+			Thread.Sleep(150);
+			vm.RecordSpokenInstructionCommand.Execute(null);
+
+			Assert.Equal(AudioState.Recording, vm.State);
+			Assert.Equal(1, vm.NumberOfSpokenInstructions);
+			vm.StopCommand.Execute(null);
+			Assert.True(vm.SoundLength >= 300);
+		}
+
+		[Fact]
 		public void SpecialInstructionIsRecordedBesideTheDictation()
 		{
 			var vm = Open("special.wav", existingMs: 500);
