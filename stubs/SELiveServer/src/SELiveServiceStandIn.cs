@@ -90,7 +90,14 @@ namespace SELiveServer
                     throw new FaultException<DictationFileAlreadyExistsFault>(new DictationFileAlreadyExistsFault { IsServerSideCopy = false }, "A dictation file of that name already exists.");
                 }
 
-                _state.Files.RemoveAll(f => f.DictationId == dictationId && (f.FolderId == sourceFolderId || f.FolderId == targetFolderId));
+                // Files the client names are replaced or removed; the others stay with the dictation
+                // and move with it to the target folder.
+                var named = dictationFileStatus.SelectMany(s => new[] { s.OriginalFile, s.CurrentFile }).Where(f => f != null).ToArray();
+                _state.Files.RemoveAll(f => f.DictationId == dictationId && (f.FolderId == sourceFolderId || f.FolderId == targetFolderId) && named.Any(n => f.Matches(n)));
+                foreach (StoredFile kept in _state.FilesOf(sourceFolderId).Where(f => f.DictationId == dictationId).ToArray())
+                {
+                    kept.FolderId = targetFolderId;
+                }
                 _state.Files.AddRange(newFiles);
             }
         }

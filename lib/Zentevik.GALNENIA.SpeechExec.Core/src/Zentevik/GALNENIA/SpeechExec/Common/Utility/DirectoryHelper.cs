@@ -1,4 +1,5 @@
 using System;
+using System;
 using System.IO;
 
 namespace Zentevik.GALNENIA.SpeechExec.Common.Utility
@@ -31,13 +32,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Utility
 		}
 
 		/// <summary>
-		/// The path with its last extension removed, e.g. "C:\a\b.dss.xml" gives "C:\a\b.dss".
+		/// The path with its last extension removed, e.g. "C:\a\b.dss.xml" gives "C:\a\b.dss". The
+		/// folder part is kept as written.
 		/// </summary>
 		public static string getFullFileNameWithoutExtension(string path)
 		{
-			string directory = Path.GetDirectoryName(path);
-			string name = Path.GetFileNameWithoutExtension(path);
-			return string.IsNullOrEmpty(directory) ? name : Path.Combine(directory, name);
+			int separator = Math.Max(path.LastIndexOf('\\'), path.LastIndexOf('/'));
+			int dot = path.LastIndexOf('.');
+			return dot > separator ? path.Substring(0, dot) : path;
 		}
 
 		/// <summary>
