@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
-using Zentevik.GALNENIA.SpeechExec.Common.Forms;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.Core.Extensions;
@@ -17,18 +16,16 @@ using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing;
 using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing.DongleLicensing;
 using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing.DongleLicensing.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.DictController;
-using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.SettingsClasses;
-using Zentevik.GALNENIA.SpeechExec.UICommon.Windows.EULA;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Licensing;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
-using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Model;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Windows;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Properties;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
+using SpExec.Property.DataTypes;
 using SpExec.Property.Interface;
 using SpExec.Property.UI;
 using SpeechExec.Core.UI.WinForms.Forms;
@@ -85,7 +82,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
                 // With no property object the method ends without any message. The state,
                 // encryption, format and length checks below run in this order, and only the first
                 // failing one is reported.
-                IDictationProperty dictPropObject = DictContWrapper.getDictationPropertyObject(dictsToSplit[0]);
+                var dictPropObject = DictContWrapper.getDictationPropertyObject(dictsToSplit[0]);
                 if (dictPropObject != null)
                 {
                     if (dictPropObject.State == enDictationState.InProgress)

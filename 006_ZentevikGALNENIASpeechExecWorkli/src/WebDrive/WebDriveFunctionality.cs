@@ -6,11 +6,8 @@ using System.Windows;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
-using Zentevik.GALNENIA.SpeechExec.Common.Versioning;
 using Zentevik.GALNENIA.SpeechExec.Core;
-using Zentevik.GALNENIA.SpeechExec.Core.UI.Dialog;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms.ProgressForms;
-using Zentevik.GALNENIA.SpeechExec.WebDrive.LocalCache;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
@@ -141,7 +138,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                 encryptedPassword = appSettings.APPSETTINGS.GetSettingValue("WebDrive_AccountPassword", (string)null);
                 // The role sent with every service call follows the application type: author,
                 // otherwise typist.
-                ClientEndpointBehavior clientEndpointBehavior = new ClientEndpointBehavior(new ClientMessageInspector(new UserAccount(subscriptionId, userName, encryptedPassword, AppType.I.IsAuthor ? WebDriveServer.UserRole.AUTHOR : WebDriveServer.UserRole.TYPIST)));
+                ClientEndpointBehavior clientEndpointBehavior = new ClientEndpointBehavior(new ClientMessageInspector(new UserAccount(subscriptionId, userName, encryptedPassword, AppType.I.IsAuthor ? SpExec.WebDrive.Client.WebDriveServer.UserRole.Author : SpExec.WebDrive.Client.WebDriveServer.UserRole.Transcriptionist)));
 
                 try
                 {
@@ -259,7 +256,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
             AzureController azureController = ObjectFactory.GetInstance<AzureController>(false);
             if (azureController.IsSELiveServiceClientInitialized)
             {
-                WebDriveServer.TranscriptionServiceAccountSettingsContext tsSettings = azureController.SELiveServiceClient.GetTranscriptionServiceAccountSettings();
+                SpExec.WebDrive.Client.WebDriveServer.TranscriptionServiceAccountSettingsContext tsSettings = azureController.SELiveServiceClient.GetTranscriptionServiceAccountSettings();
                 appSettings.APPSETTINGS.SetSettingValue("WebDrive_TranscriptionServiceEnabledInAccount", tsSettings.IsTranscriptionServiceEnabled);
                 appSettings.APPSETTINGS.SetSettingValue("WebDrive_MultiSpeakerTranscriptionEnabledInAccount", tsSettings.IsMultiSpeakerTranscriptionEnabled);
 
@@ -278,7 +275,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
             AzureController azureController = ObjectFactory.GetInstance<AzureController>(false);
             if (azureController.IsSELiveServiceClientInitialized)
             {
-                WebDriveServer.NdevSrSettingsContext tsSettings = azureController.SELiveServiceClient.GetNdevSrSettings();
+                SpExec.WebDrive.Client.WebDriveServer.NdevSrSettingsContext tsSettings = azureController.SELiveServiceClient.GetNdevSrSettings();
                 if (!appSettings.APPSETTINGS.Any(x => (x.ID == "WebDrive_UseVoiceRecognition")))
                 {
                     appSettings.APPSETTINGS.SetSettingValue("WebDrive_UseVoiceRecognition", tsSettings.IsNdevSrEnabled);

@@ -1,5 +1,4 @@
 using Zentevik.GALNENIA.SpeechExec.Core;
-using Zentevik.GALNENIA.SpeechExec.Core.UI.Dialog;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms.ProgressForms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;

@@ -1,6 +1,4 @@
 using System.Windows.Controls;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Interface;
-using Zentevik.GALNENIA.SpeechExec.Interfaces.Common;
 using System.Windows.Markup;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels;
 using System.Windows;

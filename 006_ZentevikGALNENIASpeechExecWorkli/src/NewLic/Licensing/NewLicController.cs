@@ -280,7 +280,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing
             if (productType == ProductType.SD || productType == ProductType.ST)
                 return null;
 
-            var productName = (productType == ProductType.DP) ? ProductName.PDSR : ProductName.PTSR;
+            var productName = (productType == ProductType.PD) ? ProductName.PDSR : ProductName.PTSR;
             string srKey = NewLicRegistryManager.I.GetProductSpecificSRActivationKey(productType);
             var srProductKey = ObjectFactory.GetInstance<ProductKey>(false, srKey);
             if (ExistingVersionsOfProducts.I.IsLicenseVersionSupported(srProductKey.Version)
@@ -601,7 +601,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing
                 var ifo = typeof(AudioManager.AudioManager).GetProperty("Reserved", BindingFlags.NonPublic | BindingFlags.Static);
                 ifo.SetValue(null, mutexName, null);
 
-                if (productType == ProductType.DP || productType == ProductType.PT)
+                if (productType == ProductType.PD || productType == ProductType.PT)
                     feature.EnableCodec();
             }
             catch (FlexNetFeatureMissingException)

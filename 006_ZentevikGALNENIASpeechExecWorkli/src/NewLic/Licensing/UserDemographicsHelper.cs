@@ -74,6 +74,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing
         }
 
         /// <summary>
+        /// The product whose information this helper reads and writes (D, T, PD or PT).
+        /// </summary>
+        public string ProductID
+        {
+            get { return _productID; }
+        }
+
+        /// <summary>
         /// Any failure is logged and swallowed, so callers always get a usable object: on a missing
         /// file, an unreadable file or an absent product node it has no accepted versions,
         /// advertisements off and an empty RegInfo.

@@ -91,7 +91,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.UploadQueue
             lblExplanationText.Dock = DockStyle.Top;
             lblExplanationText.Location = new System.Drawing.Point(0, 0);
             lblExplanationText.Name = "lblExplanationText";
-            lblExplanationText.Padding = new System.Drawing.Size(0, 5);
+            lblExplanationText.Padding = new Padding(0, 5, 0, 5);
             lblExplanationText.Size = new System.Drawing.Size(575, 23);
             lblExplanationText.StyleLibraryName = "NEWSTYLESET";
             lblExplanationText.StyleSetName = "ULTRALABEL";

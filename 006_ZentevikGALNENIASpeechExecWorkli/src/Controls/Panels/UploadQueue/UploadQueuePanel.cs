@@ -88,7 +88,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.UploadQueue
             Trace.LogEnter(nameof(UploadQueuePanel), "InitializeGridLayout");
 
             // Disable dashed selection rect border drawing - otherwise the looks of grid display is ugly
-            griFirstUploadItem.DrawFilter = new UICommon.UIHelper.InfragisticsControlNoFocusRectDrawFilter();
+            griFirstUploadItem.DrawFilter = new UICommon.InfragisticsControlNoFocusRectDrawFilter();
 
             griFirstUploadItem.UseAppStyling = true;
             griFirstUploadItem.StyleLibraryName = global::SpeechExec.Core.UI.WinForms.Styling.StyleConstants.NEWSTYLESET;
@@ -220,7 +220,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.UploadQueue
             Trace.LogEnter(nameof(UploadQueuePanel), nameof(InitializeGridQueueLayout));
 
             // Disable dashed selection rect border drawing - otherwise the looks of grid display is ugly
-            griUploadQueue.DrawFilter = new UICommon.UIHelper.InfragisticsControlNoFocusRectDrawFilter();
+            griUploadQueue.DrawFilter = new UICommon.InfragisticsControlNoFocusRectDrawFilter();
 
             griUploadQueue.UseAppStyling = true;
             griUploadQueue.StyleLibraryName = global::SpeechExec.Core.UI.WinForms.Styling.StyleConstants.NEWSTYLESET;
@@ -316,7 +316,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.UploadQueue
                 // because only Rows[0] of this filtered grid is ever updated.
                 resolveButton.Column.Hidden = false;
                 resolveButton.Value = WLStrings.UploadQueueResolveConflict;
-                resolveButton.Style = ColumnStyle.Button;
+                resolveButton.Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Button;
                 resolveButton.Appearance.BackColor = Color.Red;
                 resolveButton.Appearance.ForeColor = Color.White;
                 resolveButton.Appearance.FontData.Bold = DefaultableBoolean.True;
@@ -639,14 +639,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.UploadQueue
                 // extra top padding.
                 panGrid.Visible = false;
                 lblExplanationText.Dock = DockStyle.Fill;
-                lblExplanationText.Padding = new Size(6, 40);
+                lblExplanationText.Padding = new Padding(6, 40, 6, 40);
                 lblExplanationText.Text = WLStrings.UploadQueueNoItemExplanation;
             }
             else
             {
                 BackColor = Color.Transparent;
                 lblExplanationText.Dock = DockStyle.Top;
-                lblExplanationText.Padding = new Size(6, 5);
+                lblExplanationText.Padding = new Padding(6, 5, 6, 5);
                 lblExplanationText.Text = WLStrings.UploadQueueExplanation;
                 panGrid.Visible = true;
 

@@ -43,6 +43,13 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms.ProgressForms
 			set { m_btnCancel.Visible = value; }
 		}
 
+		/// <summary>Whether the cancel button can be pressed.</summary>
+		public bool CancelButtonEnabled
+		{
+			get { return m_btnCancel.Enabled; }
+			set { m_btnCancel.Enabled = value; }
+		}
+
 		/// <summary>Whether the running bar shows.</summary>
 		public bool ProgressBarVisible
 		{

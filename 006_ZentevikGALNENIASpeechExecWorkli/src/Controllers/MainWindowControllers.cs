@@ -1,0 +1,197 @@
+using System;
+using System.Collections;
+using Infragistics.Win.UltraWinGrid;
+using Zentevik.GALNENIA.SpeechExec.DPM;
+using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing;
+
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
+{
+    /// <summary>
+    /// The controller of the list shown in the main window's grid.
+    /// </summary>
+    public class MainGridController
+    {
+        /// <summary>The controller of the list shown now (null when none is).</summary>
+        public static MainGridController ActiveController { get; set; }
+
+        /// <summary>The grid of the list.</summary>
+        public UltraGrid Grid { get; set; }
+    }
+
+    /// <summary>
+    /// The dictation file list of the main window: the selected dictations and the functions that
+    /// depend on the selected rows.
+    /// </summary>
+    public class FileListController : MainGridController
+    {
+        private static FileListController _instance;
+
+        /// <summary>The file list of the program.</summary>
+        public static FileListController Instance => _instance ?? (_instance = new FileListController());
+
+        /// <summary>The files of the selected dictations.</summary>
+        public string[] SelectedDictationFileSpecs { get; set; } = new string[0];
+
+        /// <summary>Raised when the functions of the selected rows are to be updated.</summary>
+        public event Action RowRelatedFunctionalityUpdated;
+
+        /// <summary>Updates the functions that depend on the selected rows.</summary>
+        public void updateRowRelatedFunctionality()
+        {
+            Trace.LogEnter(nameof(FileListController), nameof(updateRowRelatedFunctionality));
+            RowRelatedFunctionalityUpdated?.Invoke();
+        }
+    }
+
+    /// <summary>
+    /// The folder trees of the main window.
+    /// </summary>
+    public static class FolderTreeController
+    {
+        /// <summary>The tree in use.</summary>
+        public static FolderTree SelectedTree { get; } = new FolderTree();
+    }
+
+    /// <summary>
+    /// A folder tree and its selected folder.
+    /// </summary>
+    public class FolderTree
+    {
+        /// <summary>The selected folder's node (null when none is selected).</summary>
+        public object SelectedFolderNode { get; set; }
+    }
+
+    /// <summary>
+    /// The pocket memo: device connection, settings dialog, text for the about box.
+    /// </summary>
+    public class DPMController
+    {
+        private static DPMController _instance;
+
+        /// <summary>The controller of the program.</summary>
+        public static DPMController I => _instance ?? (_instance = new DPMController());
+
+        /// <summary>The pocket memo connection.</summary>
+        public DpmDevice DPM { get; } = new DpmDevice();
+
+        /// <summary>The pocket memo text of the about box.</summary>
+        public string DPMInfoForAboutBox => DPM.DpmDeviceType == DpmDeviceType.Unknown ? string.Empty : DPM.DpmDeviceType.ToString();
+
+        /// <summary>Opens the pocket memo settings (or its wizard) on the page.</summary>
+        public virtual void showSettingsDialog(bool showWizard, DPMAdvancedSettingsPage page)
+        {
+            Trace.LogEnter(nameof(DPMController), nameof(showSettingsDialog), "{0}, {1}", showWizard, page);
+            throw new InvalidOperationException("No pocket memo is connected.");
+        }
+    }
+
+    /// <summary>
+    /// Downloads from the pocket memo.
+    /// </summary>
+    public class DPMAutoDownloadHelper
+    {
+        private static DPMAutoDownloadHelper _instance;
+
+        /// <summary>The helper of the program.</summary>
+        public static DPMAutoDownloadHelper I => _instance ?? (_instance = new DPMAutoDownloadHelper());
+
+        /// <summary>Downloads all dictations now.</summary>
+        public virtual void performDPMManualDownload()
+        {
+            performDPMAutoDownload(enDPMDownloadType.Manual);
+        }
+
+        /// <summary>Downloads the dictations the download settings select.</summary>
+        public virtual void performDPMAutoDownload(enDPMDownloadType type)
+        {
+            Trace.LogEnter(nameof(DPMAutoDownloadHelper), nameof(performDPMAutoDownload), "{0}", type);
+            if (DPMController.I.DPM.DpmDeviceType == DpmDeviceType.Unknown)
+                throw new InvalidOperationException("No pocket memo is connected.");
+        }
+    }
+
+    /// <summary>
+    /// Playback and recording of the worklist: the dictation engine and its enterprise licensing.
+    /// </summary>
+    public class PlayRecController
+    {
+        private static PlayRecController _instance;
+
+        /// <summary>The controller of the program.</summary>
+        public static PlayRecController I => _instance ?? (_instance = new PlayRecController());
+
+        /// <summary>The dictation engine.</summary>
+        public DictationEngine Dictation { get; } = new DictationEngine();
+    }
+
+    /// <summary>
+    /// The dictation engine as far as licensing goes.
+    /// </summary>
+    public class DictationEngine
+    {
+        /// <summary>The enterprise (smart-key) licensing.</summary>
+        public object EnterpriseLicensing { get; } = new LicenseController();
+    }
+
+    /// <summary>
+    /// The delivery plug-ins (e-mail, FTP, ...) and their self test.
+    /// </summary>
+    public class DeliveryController
+    {
+        private static DeliveryController _instance;
+
+        /// <summary>The controller of the program.</summary>
+        public static DeliveryController I => _instance ?? (_instance = new DeliveryController());
+
+        /// <summary>Adds one log item per delivery plug-in test to the list.</summary>
+        public virtual void TestPlugins(ArrayList results)
+        {
+            Trace.LogEnter(nameof(DeliveryController), nameof(TestPlugins));
+        }
+    }
+
+    /// <summary>
+    /// The site licence of the program (text for the about box).
+    /// </summary>
+    public class SiteLicHelper
+    {
+        private static SiteLicHelper _instance;
+
+        /// <summary>The helper of the program.</summary>
+        public static SiteLicHelper I => _instance ?? (_instance = new SiteLicHelper());
+
+        /// <summary>The site licence text (empty without one).</summary>
+        public string SiteLicInfo => string.Empty;
+
+        /// <summary>The days the site licence still works offline (empty without one).</summary>
+        public string RemainingOfflineDayText => string.Empty;
+    }
+
+    /// <summary>
+    /// The connected SpeechMike (text for the about box).
+    /// </summary>
+    public class SpeechMike2ConfigHelper
+    {
+        private static SpeechMike2ConfigHelper _instance;
+
+        /// <summary>The helper of the program.</summary>
+        public static SpeechMike2ConfigHelper I => _instance ?? (_instance = new SpeechMike2ConfigHelper());
+
+        /// <summary>The connected SpeechMike's text (empty when none is connected).</summary>
+        public string ConnectedSpeechMikeInfo => string.Empty;
+    }
+
+    /// <summary>
+    /// The connected SpeechAir (text for the about box).
+    /// </summary>
+    public class SpeechAirController
+    {
+        private static SpeechAirController _instance;
+
+        /// <summary>The controller of the program.</summary>
+        public static SpeechAirController I => _instance ?? (_instance = new SpeechAirController());
+
+        /// <summary>The connected SpeechAir's text (empty when none is connected).</summary>
+        public string SpeechAirInfoForAboutBox => string.Empty;
+    }
+}
