@@ -61,6 +61,35 @@ namespace SpExec.WebDrive.Client.Tests
         }
 
         [Fact]
+        public void CancelThenDelete_UploadsTheXmlThenRemovesTheDictation()
+        {
+            string audio = UploadNewDictation("cancel.dss");
+            var vm = new RecordOrTranscribeDictationVM(View);
+            TestDictationProperty.Write(audio + ".xml", "Transcribed", "");
+
+            Assert.True(vm.Cancel(audio), View.Errors);
+            Assert.Equal(LocalHash(audio + ".xml"), ServerHash("cancel.dss.xml"));
+
+            Assert.True(vm.Delete(audio), View.Errors);
+            Assert.Empty(State.Files);
+        }
+
+        [Fact]
+        public void FinishWithNewName_ServerHoldsTheDictationUnderTheNewName()
+        {
+            string audio = UploadNewDictation("first.dss");
+            string renamed = Path.Combine(InboxPath, "second.dss");
+            File.Copy(audio, renamed);
+            File.Copy(audio + ".xml", renamed + ".xml");
+            Guid dictationId = State.Files.Single(f => f.Name == "first.dss.xml").DictationId;
+
+            Assert.True(new RecordOrTranscribeDictationVM(View).FinishOrSuspendWithNewName(audio, renamed), View.Errors);
+            Assert.True(new SynchronizationHelper().SynchronizeDictationFromUploadQueue(dictationId, View), View.Errors);
+
+            Assert.Equal(new[] { "second.dss", "second.dss.xml" }, ServerFileNames());
+        }
+
+        [Fact]
         public void Rename_RenamesOnTheServer()
         {
             string audio = UploadNewDictation("old.dss");
