@@ -45,5 +45,22 @@ namespace SpExec.WebDrive.Client.Tests
             Assert.Equal(serverXml, File.ReadAllBytes(audio + ".xml"));
             Assert.Equal(serverFiles, ServerFileNames());
         }
+        [Theory]
+        [InlineData(false, "SwitchOffWebDrive")]
+        [InlineData(true, "DeleteNonProxySettingsAndRestartUploadQueue")]
+        public void SubscriptionStoppedDuringUpload_TheUserIsTold(bool canceled, string expectedCall)
+        {
+            string audio = WriteDictation("late.dss");
+            string told = null;
+            View.EventManager.SubscriptionSuspendedErrorOccured += path => { told = Path.GetFileName(path); return true; };
+            View.EventManager.SubscriptionCanceledErrorOccured += (path, account) => told = Path.GetFileName(path) + " " + account;
+            State.Subscriptions[0].IsSuspended = !canceled;
+            State.Subscriptions[0].IsCanceled = canceled;
+
+            new CopyDictationVM(View).DoCopy(audio, false);
+
+            Assert.Contains(expectedCall, View.Calls);
+            Assert.Equal(canceled ? "late.dss 4711" : "late.dss", told);
+        }
     }
 }

@@ -288,7 +288,7 @@ namespace SpExec.WebDrive.Client.Tests
         public void DeleteDictationEntryFromFolder(string dictationFilePath) { Calls.Add("DeleteDictationEntryFromFolder " + Path.GetFileName(dictationFilePath)); }
         public void InterruptBackgroundSynchronizationAndWaitForExitIfRunning() { }
         public void ClearAttachedDocument(string dictationFilePath) { Calls.Add("ClearAttachedDocument"); }
-        public void DeleteNonProxySettingsAndRestartUploadQueue() { }
+        public void DeleteNonProxySettingsAndRestartUploadQueue() { Calls.Add("DeleteNonProxySettingsAndRestartUploadQueue"); }
         public void ExportDictationLocally() { Calls.Add("ExportDictationLocally"); }
         public void SwitchOffWebDrive() { Calls.Add("SwitchOffWebDrive"); }
         public void SetDictationPropertiesReadOnly() { Calls.Add("SetDictationPropertiesReadOnly"); }
