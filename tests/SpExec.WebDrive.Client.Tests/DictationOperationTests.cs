@@ -115,6 +115,22 @@ namespace SpExec.WebDrive.Client.Tests
         }
 
         [Fact]
+        public void SynchronizeDocument_DownloadsTheAttachedDocumentOnAnotherClient()
+        {
+            string audio = UploadNewDictation("sync.dss");
+            View.DocumentToAttach = "sync.dss.docx";
+            Assert.True(new AttachDetachDocumentVM(View).DoAttachDetach(audio, DocumentOperationType.Attach), View.Errors);
+            PushQueued(audio);
+            StopClient();
+            StartClient("B");
+            new RefreshFolderVM(View).Refresh(new[] { InboxPath }, true);
+
+            Assert.True(new AttachDetachDocumentVM(View).DoAttachDetach(Path.Combine(InboxPath, "sync.dss"), DocumentOperationType.Synchronize), View.Errors);
+
+            Assert.Equal("the letter", File.ReadAllText(Path.Combine(InboxPath, "sync.dss.docx")));
+        }
+
+        [Fact]
         public void Delete_RemovesFromServer()
         {
             string audio = UploadNewDictation("del.dss");
