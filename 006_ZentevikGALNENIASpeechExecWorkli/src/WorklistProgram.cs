@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using SpExec.Controls.Wpf.Toolbar.ViewModels;
 using SpExec.Functionality.Main;
+using Zentevik.GALNENIA.SpeechExec.Common.Resources;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.Core.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.Shared.Exceptions;
@@ -17,7 +18,6 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Interfaces;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Model;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels;
-using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Windows;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue;
@@ -92,6 +92,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
             {
                 return ex.LocalizedMessage;
             }
+            catch (Exception ex)
+            {
+                // A damaged licensing library or hash file refuses like a missing one.
+                Trace.LogError(ex);
+                return CommonErrorStrings.SPX_E_INVALIDLICENSE;
+            }
 
             ProductInfo product = null;
             try
@@ -132,7 +138,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
             var customerInfo = new CustomerInfo();
             customerInfo.UpdateDataFromProductInfoFile(product.ProductType);
             var startupActivation = new StartupActivationVM(product, customerInfo);
-            return ObjectFactory.GetInstance<IDialogDisplayer>().ShowDialog<WndStartupActivation>(startupActivation) == true || startupActivation.Result == true;
+            return ObjectFactory.GetInstance<IDialogDisplayer>().ShowDialog(startupActivation) == true || startupActivation.Result == true;
         }
 
         /// <summary>

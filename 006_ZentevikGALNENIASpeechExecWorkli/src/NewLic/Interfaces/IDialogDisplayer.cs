@@ -11,5 +11,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Interfaces
         /// shows it modally and returns its dialog result.
         /// </summary>
         bool? ShowDialog<TWnd>(object viewModel);
+
+        /// <summary>
+        /// Shows the window that belongs to the view model's type modally and returns its dialog
+        /// result.
+        /// </summary>
+        bool? ShowDialog(object viewModel);
     }
 }

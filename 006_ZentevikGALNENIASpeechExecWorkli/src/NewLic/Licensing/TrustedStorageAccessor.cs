@@ -138,7 +138,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing
             return _licenseSpecification;
         }
 
-        private List<ProductLicenseSpecification> LoadProductSpecifications()
+        /// <summary>The licences of the trusted storage, read through the licensing library.</summary>
+        protected virtual List<ProductLicenseSpecification> LoadProductSpecifications()
         {
             var licenseSpecification = GetLicenseSpecification();
             licenseSpecification.PopulateAllFromTrustedStorage();

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.ComponentModel;
 using SpExec.Core.UI.Wpf.Mvvm.Foundation;
+using Zentevik.GALNENIA.SpeechExec.Common.Resources;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.Core.Extensions;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Enums;
@@ -71,7 +72,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Model
             var countryObj = UserDemographicsConstants.Countries.SingleOrDefault(x => (string)x.Value == CountryCode);
             // The display name comes from resources in the current UI culture, so Country is
             // localised while CountryCode is not.
-            Country = countryObj != null ? Strings.ResourceManager.GetString(countryObj.DisplayValue) : null;
+            Country = countryObj != null ? CommonStrings.ResourceManager.GetString(countryObj.DisplayValue) : null;
             // Advertising consent is kept as 1 or 0, not as a bool.
             AllowAdvertisement = demoInfo.AcceptAdvertisements ? 1 : 0;
         }

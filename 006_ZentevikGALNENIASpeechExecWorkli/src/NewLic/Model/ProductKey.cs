@@ -48,7 +48,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Model
                         return existingVersionNumber;
                 }
 
-                foreach (var versionNumber in ExistingVersionsOfProducts.I.ExistingVersionNumbers)
+                foreach (var versionNumber in ExistingVersionsOfProducts.I.OldVersionNumbers)
                 {
                     if (licVersion == versionNumber)
                         return versionNumber;

@@ -4,7 +4,6 @@ using SpExec.Core.UI.Wpf.Mvvm.Foundation;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Enums;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Model;
-using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Windows;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels
 {
@@ -23,7 +22,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels
             Trace.LogEnter(nameof(LicInfoWindowVM), nameof(LicInfoWindowVM));
             ActivateCommand = new RelayCommand<ProductInfo>(Activate, p => p != null && p.IsActivateAvailable);
             RevokeCommand = new RelayCommand<ProductInfo>(Revoke, p => p != null && p.IsRevokeAvailable);
-            InfoCommand = new RelayCommand<ProductInfo>(p => DialogDisplayer.ShowDialog<WndProductInfo>(new ProductInfoVM(p)), p => p != null && p.IsInfoAvailable);
+            InfoCommand = new RelayCommand<ProductInfo>(p => DialogDisplayer.ShowDialog(new ProductInfoVM(p)), p => p != null && p.IsInfoAvailable);
             EnterActivationCodeCommand = new RelayCommand<ProductInfo>(EnterActivationCode, p => p != null && p.IsEnterActivationCodeAvailable);
             CancelPendingActivationCommand = new RelayCommand<ProductInfo>(CancelPendingActivation, p => p != null && p.IsCancelPendingActivationAvailable);
             ChangeProductKeyCommand = new RelayCommand(ChangeProductKey);
@@ -82,7 +81,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels
             Trace.LogEnter(nameof(LicInfoWindowVM), nameof(Activate));
             var customerInfo = new CustomerInfo();
             customerInfo.UpdateDataFromProductInfoFile(product.ProductType);
-            DialogDisplayer.ShowDialog<WndLicenseActivation>(new LicenseActivationVM(product, customerInfo));
+            DialogDisplayer.ShowDialog(new LicenseActivationVM(product, customerInfo));
             Refresh();
         }
 
@@ -91,14 +90,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels
             Trace.LogEnter(nameof(LicInfoWindowVM), nameof(Revoke));
             var progress = new ProgressVM(() => Revoke(product));
             NewLicController.I.RevokeInBackground(product, progress);
-            DialogDisplayer.ShowDialog<WndProgress>(progress);
+            DialogDisplayer.ShowDialog(progress);
             Refresh();
         }
 
         private void EnterActivationCode(ProductInfo product)
         {
             Trace.LogEnter(nameof(LicInfoWindowVM), nameof(EnterActivationCode));
-            DialogDisplayer.ShowDialog<WndResponseCodeInput>(new ResponseCodeInputVM(product));
+            DialogDisplayer.ShowDialog(new ResponseCodeInputVM(product));
             Refresh();
         }
 
@@ -120,7 +119,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels
         private void ChangeProductKey()
         {
             Trace.LogEnter(nameof(LicInfoWindowVM), nameof(ChangeProductKey));
-            if (DialogDisplayer.ShowDialog<WndProductKeyModifier>(new ProductKeyModifierVM(SelectedProductType)) == true)
+            if (DialogDisplayer.ShowDialog(new ProductKeyModifierVM(SelectedProductType)) == true)
                 Refresh();
         }
     }

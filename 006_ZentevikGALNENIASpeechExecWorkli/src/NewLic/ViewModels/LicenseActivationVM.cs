@@ -5,7 +5,6 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Enums;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Model;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Resources;
-using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Windows;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels
 {
@@ -82,7 +81,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels
             Progress = new ProgressVM(Activate);
             RaisePropertyChanged(nameof(Progress));
             NewLicController.I.ActivateInBackground(Product, CustomerInfo, key.IsCommonDemoKeyForProductType(Product.ProductType), Progress);
-            if (DialogDisplayer.ShowDialog<WndProgress>(Progress) == true || Progress.IsSucceeded)
+            if (DialogDisplayer.ShowDialog(Progress) == true || Progress.IsSucceeded)
             {
                 Close(true);
             }
@@ -107,12 +106,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels
             }
             if (remaining == 0)
             {
-                DialogDisplayer.ShowDialog<WndWarningNoRemainingActivations>(new WarningNoRemainingActivationsVM());
+                DialogDisplayer.ShowDialog(new WarningNoRemainingActivationsVM());
                 return false;
             }
             if (remaining == 1)
             {
-                DialogDisplayer.ShowDialog<WndWarningOneRemainingActivation>(new WarningOneRemainingActivationVM());
+                DialogDisplayer.ShowDialog(new WarningOneRemainingActivationVM());
             }
             return true;
         }
@@ -130,7 +129,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels
             {
                 string shortCode = NewLicController.I.GenerateShortCodeForOfflineActivation(Product);
                 NewLicController.I.UpdateProduct(Product);
-                DialogDisplayer.ShowDialog<WndOfflineWebsiteLicenseInfo>(new OfflineWebsiteLicenseInfoVM(shortCode));
+                DialogDisplayer.ShowDialog(new OfflineWebsiteLicenseInfoVM(shortCode));
                 Close(true);
             }
             catch (Exception ex)

@@ -1,7 +1,6 @@
 using SpExec.Core.UI.Wpf.Mvvm.Foundation;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels.RegisterLicensePages;
-using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Windows;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels
 {
@@ -125,7 +124,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels
         {
             Trace.LogEnter(nameof(RegisterLicenseVM), nameof(Skip));
             var warning = new WarningSkipRegistrationVM();
-            if (DialogDisplayer.ShowDialog<WndWarningSkipRegistration>(warning) == true || warning.Result == true)
+            if (DialogDisplayer.ShowDialog(warning) == true || warning.Result == true)
             {
                 NeedToRegister = false;
                 Close(false);

@@ -3,7 +3,6 @@ using SpExec.Core.UI.Wpf.Mvvm.Foundation;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Enums;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Model;
-using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Windows;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels
 {
@@ -57,7 +56,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels
         {
             Trace.LogEnter(nameof(StartupActivationVM), nameof(Activate));
             var activation = new LicenseActivationVM(Product, CustomerInfo);
-            if (DialogDisplayer.ShowDialog<WndLicenseActivation>(activation) == true || activation.Result == true)
+            if (DialogDisplayer.ShowDialog(activation) == true || activation.Result == true)
                 CloseIfLicensed();
         }
 
@@ -65,7 +64,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels
         {
             Trace.LogEnter(nameof(StartupActivationVM), nameof(EnterResponseCode));
             var input = new ResponseCodeInputVM(Product);
-            if (DialogDisplayer.ShowDialog<WndResponseCodeInput>(input) == true || input.Result == true)
+            if (DialogDisplayer.ShowDialog(input) == true || input.Result == true)
                 CloseIfLicensed();
         }
 
