@@ -52,12 +52,19 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Interfaces
         private static bool? Show(Type windowType, object viewModel)
         {
             var window = (System.Windows.Window)Activator.CreateInstance(windowType, viewModel);
+            Action<bool?> close = result =>
+            {
+                if (result.HasValue)
+                    window.DialogResult = result;
+                else
+                    window.Close();
+            };
             var dialog = viewModel as DialogVMBase;
             if (dialog != null)
-                dialog.RequestClose += result => window.DialogResult = result;
+                dialog.RequestClose += close;
             var progress = viewModel as ProgressVM;
             if (progress != null)
-                progress.RequestClose += result => window.DialogResult = result;
+                progress.RequestClose += close;
             return window.ShowDialog();
         }
     }
