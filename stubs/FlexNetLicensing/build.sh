@@ -14,5 +14,6 @@ for dir in "$@"; do
   mkdir -p "$dir"
   copy="$(mktemp "$dir/libsenl.XXXXXX")"
   cp "$out/libsenl.so" "$copy"
+  chmod 755 "$copy"
   mv -f "$copy" "$dir/libsenl.so"
 done
