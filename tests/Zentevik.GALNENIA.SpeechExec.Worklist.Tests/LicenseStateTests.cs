@@ -103,6 +103,25 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Equal(LicenseState.Demo, product.State);
             Assert.True(vm.ActivateCommand.CanExecute(product));
             Assert.False(vm.RevokeCommand.CanExecute(product));
+            Assert.Contains(LicenseError.CheckPendingShortCodeFailed, product.Errors.Values);
+        }
+
+        [Theory]
+        [InlineData(1, true)]
+        [InlineData(0, false)]
+        [InlineData("1", false)]
+        [InlineData(null, false)]
+        public void AutoActivation_OnlyDwordOneAllowsIt(object value, bool allowed)
+        {
+            SetRegistryKey(ProductType.PD, "PD", ProDictateDemoKey);
+            if (value != null)
+            {
+                using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(RegistryRoot + @"\PD"))
+                    key.SetValue("AutoActivate", value);
+            }
+
+            Assert.Equal(allowed, NewLic.NewLic.RegistryManagement.NewLicRegistryManager.I.IsAutoActivationAllowed(ProductType.PD));
+            Assert.Equal(ProDictateDemoKey, NewLic.NewLic.RegistryManagement.NewLicRegistryManager.I.GetProductSpecificBaseActivationKey(ProductType.PD));
         }
 
         [Fact]
