@@ -59,6 +59,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Example
                 PlayManager.I.Initialize(new AudioManager.AudioManager());
                 PlayManager.I.CorrectionEnableHighlight = true;
                 TextManager.I.Initialize(form.CorrectionControl);
+                form.CorrectionViewModel.DictationPropertiesVM = new SpExec.Controls.Wpf.Common.ViewModels.DictationPropertiesVM();
                 form.EnableSpeechMikeSupport += (s, e) => CorrectionSpeechMikeHelper.I.Initialize(form.CorrectionViewModel, new HotkeyItem[0], dictation);
                 form.DisableSpeechMikeSupport += (s, e) => CorrectionSpeechMikeHelper.I.Deinitialize();
 

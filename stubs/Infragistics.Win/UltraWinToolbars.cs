@@ -899,7 +899,7 @@ namespace Infragistics.Win.UltraWinToolbars
 					strip.GripStyle = ToolStripGripStyle.Hidden;
 					strip.AutoSize = true;
 					strip.CanOverflow = false;
-					FillItems(strip.Items, toolbar.Tools, false, large);
+					FillItems(strip.Items, toolbar.Tools, toolbar.IsMainMenuBar, large);
 					preferred = strip.GetPreferredSize(Size.Empty);
 					if (left > 0 && left + preferred.Width > available)
 					{

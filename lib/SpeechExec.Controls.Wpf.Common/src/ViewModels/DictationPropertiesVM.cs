@@ -19,11 +19,11 @@ namespace SpExec.Controls.Wpf.Common.ViewModels
 		}
 
 		/// <summary>
-		/// Checks the edited properties; returns the message to show, or null when they are valid.
+		/// Checks the edited properties; returns the message to show, or an empty string when they are valid.
 		/// </summary>
 		public string ValidateDictationPropertyChanges()
 		{
-			return null;
+			return string.Empty;
 		}
 	}
 }

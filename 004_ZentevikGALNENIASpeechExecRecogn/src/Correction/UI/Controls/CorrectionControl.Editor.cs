@@ -870,7 +870,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
 
         /// <summary>
         /// Keeps the bookmarks at their characters: the changed range is found from the common start
-        /// and end of the old and new text, and bookmarks after it move by the change in length.
+        /// and end of the old and new text; bookmarks after it (or at an insertion point) move by the
+        /// change in length, bookmarks inside a replaced range go to its start.
         /// </summary>
         private void Rtb_TextChanged(object sender, EventArgs e)
         {
@@ -895,7 +896,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             int delta = newText.Length - oldText.Length;
             foreach (TernBookmark bookmark in _bookmarks)
             {
-                if (bookmark.AbsolutePosition >= oldChangedEnd && bookmark.AbsolutePosition > prefix)
+                if (bookmark.AbsolutePosition >= oldChangedEnd)
                 {
                     bookmark.AbsolutePosition += delta;
                 }
@@ -905,6 +906,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                 }
             }
             _lastText = newText;
+            _rtb.Modified = true;
             UpdateBookmarkLines();
         }
 
