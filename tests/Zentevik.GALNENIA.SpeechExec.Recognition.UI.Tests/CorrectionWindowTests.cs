@@ -9,6 +9,7 @@ using Zentevik.GALNENIA.SpeechExec.Recognition.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls;
+using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Enums;
 using Xunit;
 using RecorderToolbarItems = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems;
@@ -174,6 +175,23 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Tests
                 Assert.Equal(FormFinishReason.Finish, dictation.Form.FinishReason);
                 Assert.Equal(SRFinishExportMode.SaveAsDoNotExport, dictation.Form.ExportOption);
                 Assert.StartsWith("alpha beta", dictation.Form.PlainText);
+            }
+        }
+
+        [Fact]
+        public void FindDialog_SelectsTheNextMatchAfterTheCaret()
+        {
+            using (var dictation = new Dictation().Open())
+            using (var find = new FrmRecognizerControlFind(dictation.Control))
+            {
+                find.Show(dictation.Form);
+                dictation.Control.SetAbsoluteCursorPosition(7, false);
+                find.Controls.Find("m_txtSearchText", true).Single().Text = "a";
+                ((Button)find.Controls.Find("m_btnFind", true).Single()).PerformClick();
+
+                Assert.Equal(9, dictation.Control.GetSelectionStart());
+                Assert.Equal("a", dictation.Control.GetSelectedText());
+                Dictation.Pump(100);
             }
         }
 
