@@ -548,7 +548,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
         public string GetStatusbarText()
         {
             Trace.LogEnter("RecognitionControl","GetStatusbarText");
-            FrmRecognition form = (FrmRecognition)this.FindForm();
+            FrmRecognition form = this.FindForm() as FrmRecognition;
             if (form != null)
             {
                 return form.GetStatusbarText();
@@ -1473,10 +1473,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
                 if (OnAutoSaveNeeded(_firstAutoSave))
                 {
                     _firstAutoSave = false;
-                    // The startup interval was converted to milliseconds, but the period is
-                    // assigned as given. The value passed in as seconds is taken here as
-                    // milliseconds.
-                    _timerAutoSave.Interval = _autoSaveInterval;
+                    // The period is given in seconds, like the startup interval.
+                    _timerAutoSave.Interval = _autoSaveInterval * 1000;
                 }
                 // The timer restarts even when the save failed, so autosave keeps retrying on the
                 // current interval.

@@ -172,104 +172,76 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
             rtfToolbarItem = null;
             switch (funcID)
             {
-				case enHotkeyableFunctionIDs.SRRewindMark:
-                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.RecordingOptionsMenu;
+                case enHotkeyableFunctionIDs.SRPlayPause:
+                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.PlayPause;
                     break;
-				case enHotkeyableFunctionIDs.SRPlayPause:
+                case enHotkeyableFunctionIDs.SRStop:
                     recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Stop;
                     break;
-				case enHotkeyableFunctionIDs.SRUnmarkRewind:
-					recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.PlayPause;
-                    break;
-				case enHotkeyableFunctionIDs.SRFastFwd:
-                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.FastForward;
-                    break;
-				case enHotkeyableFunctionIDs.SRFastFwdMark:
-                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.UnmarkFastForward;
-                    break;
-				case enHotkeyableFunctionIDs.SRShowActiveCategory:
-                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.EndTopic;
-                    break;
-				case enHotkeyableFunctionIDs.SRRecord:
-                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.ContinuousEndTopic;
-                    break;
-				case enHotkeyableFunctionIDs.SRMarkPrevWrongTitle:
-                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Restore;
-                    break;
-				case enHotkeyableFunctionIDs.SRMarkNextWrongTitle:
-                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Close;
-                    break;
-				case enHotkeyableFunctionIDs.SRDeleteTopic:
-                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Record;
-                    break;
-				case enHotkeyableFunctionIDs.SRBeginTitle:
-                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.ButtonVolumeIncrease;
-                    break;
-				case enHotkeyableFunctionIDs.SREndTitle:
-                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.ButtonVolumeDecrease;
-                    break;
-				case enHotkeyableFunctionIDs.SRStop:
+                case enHotkeyableFunctionIDs.SRHome:
                     recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Home;
                     break;
-				case enHotkeyableFunctionIDs.SREnd:
+                case enHotkeyableFunctionIDs.SREnd:
                     recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.End;
                     break;
-				case enHotkeyableFunctionIDs.SRHome:
-                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Help;
+                case enHotkeyableFunctionIDs.SRFastFwd:
+                case enHotkeyableFunctionIDs.SRFastFwdMark:
+                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.FastForward;
                     break;
-				case enHotkeyableFunctionIDs.SRRtfPrint:
-                    rtfToolbarItem = Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Copy;
+                case enHotkeyableFunctionIDs.SRRewindMark:
+                case enHotkeyableFunctionIDs.SRUnmarkRewind:
+                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.UnmarkFastForward;
                     break;
-				case enHotkeyableFunctionIDs.SRRtfPrintPreview:
-                    rtfToolbarItem = Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Cut;
+                case enHotkeyableFunctionIDs.SRRecord:
+                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Record;
                     break;
-				case enHotkeyableFunctionIDs.SRRtfPaste:
-                    rtfToolbarItem = Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Paste;
-                    break;
-				case enHotkeyableFunctionIDs.SRShowRecorderRule:
-                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.VocabularyEditor;
-                    break;
-				case enHotkeyableFunctionIDs.SRCorrectionDialog:
-                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.NewWord;
-                    break;
-				case enHotkeyableFunctionIDs.SRSelectTrainWord:
-                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.TrainWord;
-                    break;
-				case enHotkeyableFunctionIDs.SRLaunchSpellDlg:
+                case enHotkeyableFunctionIDs.SRMarkPrevWrongTitle:
                     recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.MarkPreviousWord;
                     break;
-				case enHotkeyableFunctionIDs.SRLaunchAddToVocabDlg:
+                case enHotkeyableFunctionIDs.SRMarkNextWrongTitle:
                     recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.MarkNextWord;
                     break;
-				case enHotkeyableFunctionIDs.SROpenRecorderOptionsDlg:
-                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.MarkPreviousWordContinously;
-                    break;
-				case enHotkeyableFunctionIDs.SRPrepareForMerge:
+                case enHotkeyableFunctionIDs.SRCorrectionDialog:
                     recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.CorrectionDialog;
                     break;
-				case enHotkeyableFunctionIDs.SRCapitalize:
+                case enHotkeyableFunctionIDs.SRLaunchSpellDlg:
                     recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.SpellDialog;
                     break;
-				case enHotkeyableFunctionIDs.SRPrint:
-                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.SendToCorrection;
+                case enHotkeyableFunctionIDs.SRSelectTrainWord:
+                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.TrainWord;
                     break;
-				case enHotkeyableFunctionIDs.SROpenVocEditor:
+                case enHotkeyableFunctionIDs.SRLaunchAddToVocabDlg:
+                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.NewWord;
+                    break;
+                case enHotkeyableFunctionIDs.SROpenVocEditor:
+                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.VocabularyEditor;
+                    break;
+                case enHotkeyableFunctionIDs.SROpenRecorderOptionsDlg:
+                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.RecordingOptionsMenu;
+                    break;
+                case enHotkeyableFunctionIDs.SRPrint:
                     recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Print;
                     break;
-				case enHotkeyableFunctionIDs.SRFindText:
+                case enHotkeyableFunctionIDs.SRRtfPrint:
+                    rtfToolbarItem = Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Print;
+                    break;
+                case enHotkeyableFunctionIDs.SRRtfPrintPreview:
+                    rtfToolbarItem = Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.PrintPreview;
+                    break;
+                case enHotkeyableFunctionIDs.SRRtfCopy:
+                    rtfToolbarItem = Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Copy;
+                    break;
+                case enHotkeyableFunctionIDs.SRRtfPaste:
+                    rtfToolbarItem = Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Paste;
+                    break;
+                case enHotkeyableFunctionIDs.SRRtfUndo:
+                    rtfToolbarItem = Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Undo;
+                    break;
+                case enHotkeyableFunctionIDs.SRPrepareForMerge:
                     rtfToolbarItem = Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Merge;
                     break;
-				case enHotkeyableFunctionIDs.SRReplaceText:
-                    rtfToolbarItem = Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Capitalize;
-                    break;
-				case enHotkeyableFunctionIDs.SRRtfCopy:
-                    rtfToolbarItem = Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Bold;
-                    break;
-				case enHotkeyableFunctionIDs.SRFontSize:
-                    rtfToolbarItem = Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Italic;
-                    break;
-				case enHotkeyableFunctionIDs.SRRtfUndo:
-                    rtfToolbarItem = Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Underline;
+                case enHotkeyableFunctionIDs.SRCapitalize:
+                    rtfToolbarItem = Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Capping;
                     break;
                 #region intentionally fall through
                 //Fall through
@@ -281,6 +253,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
                 case enHotkeyableFunctionIDs.SRSnapToGrid:
                 case enHotkeyableFunctionIDs.SRShowIcons:
                 case enHotkeyableFunctionIDs.SRPrintHelpMultipleTopics:
+                case enHotkeyableFunctionIDs.SRShowActiveCategory:
+                case enHotkeyableFunctionIDs.SRDeleteTopic:
+                case enHotkeyableFunctionIDs.SRBeginTitle:
+                case enHotkeyableFunctionIDs.SREndTitle:
+                case enHotkeyableFunctionIDs.SRShowRecorderRule:
+                case enHotkeyableFunctionIDs.SRFindText:
+                case enHotkeyableFunctionIDs.SRReplaceText:
+                case enHotkeyableFunctionIDs.SRFontSize:
                     //Do nothing
                     break;
                 #endregion
@@ -433,7 +413,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
             {
                 if (_fontChanged != null)
                 {
-                    _fontChanged(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.FontFamilyName, _fltFontName.Value.ToString());
+                    _fontChanged(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Font, _fltFontName.Value.ToString());
                 }
             }
         }
@@ -449,7 +429,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
             // of two paths that report the current font name.
             if (_fontChanged != null)
             {
-                _fontChanged(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.FontFamilyName, _fltFontName.Value.ToString());
+                _fontChanged(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Font, _fltFontName.Value.ToString());
             }
 
         }
@@ -527,7 +507,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
             // The font name and font size tools report through FontChanged, on closeup or Return.
             // They are skipped here so that a click on them does not also send a second
             // notification that carries no value.
-            if (tool.Key == Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.FontFamilyName.ToString()
+            if (tool.Key == Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Font.ToString()
                 || tool.Key == Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.FontSize.ToString())
             {
                 return;
@@ -632,22 +612,22 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
             this._stateBtnUnderline = ToolbarHelper.CreateStateButtonToolForInfraToolbar(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Underline);
 
             //Strikeout
-            this._stateBtnStrikeout = ToolbarHelper.CreateStateButtonToolForInfraToolbar(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.StrikeOut);
+            this._stateBtnStrikeout = ToolbarHelper.CreateStateButtonToolForInfraToolbar(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.StrikeThrough);
 
             //Bullet
             this._stateBtnBullet = ToolbarHelper.CreateStateButtonToolForInfraToolbar(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Bullets);
 
             //LeftAlign
-            this._stateBtnLeftAlign = ToolbarHelper.CreateStateButtonToolForInfraToolbar(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.LeftAlign);
+            this._stateBtnLeftAlign = ToolbarHelper.CreateStateButtonToolForInfraToolbar(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.AlignLeft);
             
             //CenterAlign
-            this._stateBtnCenterAlign = ToolbarHelper.CreateStateButtonToolForInfraToolbar(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.CenterAlign);
+            this._stateBtnCenterAlign = ToolbarHelper.CreateStateButtonToolForInfraToolbar(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Center);
 
             //RightAlign
-            this._stateBtnRightAlign = ToolbarHelper.CreateStateButtonToolForInfraToolbar(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.RightAlign);
+            this._stateBtnRightAlign = ToolbarHelper.CreateStateButtonToolForInfraToolbar(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.AlignRight);
             
             //FontName
-            this._fltFontName = new FontListTool(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.FontFamilyName.ToString());
+            this._fltFontName = new FontListTool(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Font.ToString());
             this._fltFontName.SharedProps.Caption = Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Resources.ToolbarStrings.TOOL_CAPTION_FONTNAME;
             
             //FontSize
@@ -673,7 +653,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
             
             //Creation of settings toolbar 
             //Cap
-            this._btnCap =  ToolbarHelper.CreateButtonToolForInfraToolbar(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Capitalize);
+            this._btnCap =  ToolbarHelper.CreateButtonToolForInfraToolbar(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Capping);
        
             //Merge
             this._btnMerge =  ToolbarHelper.CreateButtonToolForInfraToolbar(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Merge);
@@ -768,7 +748,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
             // clipboard entries, the word-marking entries, Capitalize and Merge.
             this._menuEdit.Tools[Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Cut.ToString()].InstanceProps.IsFirstInGroup=true;
             this._menuEdit.Tools[global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.MarkNextWord.ToString()].InstanceProps.IsFirstInGroup=true;
-            this._menuEdit.Tools[Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Capitalize.ToString()].InstanceProps.IsFirstInGroup=true;
+            this._menuEdit.Tools[Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Capping.ToString()].InstanceProps.IsFirstInGroup=true;
             //MergePhraseTool 
             this._menuEdit.Tools[Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Merge.ToString()].InstanceProps.IsFirstInGroup = true;
             ToolbarHelper.ApplySmallImagesForMenuAppearance(this._menuEdit);
@@ -875,35 +855,31 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
             this._btnEnd = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.End);
             
             //Volume
-            this._btnVolume = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Volume);
+            this._btnVolume = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.ShowVolumeSlideControl);
 
             //Volume Increase
-            this._btnVolumeIncrease = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.ButtonVolumeIncrease, global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Volume);
+            this._btnVolumeIncrease = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.IncreaseVolumeWAV, global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.ShowVolumeSlideControl);
 
             //Volume Decrease
-            this._btnVolumeDecrease = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.ButtonVolumeDecrease, global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Volume);
+            this._btnVolumeDecrease = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.DecreaseVolumeWAV, global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.ShowVolumeSlideControl);
             
             // Save
             this._btnSave = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Save);
 
 
-            // The Infragistics tool in this field is created from ContinuousEndTopic, and the host
-            // is told about clicks on it under that item. Likewise, _btnFinish, _btnSuspend,
-            // _btnQuickSend and _btnDictationProperties below are reported as EndTopic, Restore,
-            // SendToCorrection and RecordingOptionsMenu.
-            this._btnSendToCorrection = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.ContinuousEndTopic);
+            this._btnSendToCorrection = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.FinishAndDraft);
 
             // Finish
-            this._btnFinish = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.EndTopic, global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.EndTopic);
+            this._btnFinish = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.FinishAndArchive, global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.FinishAndArchive);
           
             // Suspend
-            this._btnSuspend = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Restore);
+            this._btnSuspend = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Suspend);
 
             // Close
-            this._btnClose = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Close);
+            this._btnClose = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.CancelEditing);
             
             // QuickSend
-            this._btnQuickSend = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.SendToCorrection);
+            this._btnQuickSend = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.SendForCorrection);
 
             //PrintRecorder
             this._btnPrintRecorder = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Print);
@@ -978,7 +954,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
             this._menuFile.Tools.Add(this._btnPrintRecorder);
             this._menuFile.Tools.Add(this._btnClose);
             this._menuFile.Tools[global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Print.ToString()].InstanceProps.IsFirstInGroup = true;
-            this._menuFile.Tools[global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Close.ToString()].InstanceProps.IsFirstInGroup = true;
+            this._menuFile.Tools[global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.CancelEditing.ToString()].InstanceProps.IsFirstInGroup = true;
             ToolbarHelper.ApplySmallImagesForMenuAppearance(this._menuFile);
 
             // Control Menu
@@ -1292,7 +1268,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
             // Only the font name and font size items are applied, and any other item is ignored.
             // The cast relies on FontListTool deriving from ComboBoxTool. Setting Value here does
             // not go through the closeup or key handlers, so FontChanged is not raised.
-            if (item == Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.FontFamilyName || item == Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.FontSize)
+            if (item == Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Font || item == Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.FontSize)
             {
                 (this._tm.Tools[item.ToString()] as ComboBoxTool).Value = value;
             }

@@ -264,9 +264,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Recognition.Helpers
 
         public static bool IsReleaseEvent(Zentevik.GALNENIA.SpeechExec.enAudioControlDeviceEvent ControlDeviceEvent)
         {
-            // Only names ending exactly in "Released" count. SAudioEventStopRelease ends in
-            // "Release" and is not treated as a release here.
-            return ControlDeviceEvent.ToString().EndsWith("Released");
+            // The release members end in "Release" (SAudioEventStopRelease, SAudioEventRewRelease).
+            string name = ControlDeviceEvent.ToString();
+            return name.EndsWith("Release") || name.EndsWith("Released");
         }
 
 
