@@ -847,6 +847,26 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
+		/// <summary>
+		/// Takes the controls of container tools out of the strips about to be disposed, so the controls
+		/// live on in the next drawing (a disposed host would dispose its control, also from the finalizer).
+		/// </summary>
+		private static void ReleaseHostedControls(Control drawn)
+		{
+			foreach (ToolStrip strip in drawn.Controls.OfType<ToolStrip>())
+			{
+				foreach (ToolStripControlHost host in strip.Items.OfType<ToolStripControlHost>().Where(h => h.Tag is ControlContainerTool).ToList())
+				{
+					strip.Items.Remove(host);
+					if (host.Control.Parent != null)
+					{
+						host.Control.Parent.Controls.Remove(host.Control);
+					}
+					GC.SuppressFinalize(host);
+				}
+			}
+		}
+
 		private void Render()
 		{
 			Control target = m_dockAreas.FirstOrDefault(a => a.DockedPosition == DockedPosition.Top);
@@ -876,6 +896,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			foreach (Control drawn in m_drawn)
 			{
 				target.Controls.Remove(drawn);
+				ReleaseHostedControls(drawn);
+				drawn.Dispose();
 			}
 			m_drawn.Clear();
 			foreach (ToolBase tool in m_tools)
