@@ -111,6 +111,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Tests
                 form.Show();
                 form.EmailDocumentOption = option;
                 Assert.Equal(option, form.EmailDocumentOption);
+                Assert.Equal(new[] { "Audio file only", "Audio file and document", "Document only" }, form.Controls.Find("cmbEmailSendOption", true).OfType<ComboBox>().Single().Items.Cast<object>().Select(i => i.ToString()));
             }
         }
 
