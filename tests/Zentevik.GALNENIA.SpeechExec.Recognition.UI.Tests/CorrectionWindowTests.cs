@@ -104,14 +104,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Tests
         [Fact]
         public void PlayList_ListsEveryElementForTheGapSearch()
         {
-            using (var dictation = new Dictation(markAllWords: false).Open())
+            using (var dictation = new Dictation(silentGamma: true).Open())
             {
                 dictation.Control.SetAbsoluteCursorPosition(6, false);
                 TextManager.I.CreatePlaylistFromCurrentPosition();
 
-                var all = TextManager.I.AllRecognizedWordList;
-                Assert.Equal(TextManager.I.RecognizedWordList.Count + TextManager.I.RewindRecognizedWordList.Count, all.Count);
-                Assert.Equal(new[] { 0, 200, 500, 600, 900, 1400, 1700 }, all.Select(e => e.StartPosition));
+                Assert.Equal(new[] { 0, 200, 500, 600, 900, 1000, 1400, 1700 }, TextManager.I.AllRecognizedWordList.Select(e => e.StartPosition));
+                PlayManager.I.CreateSoundPlayList(false, false);
+                int[,] playList = PlayManager.I.SoundPlayList;
+                Assert.Equal(600, playList[0, 0]);
+                Assert.Equal(2000, playList[1, playList.GetLength(1) - 1]);
             }
         }
 

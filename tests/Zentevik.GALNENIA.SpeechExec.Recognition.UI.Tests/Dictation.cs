@@ -30,7 +30,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Tests
         internal readonly string RtfPath;
         internal FrmCorrection Form;
 
-        internal Dictation(bool markAllWords = true)
+        /// <param name="silentGamma">Gamma's bookmark gives it no audio (as a recogniser does for punctuation).</param>
+        internal Dictation(bool silentGamma = false)
         {
             Directory.CreateDirectory(Folder);
             AudioPath = Path.Combine(Folder, "dictation.wav");
@@ -38,11 +39,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Tests
             var rtf = new StringBuilder(@"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}\f0\fs20 ");
             for (int i = 0; i < Words.Length; i++)
             {
-                string name = TernBookmark.CreateName(Start(i), Start(i) + 300);
-                if (markAllWords || i != 2)
-                {
-                    rtf.Append(@"{\*\bkmkstart ").Append(name).Append(@"}{\*\bkmkend ").Append(name).Append('}');
-                }
+                string name = TernBookmark.CreateName(Start(i), silentGamma && i == 2 ? Start(i) : Start(i) + 300);
+                rtf.Append(@"{\*\bkmkstart ").Append(name).Append(@"}{\*\bkmkend ").Append(name).Append('}');
                 rtf.Append(Words[i]).Append(i < Words.Length - 1 ? " " : string.Empty);
             }
             File.WriteAllText(RtfPath, rtf.Append(@"\par}").ToString(), Encoding.ASCII);

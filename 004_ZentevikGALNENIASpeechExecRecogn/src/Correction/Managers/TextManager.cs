@@ -386,9 +386,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
                 }
             }
 
-            // Every element, behind and after the cursor, in document order: the play manager looks
-            // for audio that no element covers in this list.
-            _allRecognizedWordList = new List<PhraseElement>(_rewindRecognizedWordList.Concat(_recognizedWordList));
+            // Every element with audio, behind and after the cursor, in document order: the play
+            // manager looks for audio that no element covers in this list (a word without audio, such
+            // as punctuation, would make that search start again at its own end).
+            _allRecognizedWordList = new List<PhraseElement>(_rewindRecognizedWordList.Concat(_recognizedWordList).Where(e => e.EndPosition > e.StartPosition));
 
             // EstimatedEnd is set here only for the last element of each list. Every other element
             // is left as it was built.
