@@ -36,9 +36,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
         /// <summary>Exit code when the licence refused the start.</summary>
         internal const int ExitLicenseRefused = 1;
 
-        /// <summary>The default toolbar layout when no user layout is stored.</summary>
-        private const string DefaultToolbarXml = "<Toolbar />";
-
         [STAThread]
         private static int Main(string[] args)
         {
@@ -164,17 +161,18 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
         private static void RunWorklist(CommandLine commandLine)
         {
             Trace.LogEnter(nameof(WorklistProgram), nameof(RunWorklist));
-            var toolbar = new MainToolbarVM(new Dictionary<MainFunctionality, FunctionalityBinding>(), null, DefaultToolbarXml,
-                WLStrings.ResourceManager, false, false);
+            var toolbar = Toolbar.WorklistToolbar.Create(null, f => Trace.LogEnter(nameof(WorklistProgram), "Toolbar", "{0}", f));
             WebDriveFunctionality.I.ActivatedDuringStartup = !string.IsNullOrEmpty(commandLine.ActivationId);
             WebDriveFunctionality.I.InitializeWebDriveClientStateController(toolbar, commandLine.SubscriptionId, commandLine.UserInfo);
 
             var mainForm = new WLMainForm();
             FormManager.I.WLMain = mainForm;
             mainForm.InitializeUploadQueue(WebDriveQueueUploader.I.UploadQueue);
+            WebDriveQueueUploader.I.Start();
             if (commandLine.IsHidden)
                 mainForm.WindowState = FormWindowState.Minimized;
             Application.Run(mainForm);
+            WebDriveQueueUploader.I.Deinitialize();
             WebDriveFunctionality.I.DeinitializeWebDriveClientStateController();
         }
     }

@@ -71,7 +71,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             return storage;
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             foreach (var type in Registered)
                 ObjectFactory.UnregisterInstance(type);

@@ -59,6 +59,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         {
             Trace.LogEnter(nameof(WLMainForm), nameof(InitializeUploadQueue));
             _uploadQueuePanel.Initialize(queue);
+            WebDriveQueueUploader.I.ProgressCallback = _uploadQueuePanel;
         }
 
         /// <summary>Redraws the cloud drive folder's image in the folder grid after a state change.</summary>

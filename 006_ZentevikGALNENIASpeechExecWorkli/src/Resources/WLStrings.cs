@@ -325,5 +325,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Resources
         {
             get { return ResourceManager.GetString("UploadQueueResolveConflict", Culture); }
         }
+
+        /// <summary>
+        /// Looks up a localized string similar to The dictation {0} could not be uploaded.
+        /// </summary>
+        public static string UploadQueueUploadFailed
+        {
+            get { return ResourceManager.GetString("UploadQueueUploadFailed", Culture); }
+        }
     }
 }

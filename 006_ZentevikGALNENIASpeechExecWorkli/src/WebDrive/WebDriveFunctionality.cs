@@ -19,6 +19,9 @@ using SpExec.WebDrive.Client;
 using SpExec.WebDrive.Client.Activation.ClientSettings;
 using SpExec.WebDrive.Client.Activation.ClientState;
 using SpExec.WebDrive.Client.Controllers;
+using SpExec.WebDrive.LocalCache.Interfaces;
+using SpExec.WebDrive.LocalCache.Repositories;
+using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
 {
@@ -60,6 +63,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
             Trace.LogEnter("WebDriveFunctionality", "InitializeWebDriveClientStateController");
 
             this._mainToolbarVM = mainToolbarVM;
+            this.RegisterWebDriveControllers();
             //settings controller: creates the settings
             WebDriveSettingsController webDriveSettingsController = ObjectFactory.GetInstance<WebDriveSettingsController>();
             webDriveSettingsController.Initialize(ObjectFactory.GetInstance<MainController>());
@@ -112,7 +116,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
             if ((appSettings != null) && appSettings.APPSETTINGS.GetSettingValue("WebDrive_UseWebDrive", false))
             {
                 //utilize encryption
-                int proxyType = appSettings.APPSETTINGS.GetSettingValue("WebDrive_ProxyType", 0);
+                // Without a stored proxy type the system's default proxy is used.
+                int proxyType = appSettings.APPSETTINGS.GetSettingValue("WebDrive_ProxyType", (int)WebDriveConnectionProxyType.UseDefaultProxy);
                 // Address, port, user name and password default to null when absent. The proxy
                 // object receives them as they are.
                 string proxyServerAddress = appSettings.APPSETTINGS.GetSettingValue("WebDrive_ProxyServerAddress", (string)null);
@@ -191,6 +196,34 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
             // Subscribed last, so settings changes raised during the load above are not saved back
             // through this handler.
             webDriveSettingsController.SELiveClientSettingsChanged += this.WebDriveSettingsController_SELiveClientSettingsChanged;
+        }
+
+        /// <summary>
+        /// Creates and registers the cloud drive's controllers the worklist shares with the client
+        /// library (main controller, connection, settings, client state), unless already registered,
+        /// and creates, registers and initializes the local cache repository, whose upload queue
+        /// the queue uploader follows.
+        /// </summary>
+        private void RegisterWebDriveControllers()
+        {
+            Trace.LogEnter("WebDriveFunctionality", "RegisterWebDriveControllers");
+
+            ObjectFactory.GetInstance<MainController>(true);
+            ObjectFactory.GetInstance<ConnectionManager>(true);
+            ObjectFactory.GetInstance<WebDriveSettingsController>(true);
+            ObjectFactory.GetInstance<ClientStateController>(true);
+
+            ILocalCacheRepository localCacheRepository = ObjectFactory.GetInstance<ILocalCacheRepository, LocalCacheRepository>(true);
+            try
+            {
+                localCacheRepository.Initialize();
+                WebDriveQueueUploader.I.Initialize(localCacheRepository);
+            }
+            catch (Exception ex)
+            {
+                // Without its local cache the cloud drive works offline only; the start goes on.
+                Trace.LogError("Couldn't initialize the local cache!", ex);
+            }
         }
 
         /// <summary>
