@@ -72,7 +72,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Tests
                 var reported = new List<RecorderToolbarItems>();
                 toolbar.RecordingToolClick += reported.Add;
                 toolbar.ClickOnAToolbarItem(RecorderToolbarItems.SendForCorrection.ToString());
-                Assert.Equal(new[] { RecorderToolbarItems.SendForCorrection }, reported);
+                Assert.Equal(RecorderToolbarItems.SendForCorrection, Assert.Single(reported));
             }
         }
 
@@ -164,7 +164,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Tests
 
             Assert.Equal(RecognitionState.Dictation, model.CurrentState);
             Assert.Equal(RecognitionState.Dictation, model.DragonState);
-            Assert.Equal(new[] { ActionsBeforeViewModelStateChange.MoveCursorAfterSelectionAndDeselect }, actions);
+            Assert.Equal(ActionsBeforeViewModelStateChange.MoveCursorAfterSelectionAndDeselect, Assert.Single(actions));
             Assert.Equal(new[] { false }, leds);
         }
 

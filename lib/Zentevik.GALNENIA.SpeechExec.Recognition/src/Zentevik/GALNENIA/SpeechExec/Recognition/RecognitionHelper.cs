@@ -1,4 +1,5 @@
 using System;
+using DragonEngine;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Dragon;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Helpers;
@@ -16,7 +17,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Helpers
 namespace Zentevik.GALNENIA.SpeechExec.Recognition
 {
 	/// <summary>
-	/// Starts the recognition engine for a profile. Plainest form; the on-line recognition issue completes it.
+	/// Starts the recognition engine for a profile.
 	/// </summary>
 	public static class RecognitionHelper
 	{
@@ -43,9 +44,30 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition
 		/// <summary>Starts the engine with the profile; false when it could not be started.</summary>
 		public static bool InitializeDragonWithProgress(DragonProfile profile, InitializingFor reason)
 		{
-			LastException = new NotSupportedException("The recognition engine cannot be started here.");
-			ErrorLocalizedMessage = LastException.Message;
-			return false;
+			Trace.LogEnter("RecognitionHelper", "InitializeDragonWithProgress", "{0}, {1}", profile, reason);
+			try
+			{
+				SingletonManager.DragonWrapper.OpenUser(profile);
+				LastException = null;
+				ErrorLocalizedMessage = null;
+				Models.OnlineRecognizerModel.I.OnInitialized();
+				return true;
+			}
+			catch (EngineException e)
+			{
+				if (e.Fault == EngineFault.CannotOpenUser)
+				{
+					ProfileRestoreException restore = new ProfileRestoreException(Resources.RecognitionErrorStrings.DRAGON_CAN_NOT_OPEN_USER_ERROR, false, e);
+					LastException = restore;
+					ErrorLocalizedMessage = restore.LocalizedMessage;
+				}
+				else
+				{
+					LastException = e;
+					ErrorLocalizedMessage = e.Message;
+				}
+				return false;
+			}
 		}
 	}
 }

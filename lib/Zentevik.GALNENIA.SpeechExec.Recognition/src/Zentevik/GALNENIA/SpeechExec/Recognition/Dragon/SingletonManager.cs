@@ -1,5 +1,7 @@
 using System;
 using System.Windows.Forms;
+using DragonEngine;
+using Zentevik.GALNENIA.SpeechExec.Recognition.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Helpers;
 using Zentevik.GALNENIA.SpeechMagic.SmXAudioLib;
 
@@ -29,11 +31,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Dragon
 	}
 
 	/// <summary>
-	/// The wrapper of the running engine. Plainest form; the on-line recognition issue completes it.
+	/// The wrapper of the running engine: the profile open for live dictation, the engine's dialogs,
+	/// spoken commands and the audio object.
 	/// </summary>
 	public class DragonWrapper
 	{
 		private readonly SmXAudio _smAudio = new SmXAudio();
+		private LiveEngine _engine;
 
 		/// <summary>Raised when an engine dialog was closed.</summary>
 		public event DragonDialogHandler DialogClosed;
@@ -41,26 +45,69 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Dragon
 		/// <summary>The audio object of the engine.</summary>
 		public SmXAudio SmAudio { get { return _smAudio; } }
 
-		/// <summary>Hides the engine's correction window.</summary>
+		/// <summary>The engine with the open profile (null before a profile was opened).</summary>
+		public LiveEngine Engine { get { return _engine; } }
+
+		/// <summary>Opens the profile in the engine for live dictation.</summary>
+		public void OpenUser(DragonProfile profile)
+		{
+			Trace.LogEnter("DragonWrapper", "OpenUser", "{0}", profile);
+			LiveEngine engine = new LiveEngine(profile.RoamingFolderPath, (int)profile.DictationSource);
+			if (_engine != null)
+			{
+				_engine.DialogClosed -= Engine_DialogClosed;
+			}
+			engine.DialogClosed += Engine_DialogClosed;
+			_engine = engine;
+		}
+
+		/// <summary>Hides the engine's correction window (the stand-in engine shows none).</summary>
 		public void HideDragonCorrectionWindow() { }
 
 		/// <summary>Opens the training of the open profile.</summary>
-		public void TrainUser(IWin32Window parent) { throw new NotSupportedException("The recognition engine cannot train here."); }
+		public void TrainUser(IWin32Window parent) { OpenedEngine().StartTraining(); }
 
 		/// <summary>Opens the audio setup of the open profile.</summary>
-		public void RunAudioSetupForOpenedUser(IWin32Window parent) { throw new NotSupportedException("The recognition engine cannot run the audio setup here."); }
+		public void RunAudioSetupForOpenedUser(IWin32Window parent) { OpenedEngine().StartAudioSetup(); }
 
 		/// <summary>Whether the audio setup of the open profile was done.</summary>
-		public bool IsAudioSetUpForOpenedProfile() { return false; }
+		public bool IsAudioSetUpForOpenedProfile() { return _engine != null && _engine.IsAudioSetUp; }
 
 		/// <summary>Whether the profile was trained.</summary>
-		public bool IsProfileTrained(string userPath, string user, int dictationSource) { return false; }
+		public bool IsProfileTrained(string userPath, string user, int dictationSource) { return LiveEngine.IsTrained(userPath, dictationSource); }
 
 		/// <summary>Saves the open profile.</summary>
-		public void SaveUser() { }
+		public void SaveUser()
+		{
+			if (_engine != null)
+			{
+				_engine.SaveUser();
+			}
+		}
+
+		/// <summary>Carries out a spoken command.</summary>
+		public void Mimic(string command) { OpenedEngine().Mimic(command); }
 
 		/// <summary>Ends the engine process.</summary>
 		public static void KillDragon(int waitMilliseconds, bool force) { }
+
+		private LiveEngine OpenedEngine()
+		{
+			if (_engine == null)
+			{
+				throw new InvalidOperationException("No profile is open in the recognition engine.");
+			}
+			return _engine;
+		}
+
+		private void Engine_DialogClosed(EngineDialog dialog)
+		{
+			DragonDialogHandler handler = DialogClosed;
+			if (handler != null)
+			{
+				handler(RecognitionState.Stopped);
+			}
+		}
 	}
 
 	/// <summary>

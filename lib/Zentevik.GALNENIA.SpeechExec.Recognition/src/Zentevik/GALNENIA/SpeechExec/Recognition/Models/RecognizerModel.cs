@@ -4,7 +4,7 @@ using Zentevik.GALNENIA.SpeechExec.Recognition.Enums;
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.Models
 {
 	/// <summary>
-	/// State of a recognizer. Plainest form; the on-line recognition issue completes it.
+	/// State of a recognizer.
 	/// </summary>
 	public class RecognizerModel
 	{
@@ -13,7 +13,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Models
 	}
 
 	/// <summary>
-	/// The live dictation recognizer. Plainest form; the on-line recognition issue completes it.
+	/// The live dictation recognizer.
 	/// </summary>
 	public class OnlineRecognizerModel : RecognizerModel
 	{
@@ -28,5 +28,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Models
 		public event EventHandler PreviewUserChanged;
 		/// <summary>Raised after the user profile changed.</summary>
 		public event EventHandler UserChanged;
+
+		/// <summary>The engine was started with a profile.</summary>
+		public void OnInitialized()
+		{
+			EventHandler handler = Initialized;
+			if (handler != null)
+			{
+				handler(this, EventArgs.Empty);
+			}
+		}
+
+		/// <summary>Sets the state the engine reports.</summary>
+		public void SetRecognitionState(RecognitionState state)
+		{
+			RecognitionState = state;
+		}
 	}
 }
