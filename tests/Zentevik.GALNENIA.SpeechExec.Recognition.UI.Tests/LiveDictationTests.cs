@@ -243,6 +243,19 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Tests
             Assert.Equal(new[] { "go to bottom" }, SingletonManager.DragonWrapper.Engine.MimickedCommands);
         }
 
+        [Fact]
+        public void DictationProperties_NameTheMandatoryPropertiesLeftEmpty()
+        {
+            var properties = new SpExec.Controls.Wpf.Common.ViewModels.DictationPropertiesVM();
+            properties.Properties.Add(new SpExec.Controls.Wpf.Common.ViewModels.DictationPropertyVM { Name = "Author", IsMandatory = true, Value = "Jo" });
+            properties.Properties.Add(new SpExec.Controls.Wpf.Common.ViewModels.DictationPropertyVM { Name = "Worktype", IsMandatory = true, Value = " " });
+            properties.Properties.Add(new SpExec.Controls.Wpf.Common.ViewModels.DictationPropertyVM { Name = "Comment" });
+            string message = properties.ValidateDictationPropertyChanges();
+            Assert.Contains("Worktype", message);
+            Assert.DoesNotContain("Author", message);
+            Assert.DoesNotContain("Comment", message);
+        }
+
         [Theory]
         [InlineData(RecognitionState.Recording, 40, 40, "RECORDING")]
         [InlineData(RecognitionState.Dictation, 40, 0, "DICTATION")]
