@@ -118,6 +118,7 @@ namespace Infragistics.Win.UltraWinGrid
 	public partial class UltraGrid
 	{
 		private IUIElementDrawFilter m_drawFilter;
+		private readonly HashSet<UltraGridRow> m_initializedRows = new HashSet<UltraGridRow>();
 		private bool m_queueHooks;
 		private BeforeRowsDeletedEventHandler m_beforeRowsDeleted;
 
@@ -191,7 +192,8 @@ namespace Infragistics.Win.UltraWinGrid
 				for (int i = e.RowIndex; i < e.RowIndex + e.RowCount && i < View.Rows.Count; i++)
 				{
 					UltraGridRow row = View.Rows[i].Tag as UltraGridRow;
-					if (row != null) { OnInitializeRow(new InitializeRowEventArgs(row, false)); }
+					// A row shown before (the grid showed it again after a change) is re-initialized.
+					if (row != null) { OnInitializeRow(new InitializeRowEventArgs(row, !m_initializedRows.Add(row))); }
 				}
 			};
 			View.SizeChanged += delegate { OnAfterRowRegionSize(new RowScrollRegionEventArgs()); OnAfterColRegionSize(new ColScrollRegionEventArgs()); };

@@ -99,8 +99,9 @@ namespace Infragistics.Win.UltraWinGrid
 		/// <summary>Adds an unbound column with the key.</summary>
 		public UltraGridColumn Add(string key)
 		{
-			var column = new UltraGridColumn(key);
+			var column = new UltraGridColumn(Owner ?? UltraGridBand.CreateDetached(), key, typeof(object)) { IsUnbound = true };
 			m_cols.Add(column);
+			column.Changed();
 			return column;
 		}
 
@@ -181,8 +182,18 @@ namespace Infragistics.Win.UltraWinGrid
 
 	public partial class UltraGridRow
 	{
-		/// <summary>Height of the row in pixels.</summary>
-		public int Height { get; set; }
+		private int m_height;
+		/// <summary>Height of the row in pixels: as set, else as the grid shows it (22 when not shown).</summary>
+		public int Height
+		{
+			get
+			{
+				if (m_height > 0) { return m_height; }
+				foreach (System.Windows.Forms.DataGridViewRow vr in Grid.View.Rows) { if (vr.Tag == this) { return vr.Height; } }
+				return 22;
+			}
+			set { m_height = value; }
+		}
 		/// <summary>Tool tip of the row.</summary>
 		public string ToolTipText { get; set; }
 		/// <summary>Sizes the row to its content.</summary>

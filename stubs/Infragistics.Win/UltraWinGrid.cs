@@ -187,6 +187,7 @@ namespace Infragistics.Win.UltraWinGrid
 			Key = key;
 			Table = table;
 			ParentBand = parent;
+			m_columns.Owner = this;
 			foreach (DataColumn dc in table.Columns)
 			{
 				m_columns.Add(new UltraGridColumn(this, dc.ColumnName, dc.DataType));
@@ -211,10 +212,12 @@ namespace Infragistics.Win.UltraWinGrid
 
 		internal bool SameSchema(DataTable table)
 		{
-			if (table.Columns.Count != m_columns.Count) { return false; }
-			for (int i = 0; i < m_columns.Count; i++)
+			List<UltraGridColumn> bound = new List<UltraGridColumn>();
+			foreach (UltraGridColumn c in m_columns) { if (!c.IsUnbound) { bound.Add(c); } }
+			if (table.Columns.Count != bound.Count) { return false; }
+			for (int i = 0; i < bound.Count; i++)
 			{
-				if (!string.Equals(table.Columns[i].ColumnName, m_columns[i].Key, StringComparison.OrdinalIgnoreCase)) { return false; }
+				if (!string.Equals(table.Columns[i].ColumnName, bound[i].Key, StringComparison.OrdinalIgnoreCase)) { return false; }
 			}
 			return true;
 		}
@@ -355,12 +358,14 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			get
 			{
+				if (Column.IsUnbound) { return Row.GetUnboundValue(Column.Key); }
 				object v = Row.DataRow[Column.Key];
 				return v == DBNull.Value ? null : v;
 			}
 			set
 			{
-				Row.DataRow[Column.Key] = value ?? DBNull.Value;
+				if (Column.IsUnbound) { Row.SetUnboundValue(Column.Key, value); }
+				else { Row.DataRow[Column.Key] = value ?? DBNull.Value; }
 				Row.Grid.OnAfterCellUpdate(this);
 			}
 		}
@@ -419,7 +424,14 @@ namespace Infragistics.Win.UltraWinGrid
 		public IEnumerator GetEnumerator() { return m_cells.GetEnumerator(); }
 		internal UltraGridCell Find(string key)
 		{
-			return m_cells.Find(c => string.Equals(c.Column.Key, key, StringComparison.OrdinalIgnoreCase));
+			UltraGridCell found = m_cells.Find(c => string.Equals(c.Column.Key, key, StringComparison.OrdinalIgnoreCase));
+			if (found == null && m_cells.Count > 0)
+			{
+				// A column added to the band after the row was made (an unbound one) gets its cell now.
+				UltraGridRow row = m_cells[0].Row;
+				if (row.Band.Columns.Exists(key)) { found = new UltraGridCell(row, row.Band.Columns[key]); m_cells.Add(found); }
+			}
+			return found;
 		}
 	}
 
@@ -663,7 +675,7 @@ namespace Infragistics.Win.UltraWinGrid
 				List<UltraGridRow> list = new List<UltraGridRow>();
 				if (m_table != null && m_layout.Bands.Count > 0)
 				{
-					DataView dv = m_dataSource as DataView;
+					DataView dv = m_dataSource as DataView ?? (m_dataSource is BindingSource ? ((BindingSource)m_dataSource).List as DataView : null);
 					if (dv != null)
 					{
 						// A view shows its own rows in its own order.
@@ -743,12 +755,21 @@ namespace Infragistics.Win.UltraWinGrid
 			m_relation = null;
 
 			DataSet ds = m_dataSource as DataSet;
+			string dataMember = m_dataMember;
+			BindingSource bindingSource = ObserveBindingSource();
+			if (bindingSource != null)
+			{
+				// A binding source shows its list (filtered and sorted) of its data set's table.
+				ds = bindingSource.DataSource as DataSet;
+				dataMember = bindingSource.DataMember;
+				if (ds == null) { m_table = bindingSource.DataSource as DataTable; }
+			}
 			if (ds != null)
 			{
-				if (!string.IsNullOrEmpty(m_dataMember) && ds.Tables.Contains(m_dataMember)) { m_table = ds.Tables[m_dataMember]; }
+				if (!string.IsNullOrEmpty(dataMember) && ds.Tables.Contains(dataMember)) { m_table = ds.Tables[dataMember]; }
 				else if (ds.Tables.Count > 0) { m_table = ds.Tables[0]; }
 			}
-			else
+			else if (bindingSource == null)
 			{
 				DataView dv = m_dataSource as DataView;
 				m_table = dv != null ? dv.Table : m_dataSource as DataTable;
@@ -819,6 +840,8 @@ namespace Infragistics.Win.UltraWinGrid
 		private void Table_ColumnChanged(object sender, DataColumnChangeEventArgs e)
 		{
 			if (m_rebuildPending) { return; }
+			// Data changed by another thread are shown by the grid's own thread.
+			if (IsHandleCreated && InvokeRequired) { BeginInvoke((MethodInvoker)LayoutChanged); return; }
 			UltraGridRow row;
 			if (m_rowCache.TryGetValue(e.Row, out row))
 			{
@@ -832,7 +855,7 @@ namespace Infragistics.Win.UltraWinGrid
 		private void Table_RowChanged(object sender, DataRowChangeEventArgs e)
 		{
 			// Through a view, any change can move a row in or out of the view's filter.
-			if (e.Action == DataRowAction.Add || e.Action == DataRowAction.Delete || (m_dataSource is DataView && e.Action == DataRowAction.Change))
+			if (e.Action == DataRowAction.Add || e.Action == DataRowAction.Delete || ((m_dataSource is DataView || m_dataSource is BindingSource) && e.Action == DataRowAction.Change))
 			{
 				LayoutChanged();
 			}
@@ -841,6 +864,7 @@ namespace Infragistics.Win.UltraWinGrid
 		/// <summary>Rebuilds the view's columns and rows now, or later when inside a view event or init.</summary>
 		internal void LayoutChanged()
 		{
+			if (IsHandleCreated && InvokeRequired) { BeginInvoke((MethodInvoker)LayoutChanged); return; }
 			if (m_initializing || m_building) { m_rebuildPending = true; return; }
 			if (m_inViewEvent > 0)
 			{
@@ -952,9 +976,12 @@ namespace Infragistics.Win.UltraWinGrid
 
 		private void AddViewRow(UltraGridRow row)
 		{
-			int i = m_view.Rows.Add();
+			// The row carries its grid row when added, so RowsAdded handlers see it.
+			DataGridViewRow newRow = new DataGridViewRow();
+			newRow.CreateCells(m_view);
+			newRow.Tag = row;
+			int i = m_view.Rows.Add(newRow);
 			DataGridViewRow vr = m_view.Rows[i];
-			vr.Tag = row;
 			FillViewRow(vr, row);
 		}
 

@@ -46,6 +46,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.UploadQueue
             Trace.LogEnter(nameof(UploadQueuePanel), nameof(UploadQueuePanel));
 
             InitializeComponent();
+            // A disposed panel no longer follows the upload queue worker.
+            Disposed += (sender, e) =>
+            {
+                WebDriveQueueUploader.I.UploadQueueRestarted -= UploadQueueRestarted;
+                WebDriveQueueUploader.I.UploadQueueItemCountChanged -= UploadQueueItemCountChanged;
+                WebDriveQueueUploader.I.ErrorOccuredDuringUpload -= ErrorOccuredDuringUpload;
+            };
         }
         #endregion
 
