@@ -6,7 +6,8 @@
 // Without files, a sample dictation (a WAV of tones and an RTF whose bookmarks give each word's audio)
 // is written to a temporary folder. /play starts the playback once the window is shown; /button sends a
 // SpeechMike button event (e.g. PlayTriggerPlayBtn) through the audio library stand-in instead;
-// /close ends the program after the given seconds (for unattended runs).
+// /close ends the program after the given seconds (for unattended runs). /live opens the document in the
+// live dictation editor's toolbar and rich-text box instead (see LiveEditor.cs).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -50,6 +51,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Example
                 audioPath = Path.Combine(folder, "dictation.wav");
                 rtfPath = Path.Combine(folder, "dictation.rtf");
                 SampleDictation.Write(audioPath, rtfPath);
+            }
+
+            if (args.Contains("/live", StringComparer.OrdinalIgnoreCase))
+            {
+                return LiveEditor.Run(rtfPath, Option(args, "/hear:"), close);
             }
 
             using (var form = new FrmCorrection())

@@ -80,6 +80,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Tests
         [InlineData(enHotkeyableFunctionIDs.SRPlayPause, RecorderToolbarItems.PlayPause, null)]
         [InlineData(enHotkeyableFunctionIDs.SRStop, RecorderToolbarItems.Stop, null)]
         [InlineData(enHotkeyableFunctionIDs.SRHome, RecorderToolbarItems.Home, null)]
+        [InlineData(enHotkeyableFunctionIDs.SRRewindMark, RecorderToolbarItems.FastRewind, null)]
         [InlineData(enHotkeyableFunctionIDs.SRRecord, RecorderToolbarItems.Record, null)]
         [InlineData(enHotkeyableFunctionIDs.SRPrint, RecorderToolbarItems.Print, null)]
         [InlineData(enHotkeyableFunctionIDs.SRRtfCopy, null, RTFToolbarItems.Copy)]

@@ -190,7 +190,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
                     break;
                 case enHotkeyableFunctionIDs.SRRewindMark:
                 case enHotkeyableFunctionIDs.SRUnmarkRewind:
-                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.UnmarkFastForward;
+                    recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.FastRewind;
                     break;
                 case enHotkeyableFunctionIDs.SRRecord:
                     recorderToolbarItem = global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Record;
@@ -844,9 +844,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
             // Home
             this._btnHome = ToolbarHelper.CreateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Home);
 
-            // The Infragistics tool in this field is created from UnmarkFastForward. Clicks and
-            // hotkeys reach it under that item, not under the field's name.
-            this._stateBtnFastRewind = ToolbarHelper.CreateStateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.UnmarkFastForward);
+            this._stateBtnFastRewind = ToolbarHelper.CreateStateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.FastRewind);
 
             //FastForward
             this._stateBtnFastForward = ToolbarHelper.CreateStateButtonToolForInfraToolbar(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.FastForward);

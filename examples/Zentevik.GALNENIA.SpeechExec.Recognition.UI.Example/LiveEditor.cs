@@ -1,0 +1,102 @@
+// The worklist's side of live dictation, without the WPF panels the editor control hosts (Mono has no
+// ElementHost): the recognition window with the recognition toolbar over the editor's rich-text box,
+// the online view model behind the toolbar, and the engine stand-in's live side typing what it hears.
+//
+//   Zentevik.GALNENIA.SpeechExec.Recognition.UI.Example.exe /live [document.rtf] [/hear:TEXT] [/close:SECONDS]
+using System;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Windows.Forms;
+using Zentevik.GALNENIA.SpeechExec.Recognition.Dragon;
+using Zentevik.GALNENIA.SpeechExec.Recognition.Enums;
+using Zentevik.GALNENIA.SpeechExec.Recognition.Helpers;
+using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Forms;
+using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar;
+using Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel;
+using RichTextLib;
+using global::SpeechExec.Recognition.Settings.UI.Enums;
+using RTFToolbarItems = Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems;
+using RtfBox = Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls.RichTextBox;
+
+namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Example
+{
+    internal static class LiveEditor
+    {
+        internal static int Run(string rtfPath, string hear, string close)
+        {
+            using (var form = new FrmRecognition())
+            {
+                form.Text = "Live dictation - " + Path.GetFileName(rtfPath);
+                form.ClientSize = new Size(860, 480);
+                var rtf = new RtfBox { Dock = DockStyle.Fill };
+                var toolbar = new RecognitionToolbar { Dock = DockStyle.Top, Height = 84 };
+                form.Controls.Add(toolbar);
+                form.Controls.Add(rtf);
+                rtf.BringToFront();
+                rtf.TextRTF = File.ReadAllText(rtfPath);
+
+                var model = new OnlineViewModel { CurrentState = RecognitionState.Dictation };
+                model.StateChanged += (oldState, newState) => form.SetStatusbarText("State: " + newState);
+                toolbar.RecordingToolClick += item =>
+                {
+                    if (item == RecorderToolbarItems.Record)
+                    {
+                        model.ProcessToolbarAction(RecorderToolbarItems.CMD_TOGGLE_RECORDING);
+                    }
+                };
+                toolbar.RtfToolClick += (item, value) =>
+                {
+                    switch (item)
+                    {
+                        case RTFToolbarItems.Bold: rtf.ChangeSelectionBold(); break;
+                        case RTFToolbarItems.Italic: rtf.ChangeSelectionItalic(); break;
+                        case RTFToolbarItems.Underline: rtf.ChangeSelectionUnderline(); break;
+                        case RTFToolbarItems.AlignLeft: rtf.ChangeSelectionAlignment(SelAlignmentConstants.rtfLeft); break;
+                        case RTFToolbarItems.Center: rtf.ChangeSelectionAlignment(SelAlignmentConstants.rtfCenter); break;
+                        case RTFToolbarItems.AlignRight: rtf.ChangeSelectionAlignment(SelAlignmentConstants.rtfRight); break;
+                    }
+                };
+
+                // The engine opens a profile in a temporary folder; what it hears goes in at the caret.
+                string profileFolder = Path.Combine(Path.GetTempPath(), "LiveDictationExample", "profile");
+                if (RecognitionHelper.InitializeDragonWithProgress(new DragonProfile("author", profileFolder), RecognitionHelper.InitializingFor.OnlineRecognition))
+                {
+                    SingletonManager.DragonWrapper.Engine.TextHeard += text =>
+                    {
+                        if (form.InvokeRequired)
+                        {
+                            form.Invoke(new Action(() => rtf.SelText = text));
+                        }
+                        else
+                        {
+                            rtf.SelText = text;
+                        }
+                    };
+                }
+
+                form.Shown += (s, e) =>
+                {
+                    model.ProcessToolbarAction(RecorderToolbarItems.CMD_TOGGLE_RECORDING);
+                    rtf.SelStart = rtf.TextLength;
+                    if (hear != null && SingletonManager.DragonWrapper.Engine != null)
+                    {
+                        SingletonManager.DragonWrapper.Engine.Hear(" " + hear);
+                    }
+                    rtf.SelStart = 0;
+                    rtf.SelLength = rtf.Text.IndexOf(' ') > 0 ? rtf.Text.IndexOf(' ') : 0;
+                    toolbar.ClickOnAToolbarItem(RTFToolbarItems.Bold.ToString());
+                    if (close != null)
+                    {
+                        var timer = new Timer { Interval = (int)(double.Parse(close, CultureInfo.InvariantCulture) * 1000) };
+                        timer.Tick += (ts, te) => { timer.Stop(); Application.Exit(); };
+                        timer.Start();
+                    }
+                };
+                Application.Run(form);
+                Console.WriteLine("Live dictation ended in state " + model.CurrentState + ": " + rtf.Text.Trim());
+            }
+            return 0;
+        }
+    }
+}
