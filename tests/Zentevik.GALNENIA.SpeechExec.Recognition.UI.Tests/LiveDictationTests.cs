@@ -217,6 +217,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Tests
 
             Assert.True(TrainManager.I.IsProfileTrained(_profileFolder, "author", (int)DictationSource.USB));
             Assert.True(File.Exists(Path.Combine(_profileFolder, LiveEngine.SavedFileName)));
+
+            Assert.False(SingletonManager.DragonWrapper.IsAudioSetUpForOpenedProfile());
+            TrainManager.I.RunAudioSetupForOpenedUser(null);
+            Assert.True(SingletonManager.DragonWrapper.IsAudioSetUpForOpenedProfile());
         }
 
         [Fact]
