@@ -2,7 +2,10 @@
 // ElementHost): the recognition window with the recognition toolbar over the editor's rich-text box,
 // the online view model behind the toolbar, and the engine stand-in's live side typing what it hears.
 //
-//   Zentevik.GALNENIA.SpeechExec.Recognition.UI.Example.exe /live [document.rtf] [/hear:TEXT] [/close:SECONDS]
+//   Zentevik.GALNENIA.SpeechExec.Recognition.UI.Example.exe /live [document.rtf] [/hear:TEXT] [/train[:FAULT]] [/close:SECONDS]
+//
+// /train runs the engine's general training for the profile first (FAULT: an engine fault of the stand-in,
+// e.g. Crashed, to see the error with its troubleshooting link).
 using System;
 using System.Drawing;
 using System.Globalization;
@@ -14,7 +17,10 @@ using Zentevik.GALNENIA.SpeechExec.Recognition.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Forms;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel;
+using DragonEngine;
 using RichTextLib;
+using SpExec.Core.UI;
+using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers;
 using global::SpeechExec.Recognition.Settings.UI.Enums;
 using RTFToolbarItems = Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems;
 using RtfBox = Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls.RichTextBox;
@@ -23,7 +29,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Example
 {
     internal static class LiveEditor
     {
-        internal static int Run(string rtfPath, string hear, string close)
+        internal static int Run(string rtfPath, string hear, string train, string close)
         {
             using (var form = new FrmRecognition())
             {
@@ -77,6 +83,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Example
 
                 form.Shown += (s, e) =>
                 {
+                    if (train != null)
+                    {
+                        SpeechEngine.Fault = train.Length > 0 ? (EngineFault)Enum.Parse(typeof(EngineFault), train) : EngineFault.None;
+                        TrainManager.I.TrainUser(new Owner(form), new DragonProfile("author", profileFolder), () => Console.WriteLine("Troubleshooting link clicked"));
+                        SpeechEngine.Fault = EngineFault.None;
+                        Console.WriteLine("Profile trained: " + TrainManager.I.IsProfileTrained(profileFolder, "author", 0));
+                    }
                     model.ProcessToolbarAction(RecorderToolbarItems.CMD_TOGGLE_RECORDING);
                     rtf.SelStart = rtf.TextLength;
                     if (hear != null && SingletonManager.DragonWrapper.Engine != null)
@@ -97,6 +110,22 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Example
                 Console.WriteLine("Live dictation ended in state " + model.CurrentState + ": " + rtf.Text.Trim());
             }
             return 0;
+        }
+    }
+
+    /// <summary>The recognition window as the owner the training expects.</summary>
+    internal sealed class Owner : IWindow
+    {
+        private readonly IWin32Window _window;
+
+        internal Owner(IWin32Window window)
+        {
+            _window = window;
+        }
+
+        public IntPtr Handle
+        {
+            get { return _window.Handle; }
         }
     }
 }

@@ -55,7 +55,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Example
 
             if (args.Contains("/live", StringComparer.OrdinalIgnoreCase))
             {
-                return LiveEditor.Run(rtfPath, Option(args, "/hear:"), close);
+                return LiveEditor.Run(rtfPath, Option(args, "/hear:"), args.Contains("/train", StringComparer.OrdinalIgnoreCase) ? string.Empty : Option(args, "/train:"), close);
             }
 
             using (var form = new FrmCorrection())
