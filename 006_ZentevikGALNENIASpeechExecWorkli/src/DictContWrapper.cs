@@ -1,4 +1,5 @@
 using System.IO;
+using DssAudio;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist
@@ -9,16 +10,45 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
     /// </summary>
     public static class DictContWrapper
     {
-        /// <summary>The dictation file manager (null while no dictation layer is loaded).</summary>
-        public static object DictFileMan { get; set; }
+        /// <summary>The dictation file manager.</summary>
+        public static object DictFileMan { get; set; } = new DictationFileManager();
 
-        /// <summary>The properties of the dictation file; null when the file does not exist.</summary>
+        /// <summary>
+        /// The properties of the dictation file (state, encryption and length from its DSS/DS2
+        /// header); null when the file does not exist.
+        /// </summary>
         public static DictationPropertyInfo getDictationPropertyObject(string dictationFilePath)
         {
             Trace.LogEnter(nameof(DictContWrapper), nameof(getDictationPropertyObject), "{0}", dictationFilePath);
             if (!File.Exists(dictationFilePath))
                 return null;
-            return new DictationPropertyInfo { DictationFileName = dictationFilePath };
+            var property = new DictationPropertyInfo { DictationFileName = dictationFilePath, State = enDictationState.Dictated };
+            try
+            {
+                DssFile audio = DssFile.Open(dictationFilePath);
+                enDictationState state;
+                if (System.Enum.TryParse(audio.State, true, out state))
+                    property.State = state;
+                property.Encrypted = audio.Encrypted;
+                property.DictationLength = audio.LengthMs;
+            }
+            catch (InvalidDataException ex)
+            {
+                Trace.LogError(ex);
+            }
+            return property;
+        }
+    }
+
+    /// <summary>
+    /// The dictation files of the worklist as the DSS/DS2 audio format library sees them.
+    /// </summary>
+    public class DictationFileManager : Zentevik.GALNENIA.SpeechExec.Dictation.IDictationFileManagerExtension
+    {
+        /// <summary>True when the DSS/DS2 file was recorded by a Zentevik device or program.</summary>
+        public bool IsZentevikDssFile(string dictationFilePath)
+        {
+            return DssFile.Open(dictationFilePath).IsZentevik;
         }
     }
 

@@ -169,9 +169,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
             FormManager.I.WLMain = mainForm;
             mainForm.InitializeUploadQueue(WebDriveQueueUploader.I.UploadQueue);
             WebDriveQueueUploader.I.Start();
+            DPMController.I.StartDeviceWatch(1000);
             if (commandLine.IsHidden)
                 mainForm.WindowState = FormWindowState.Minimized;
             Application.Run(mainForm);
+            DPMController.I.StopDeviceWatch();
             WebDriveQueueUploader.I.Deinitialize();
             WebDriveFunctionality.I.DeinitializeWebDriveClientStateController();
         }

@@ -1,7 +1,11 @@
 using System;
 using System.Collections;
 using Infragistics.Win.UltraWinGrid;
+using System.Windows.Forms;
+using DPMDevices;
+using Zentevik.GALNENIA.SpeechExec.Common.Property;
 using Zentevik.GALNENIA.SpeechExec.DPM;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
@@ -71,8 +75,72 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         /// <summary>The controller of the program.</summary>
         public static DPMController I => _instance ?? (_instance = new DPMController());
 
+        private PocketMemoBus _bus;
+
         /// <summary>The pocket memo connection.</summary>
         public DpmDevice DPM { get; } = new DpmDevice();
+
+        /// <summary>The pocket memo models a user can choose from, in list order.</summary>
+        public EnumValueCollection DpmModels
+        {
+            get
+            {
+                var models = new EnumValueCollection();
+                foreach (DpmDeviceType type in Enum.GetValues(typeof(DpmDeviceType)))
+                {
+                    if (type != DpmDeviceType.Unknown)
+                        models.Add(new EnumValue((int)type, type.ToString(), type.ToString()));
+                }
+                return models;
+            }
+        }
+
+        /// <summary>
+        /// Watches the pocket memos plugged in (every <paramref name="intervalMs"/> milliseconds): a
+        /// recorder plugged in makes the connection ready with its model, one pulled out disconnects.
+        /// </summary>
+        public void StartDeviceWatch(int intervalMs)
+        {
+            Trace.LogEnter(nameof(DPMController), nameof(StartDeviceWatch));
+            StopDeviceWatch();
+            _bus = new PocketMemoBus();
+            _bus.Connected += device =>
+            {
+                DpmDeviceType type;
+                DPM.OnDeviceReady(device.Id, Enum.TryParse(device.Model, true, out type) ? type : DpmDeviceType.Unknown);
+            };
+            _bus.Disconnected += id => DPM.OnDeviceDisconnected(id);
+            _bus.Start(intervalMs);
+        }
+
+        /// <summary>Looks at the pocket memos plugged in now.</summary>
+        public void PollDevices()
+        {
+            _bus?.Poll();
+        }
+
+        /// <summary>Stops watching the pocket memos.</summary>
+        public void StopDeviceWatch()
+        {
+            _bus?.Dispose();
+            _bus = null;
+        }
+
+        /// <summary>
+        /// Lets the user choose the model of the pocket memo (the connected one is chosen and
+        /// locked); null when cancelled.
+        /// </summary>
+        public virtual DpmDeviceType? SelectDpmDeviceType(IWin32Window owner)
+        {
+            Trace.LogEnter(nameof(DPMController), nameof(SelectDpmDeviceType));
+            using (var form = new FrmDPMDeviceList())
+            {
+                form.DataSource = DpmModels;
+                if (form.ShowDialog(owner) != DialogResult.OK || form.SelectedItem == null)
+                    return null;
+                return (DpmDeviceType)((EnumValue)form.SelectedItem).Value.Id;
+            }
+        }
 
         /// <summary>The pocket memo text of the about box.</summary>
         public string DPMInfoForAboutBox => DPM.DpmDeviceType == DpmDeviceType.Unknown ? string.Empty : DPM.DpmDeviceType.ToString();

@@ -175,7 +175,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         /// <summary>Option <paramref name="index"/> closes the dialog with the number; it can be disabled.</summary>
         public static void SetButtonOptions(this global::SpeechExec.Core.UI.WinForms.Forms.FrmTaskDialog dialog, int index, string title, string description, string description2, int dialogResult, Image image, bool enabled)
         {
-            dialog.SetButtonOptions(index, title, string.IsNullOrEmpty(description2) ? description : description + Environment.NewLine + description2, dialogResult, image);
+            // The number is kept in Tag (a dialog result outside the DialogResult members is refused).
+            dialog.SetButtonOptions(index, title, description, description2, (Action<Form>)(f => dialog.Tag = dialogResult));
             EnableOption(dialog, index, enabled);
         }
 

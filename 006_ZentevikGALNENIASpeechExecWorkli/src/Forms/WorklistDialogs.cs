@@ -80,20 +80,51 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
     }
 
     /// <summary>
-    /// The wizard that splits one dictation into two.
+    /// The wizard that splits one dictation into two: the user picks the position (seconds into
+    /// the recording); the two parts are written beside the dictation as name_1 and name_2.
     /// </summary>
     public class FrmDictSplitWiz : Form
     {
+        private readonly NumericUpDown _position = new NumericUpDown { Name = "numSplitPosition", Dock = DockStyle.Top };
+        private readonly long _lengthMs;
+
         /// <summary>The wizard for the dictation file.</summary>
         public FrmDictSplitWiz(string dictationFilePath)
         {
             Name = "FrmDictSplitWiz";
             DictationFilePath = dictationFilePath;
             Text = System.IO.Path.GetFileName(dictationFilePath);
-            ClientSize = new Size(420, 200);
+            ClientSize = new Size(420, 120);
+            _lengthMs = DssAudio.DssFile.Open(dictationFilePath).LengthMs;
+            _position.Minimum = 1;
+            _position.Maximum = System.Math.Max(1, _lengthMs / 1000 - 1);
+            _position.Value = System.Math.Max(1, _lengthMs / 2000);
+            var ok = new Button { Name = "btnSplit", Text = "Split", Dock = DockStyle.Bottom };
+            ok.Click += (s, e) => { Split(); DialogResult = DialogResult.OK; };
+            Controls.Add(_position);
+            Controls.Add(new Label { Text = "Split position (seconds):", Dock = DockStyle.Top });
+            Controls.Add(ok);
         }
 
         /// <summary>The dictation to split.</summary>
         public string DictationFilePath { get; private set; }
+
+        /// <summary>The split position in seconds.</summary>
+        public decimal SplitPositionSeconds { get => _position.Value; set => _position.Value = value; }
+
+        /// <summary>The two parts written (null before the split).</summary>
+        public string[] SplitFilePaths { get; private set; }
+
+        /// <summary>Splits the dictation at the chosen position.</summary>
+        public void Split()
+        {
+            Trace.LogEnter(nameof(FrmDictSplitWiz), nameof(Split), "{0}", SplitPositionSeconds);
+            string folder = System.IO.Path.GetDirectoryName(DictationFilePath);
+            string name = System.IO.Path.GetFileNameWithoutExtension(DictationFilePath);
+            string extension = System.IO.Path.GetExtension(DictationFilePath);
+            var parts = new[] { System.IO.Path.Combine(folder, name + "_1" + extension), System.IO.Path.Combine(folder, name + "_2" + extension) };
+            DssAudio.DssFile.Open(DictationFilePath).Split((long)(SplitPositionSeconds * 1000), parts[0], parts[1]);
+            SplitFilePaths = parts;
+        }
     }
 }

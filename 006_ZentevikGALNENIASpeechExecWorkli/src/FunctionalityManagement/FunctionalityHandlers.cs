@@ -262,9 +262,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
             {
                 Cursor.Current = Cursors.WaitCursor;
 
-                // This is the entry assembly file path. Only its directory is passed on, as the
+                // This is the worklist's own file path. Only its directory is passed on, as the
                 // working folder of the tool.
-                String worklistDirPath = Assembly.GetEntryAssembly().Location;
+                String worklistDirPath = typeof(FunctionalityHandlers).Assembly.Location;
 
                 LicenseController licController = (LicenseController)PlayRecController.I.Dictation.EnterpriseLicensing;
                 DongleLicenseManager licManager = licController.DongleLicenseManager;

@@ -113,7 +113,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
             var body = new StringBuilder(bodyTemplate ?? string.Empty);
             foreach (var param in bodyParams)
                 body.Replace("{" + param.Key + "}", param.Value);
-            Process.Start("mailto:" + to + "?subject=" + Uri.EscapeDataString(subject ?? string.Empty) + "&body=" + Uri.EscapeDataString(body.ToString()));
+            Core.ObjectFactory.GetInstance<Core.Threading.ProcessHelper>(true).Start("mailto:" + to + "?subject=" + Uri.EscapeDataString(subject ?? string.Empty) + "&body=" + Uri.EscapeDataString(body.ToString()));
         }
     }
 

@@ -167,7 +167,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Resources
         }
 
         /// <summary>
-        /// Looks up a localized string similar to Please update my consent: {0}
+        /// Looks up a localized string similar to Please update my consent to receive marketing information: {Operation}
         /// </summary>
         public static string TEXT_EMAIL_BODY_UPDATE_CONSENT_AND_PRIVACY
         {

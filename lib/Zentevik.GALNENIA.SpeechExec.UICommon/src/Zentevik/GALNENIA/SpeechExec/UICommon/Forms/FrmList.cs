@@ -30,6 +30,13 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 			listBox.DoubleClick += (s, e) => { DialogResult = DialogResult.OK; };
 		}
 
+		/// <summary>The choices (the list box's DataSource).</summary>
+		public object DataSource
+		{
+			get { return listBox.DataSource; }
+			set { listBox.DataSource = value; }
+		}
+
 		/// <summary>The chosen item (null when none is chosen).</summary>
 		public object SelectedItem
 		{

@@ -1,0 +1,247 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinGrid;
+using Xunit;
+using Zentevik.GALNENIA.SpeechExec.Common.Property;
+using Zentevik.GALNENIA.SpeechExec.Core;
+using Zentevik.GALNENIA.SpeechExec.Core.Threading;
+using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing.DongleLicensing.Exceptions;
+using Zentevik.GALNENIA.SpeechExec.DPM;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Enums;
+using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
+
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
+{
+    /// <summary>
+    /// The menu handlers and the pocket memo device list, with the main window open; modal
+    /// dialogs are answered by <see cref="Answer"/>.
+    /// </summary>
+    public class HandlerTests : WorklistTestBase
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "wlhandlers-" + Guid.NewGuid().ToString("N"));
+        private readonly List<string> _shown = new List<string>();
+        private readonly HashSet<Form> _answered = new HashSet<Form>();
+        private readonly Timer _timer = new Timer { Interval = 50 };
+        private Func<Form, bool> _answer = form => { form.Close(); return true; };
+
+        public HandlerTests()
+        {
+            Directory.CreateDirectory(_folder);
+            FormManager.I.WLMain = new WLMainForm();
+            FormManager.I.WLMain.Show();
+            // Each modal dialog opened is noted (the text of a message box, else the form's name).
+            _timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!form.Modal || _answered.Contains(form))
+                        continue;
+                    var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form) as string;
+                    _shown.Add(text ?? form.Name);
+                    if (_answer(form))
+                        _answered.Add(form);
+                }
+            };
+            _timer.Start();
+            PocketMemoFile = Path.Combine(_folder, "pocketmemos.xml");
+            DPMDevices.PocketMemoBus.FilePath = PocketMemoFile;
+        }
+
+        private string PocketMemoFile { get; }
+
+        public override void Dispose()
+        {
+            _timer.Dispose();
+            PlugIn(null);
+            DPMController.I.StopDeviceWatch();
+            DPMDevices.PocketMemoBus.FilePath = null;
+            MainGridController.ActiveController = null;
+            FormManager.I.CurrentlyOpenFormTypes = OpenFormTypes.None;
+            FormManager.I.WLMain.Dispose();
+            FormManager.I.WLMain = null;
+            Directory.Delete(_folder, true);
+            base.Dispose();
+        }
+
+        private void PlugIn(string model)
+        {
+            File.WriteAllText(PocketMemoFile, model == null ? "<pocketmemos />" : "<pocketmemos><device id=\"7\" model=\"" + model + "\" serial=\"P1\" /></pocketmemos>");
+            DPMController.I.PollDevices();
+        }
+
+        private string Dictation(string header)
+        {
+            string path = Path.Combine(_folder, "letter.dss");
+            File.WriteAllText(path, header);
+            FileListController.Instance.SelectedDictationFileSpecs = new[] { path };
+            MainGridController.ActiveController = FileListController.Instance;
+            return path;
+        }
+
+        [Fact]
+        public void DeviceList_SelectsAndLocksTheConnectedModelUntilUnplugged()
+        {
+            PlugIn(null);
+            DPMController.I.StartDeviceWatch(60000);
+            using (var form = new FrmDPMDeviceList { DataSource = DPMController.I.DpmModels })
+            {
+                form.Show();
+                var list = (ListBox)form.Controls.Find("listBox", true)[0];
+
+                PlugIn("DPM7000");
+                bool lockedOnDpm7000 = !list.Enabled && ((EnumValue)list.SelectedItem).Value.Id == (int)DpmDeviceType.DPM7000;
+                PlugIn(null);
+
+                Assert.True(lockedOnDpm7000);
+                Assert.True(list.Enabled);
+                Assert.Equal(DpmDeviceType.Unknown, DPMController.I.DPM.DpmDeviceType);
+            }
+        }
+
+        [Theory]
+        [InlineData("DSS vendor=Zentevik length=300000 encrypted=false state=InProgress", "MESSAGE_ERROR_CANNOT_SPLIT_TRANSCRIPTION_INPROGRESS_DICTATION")]
+        [InlineData("DSS vendor=Zentevik length=300000 encrypted=true state=Dictated", "MESSAGE_ERROR_CANNOT_SPLIT_ENCRYPTED_DICTATION")]
+        [InlineData("DSS vendor=Other length=300000 encrypted=false state=Dictated", "MESSAGE_ERROR_CANNOT_SPLIT_NON_ZENTEVIK_DSS_FILE")]
+        [InlineData("DSS vendor=Zentevik length=119999 encrypted=false state=Dictated", "MESSAGE_ERROR_CANNOT_SPLIT_TOO_SHORT_DICTATION")]
+        public void SplitDictation_RefusalsAreWarnings(string header, string warning)
+        {
+            Dictation(header);
+
+            FunctionalityHandlers.SplitDictation();
+
+            Assert.Equal(new[] { WLStrings.ResourceManager.GetString(warning) }, _shown.ToArray());
+        }
+
+        [Fact]
+        public void SplitDictation_WizardWritesTheTwoParts()
+        {
+            string path = Dictation("DSS vendor=Zentevik length=120000 encrypted=false state=Dictated");
+            _answer = form =>
+            {
+                ((FrmDictSplitWiz)form).SplitPositionSeconds = 45;
+                ((Button)form.Controls.Find("btnSplit", true)[0]).PerformClick();
+                return true;
+            };
+
+            FunctionalityHandlers.SplitDictation();
+
+            Assert.Equal(new[] { "FrmDictSplitWiz" }, _shown.ToArray());
+            Assert.Equal(45000, DssAudio.DssFile.Open(Path.Combine(_folder, "letter_1.dss")).LengthMs);
+            Assert.Equal(75000, DssAudio.DssFile.Open(Path.Combine(_folder, "letter_2.dss")).LengthMs);
+        }
+
+        [Fact]
+        public void AboutBox_ShowsTheConnectedPocketMemo()
+        {
+            DPMController.I.StartDeviceWatch(60000);
+            PlugIn("DPM8000");
+            string info = null;
+            _answer = form => { info = ((FrmAboutBoxBase)form).DPMInfo; form.Close(); return true; };
+
+            FunctionalityHandlers.showAboutBox();
+
+            Assert.Equal(new[] { "FrmAboutBoxBase" }, _shown.ToArray());
+            Assert.Equal("DPM8000", info);
+        }
+
+        [Fact]
+        public void SystemInfo_ShowsTheSummary()
+        {
+            string title = null;
+            _answer = form => { title = form.Text; form.Close(); return true; };
+
+            FunctionalityHandlers.showSystemInfoDialog();
+
+            Assert.Equal(WLStrings.FORM_TITLE_SYSTEM_INFO, title);
+        }
+
+        [Fact]
+        public void SearchPanel_WarnsOnAnEmptyListElseOpensOnce()
+        {
+            var table = new DataTable("Dictations");
+            table.Columns.Add("Name");
+            var grid = new UltraGrid { DataSource = table };
+            FileListController.Instance.Grid = grid;
+            MainGridController.ActiveController = FileListController.Instance;
+
+            FunctionalityHandlers.showSearchPanel();
+            table.Rows.Add("letter");
+            FunctionalityHandlers.showSearchPanel();
+            var panel = DictSearchHelper.SearchPanel;
+            FunctionalityHandlers.showSearchPanel();
+
+            Assert.Equal(new[] { WLStrings.MESSAGE_NO_DICTATION_IN_THE_LIST }, _shown.ToArray());
+            Assert.NotNull(panel);
+            Assert.Same(panel, DictSearchHelper.SearchPanel);
+            panel.Close();
+        }
+
+        [Fact]
+        public void SmartKeyLicence_RequestAndTransferAreRefusedWithoutAKey()
+        {
+            Assert.Throws<DongleBaseException>(() => FunctionalityHandlers.RequestLicense());
+
+            FunctionalityHandlers.TransferLicense(true, false);
+
+            Assert.Equal(new[] { string.Format(WLStrings.MESSAGE_ERROR_NO_RECOVERY_LICENSE_DONGLE_CONNECTED, "ProDictate") }, _shown.ToArray());
+            Assert.Empty(Worker.ElevatedArguments);
+        }
+
+        [Fact]
+        public void ConsentAndPrivacy_ErasingRegistrationMailsTheRequest()
+        {
+            SetRegistryKey(ProductType.PD, "PD", ProDictateDemoKey);
+            UseStorage();
+            var info = new EULAProductInfo { RegInfo = new Dictionary<string, string> { { "Email", "ann@example.com" }, { "LastName", "Smith" } } };
+            new UserDemographicsHelper().WriteUserDemographicsFile(info);
+            var mails = new MailRecorder();
+            ObjectFactory.RegisterInstance<ProcessHelper>(mails);
+            _answer = form => { ((Button)form.Controls.Find("btnOption1", true)[0]).PerformClick(); return true; };
+
+            FunctionalityHandlers.ShowUpdateConsentAndPrivacyDialog();
+
+            string mail = Uri.UnescapeDataString(Assert.Single(mails.Started));
+            Assert.StartsWith("mailto:info@privacy-info.example?subject=" + WLStrings.TEXT_EMAIL_SUBJECT_ERASE_REGISTRATION_INFO, mail);
+            Assert.Contains(ProDictateDemoKey, mail);
+        }
+
+        [Fact]
+        public void Eula_ShowsTheAgreementReadOnly()
+        {
+            FunctionalityHandlers.ShowEULA();
+
+            Assert.Equal(new[] { "FrmEula" }, _shown.ToArray());
+        }
+
+        [Fact]
+        public void PocketMemoSettingsAndDownload_NeedARecorderAndWaitForTheLicenceWindow()
+        {
+            FunctionalityHandlers.showDPMAdvSettings();
+            FormManager.I.CurrentlyOpenFormTypes = OpenFormTypes.FlexNetLicenseWindow;
+            FunctionalityHandlers.performDPMManualDownload();
+            FormManager.I.CurrentlyOpenFormTypes = OpenFormTypes.None;
+            FunctionalityHandlers.performDPMAutoDownload();
+
+            Assert.Equal(new[] { "No pocket memo is connected.", "No pocket memo is connected." }, _shown.ToArray());
+            Assert.Equal(Cursors.Default, FormManager.I.WLMain.Cursor);
+        }
+
+        /// <summary>Records what is handed to the desktop (mails).</summary>
+        private class MailRecorder : ProcessHelper
+        {
+            public List<string> Started { get; } = new List<string>();
+
+            public override void Start(string fileOrUrl) => Started.Add(fileOrUrl);
+        }
+    }
+}
