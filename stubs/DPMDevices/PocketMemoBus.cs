@@ -1,10 +1,11 @@
 // Stand-in for the USB bus and the driver of the pocket memo (DPM) recorders: which recorders are
 // plugged in. It keeps them in a small XML file, so a run or a test can plug a recorder in or pull
 // it out by writing the file. The file path comes from PocketMemoBus.FilePath, else the environment
-// variable DPM_DEVICES_FILE. No file (or no path) means no recorder is connected.
+// variable DPM_DEVICES_FILE. No file (or no path) means no recorder is connected. A recorder's
+// recordings are the files of its folder.
 //
 // <pocketmemos>
-//   <device id="1" model="DPM8000" serial="DPM0001" firmware="1.20" />
+//   <device id="1" model="DPM8000" serial="DPM0001" firmware="1.20" folder="/path/of/its/recordings" />
 // </pocketmemos>
 using System;
 using System.Collections.Generic;
@@ -28,6 +29,16 @@ namespace DPMDevices
 		public string Serial { get; set; }
 		/// <summary>Firmware version.</summary>
 		public string Firmware { get; set; }
+		/// <summary>The folder holding the recordings (null: none).</summary>
+		public string Folder { get; set; }
+
+		/// <summary>The recordings on the recorder (DSS/DS2 files of its folder).</summary>
+		public string[] Recordings()
+		{
+			if (String.IsNullOrEmpty(Folder) || !Directory.Exists(Folder)) { return new string[0]; }
+			return Directory.GetFiles(Folder).Where(f => f.EndsWith(".dss", StringComparison.OrdinalIgnoreCase) || f.EndsWith(".ds2", StringComparison.OrdinalIgnoreCase))
+				.OrderBy(f => f, StringComparer.Ordinal).ToArray();
+		}
 	}
 
 	/// <summary>
@@ -71,7 +82,8 @@ namespace DPMDevices
 				Id = (long?)e.Attribute("id") ?? 0,
 				Model = (string)e.Attribute("model"),
 				Serial = (string)e.Attribute("serial"),
-				Firmware = (string)e.Attribute("firmware")
+				Firmware = (string)e.Attribute("firmware"),
+				Folder = (string)e.Attribute("folder")
 			}).ToList();
 		}
 

@@ -69,6 +69,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             FormManager.I.CurrentlyOpenFormTypes = OpenFormTypes.None;
             FormManager.I.WLMain.Dispose();
             FormManager.I.WLMain = null;
+            DPMAutoDownloadHelper.I.DownloadFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Zentevik Speech", "Download");
             Directory.Delete(_folder, true);
             base.Dispose();
         }
@@ -234,6 +235,31 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 
             Assert.Equal(new[] { "No pocket memo is connected.", "No pocket memo is connected." }, _shown.ToArray());
             Assert.Equal(Cursors.Default, FormManager.I.WLMain.Cursor);
+        }
+
+        [Fact]
+        public void PocketMemoDownloadSettings_ThenManualDownloadCopiesTheNewRecordings()
+        {
+            string recorder = Directory.CreateDirectory(Path.Combine(_folder, "recorder")).FullName;
+            string download = Path.Combine(_folder, "download");
+            File.WriteAllText(Path.Combine(recorder, "DPM0001.dss"), "DSS vendor=Zentevik length=5000 encrypted=false state=Dictated");
+            File.WriteAllText(Path.Combine(recorder, "notes.txt"), "no recording");
+            File.WriteAllText(PocketMemoFile, "<pocketmemos><device id=\"7\" model=\"DPM8000\" serial=\"P1\" folder=\"" + recorder + "\" /></pocketmemos>");
+            DPMController.I.StartDeviceWatch(60000);
+            string page = null;
+            _answer = form =>
+            {
+                page = ((FrmDPMSettings)form).SelectedPageName;
+                ((TextBox)form.Controls.Find("txtDownloadFolder", true)[0]).Text = download;
+                ((Button)form.Controls.Find("btnOk", true)[0]).PerformClick();
+                return true;
+            };
+
+            FunctionalityHandlers.showDPMAdvSettingsDownloadSettingsPage();
+            FunctionalityHandlers.performDPMManualDownload();
+
+            Assert.Equal("pageDownloadSettings", page);
+            Assert.Equal(new[] { "DPM0001.dss" }, Directory.GetFiles(download).Select(Path.GetFileName).ToArray());
         }
 
         /// <summary>Records what is handed to the desktop (mails).</summary>

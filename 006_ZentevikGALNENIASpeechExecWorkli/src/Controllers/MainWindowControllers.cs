@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using Infragistics.Win.UltraWinGrid;
 using System.Windows.Forms;
 using DPMDevices;
@@ -106,10 +107,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             _bus = new PocketMemoBus();
             _bus.Connected += device =>
             {
+                ConnectedDevice = device;
                 DpmDeviceType type;
                 DPM.OnDeviceReady(device.Id, Enum.TryParse(device.Model, true, out type) ? type : DpmDeviceType.Unknown);
             };
-            _bus.Disconnected += id => DPM.OnDeviceDisconnected(id);
+            _bus.Disconnected += id =>
+            {
+                ConnectedDevice = null;
+                DPM.OnDeviceDisconnected(id);
+            };
             _bus.Start(intervalMs);
         }
 
@@ -145,11 +151,23 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         /// <summary>The pocket memo text of the about box.</summary>
         public string DPMInfoForAboutBox => DPM.DpmDeviceType == DpmDeviceType.Unknown ? string.Empty : DPM.DpmDeviceType.ToString();
 
-        /// <summary>Opens the pocket memo settings (or its wizard) on the page.</summary>
+        /// <summary>The pocket memo plugged in (null when none is).</summary>
+        public PocketMemo ConnectedDevice { get; private set; }
+
+        /// <summary>
+        /// Opens the pocket memo settings on the page; the wizard first lets the user confirm the
+        /// model. Throws when no pocket memo is connected.
+        /// </summary>
         public virtual void showSettingsDialog(bool showWizard, DPMAdvancedSettingsPage page)
         {
             Trace.LogEnter(nameof(DPMController), nameof(showSettingsDialog), "{0}, {1}", showWizard, page);
-            throw new InvalidOperationException("No pocket memo is connected.");
+            PocketMemo device = ConnectedDevice;
+            if (device == null)
+                throw new InvalidOperationException("No pocket memo is connected.");
+            if (showWizard && SelectDpmDeviceType(FormManager.I.WLMain) == null)
+                return;
+            using (var settings = new FrmDPMSettings(device, DPMAutoDownloadHelper.I, page))
+                settings.ShowDialog(FormManager.I.WLMain);
         }
     }
 
@@ -163,18 +181,50 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         /// <summary>The helper of the program.</summary>
         public static DPMAutoDownloadHelper I => _instance ?? (_instance = new DPMAutoDownloadHelper());
 
+        /// <summary>The folder the recordings are downloaded to.</summary>
+        public string DownloadFolder { get; set; } = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Zentevik Speech", "Download");
+
+        /// <summary>The automatic download (when a recorder asks for it) is on.</summary>
+        public bool AutoDownloadEnabled { get; set; } = true;
+
+        /// <summary>The recordings removed from the recorder after their download.</summary>
+        public bool DeleteAfterDownload { get; set; }
+
+        /// <summary>The files written by the last download.</summary>
+        public string[] LastDownloadedFiles { get; private set; } = new string[0];
+
         /// <summary>Downloads all dictations now.</summary>
         public virtual void performDPMManualDownload()
         {
             performDPMAutoDownload(enDPMDownloadType.Manual);
         }
 
-        /// <summary>Downloads the dictations the download settings select.</summary>
+        /// <summary>
+        /// Downloads the recordings of the connected pocket memo that the download folder does not
+        /// hold yet (from the recorder: only when the automatic download is on).
+        /// </summary>
         public virtual void performDPMAutoDownload(enDPMDownloadType type)
         {
             Trace.LogEnter(nameof(DPMAutoDownloadHelper), nameof(performDPMAutoDownload), "{0}", type);
-            if (DPMController.I.DPM.DpmDeviceType == DpmDeviceType.Unknown)
+            PocketMemo device = DPMController.I.ConnectedDevice;
+            if (DPMController.I.DPM.DpmDeviceType == DpmDeviceType.Unknown || device == null)
                 throw new InvalidOperationException("No pocket memo is connected.");
+            if (type == enDPMDownloadType.FromDPM && !AutoDownloadEnabled)
+                return;
+            System.IO.Directory.CreateDirectory(DownloadFolder);
+            var written = new List<string>();
+            foreach (string recording in device.Recordings())
+            {
+                string target = System.IO.Path.Combine(DownloadFolder, System.IO.Path.GetFileName(recording));
+                if (!System.IO.File.Exists(target))
+                {
+                    System.IO.File.Copy(recording, target);
+                    written.Add(target);
+                }
+                if (DeleteAfterDownload)
+                    System.IO.File.Delete(recording);
+            }
+            LastDownloadedFiles = written.ToArray();
         }
     }
 
