@@ -262,6 +262,33 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Equal(new[] { "DPM0001.dss" }, Directory.GetFiles(download).Select(Path.GetFileName).ToArray());
         }
 
+        [Fact]
+        public void RefreshWorkItem_ShowsTheClientsErrorOverTheMainWindowAndEnds()
+        {
+            var main = new TestMainController { GoOnline = () => throw new InvalidOperationException("The cloud drive cannot be reached.") };
+            ObjectFactory.RegisterInstance<SpExec.WebDrive.Client.Controllers.MainController>(main);
+            ObjectFactory.RegisterInstance(new SpExec.WebDrive.Client.Controllers.ConnectionManager());
+            _answer = form =>
+            {
+                if (form is Zentevik.GALNENIA.SpeechExec.UICommon.Forms.ProgressForms.TransparentProgress)
+                    return false;
+                form.Close();
+                return true;
+            };
+            try
+            {
+                new WebDrive.WebDriveProcess().Start(WebDrive.WebDriveThreadFunctions.RefreshFolder,
+                    new SpExec.WebDrive.Client.ThreadParams.RefreshFolderThreadParam(new[] { _folder }, true, true));
+            }
+            finally
+            {
+                ObjectFactory.UnregisterInstance(typeof(SpExec.WebDrive.Client.Controllers.MainController));
+                ObjectFactory.UnregisterInstance(typeof(SpExec.WebDrive.Client.Controllers.ConnectionManager));
+            }
+
+            Assert.Contains("The cloud drive cannot be reached.", _shown);
+        }
+
         /// <summary>Records what is handed to the desktop (mails).</summary>
         private class MailRecorder : ProcessHelper
         {

@@ -174,6 +174,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
     {
         public override event Action<int, UserSettingsContext, TranscriptionServiceAccountSettingsContext, NdevSrSettingsContext> UserSettingsRetrieved;
 
+        internal Func<UserSettingsContext> GoOnline { get; set; } = () => null;
+
+        public override UserSettingsContext TryGoOnline(SpExec.WebDrive.Client.Interfaces.IWebDriveViewBase commonWebDriveView, SpExec.WebDrive.Client.Controllers.ErrorHandlingType errorHandlingType, bool synchronizeFromClient)
+        {
+            return GoOnline();
+        }
+
         internal void Retrieve(int subscriptionId, UserSettingsContext settings, bool ts = false)
         {
             UserSettingsRetrieved(subscriptionId, settings,
