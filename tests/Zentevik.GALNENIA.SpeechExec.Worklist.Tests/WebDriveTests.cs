@@ -55,6 +55,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         {
             WebDriveFunctionality.I.DeinitializeWebDriveClientStateController();
             Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue.WebDriveQueueUploader.I.Deinitialize();
+            Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue.WebDriveQueueUploader.I.UploadQueue.UploadQueue.Clear();
             FormManager.I.WLMain.Dispose();
             FormManager.I.WLMain = null;
             foreach (var type in CloudTypes)
@@ -82,7 +83,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.True(stored.APPSETTINGS.GetSettingValue("WebDrive_UseWebDrive", false));
             Assert.Equal(42, ObjectFactory.GetInstance<WebDriveSettingsController>().Settings.APPSETTINGS.GetSettingValue("WebDrive_SubscriptionId", 0));
             Assert.Equal(1, Cache.InitializeCalls);
-            Assert.True(Cache.HasQueueListener);
+            var dictation = Guid.NewGuid();
+            Cache.Added(new SpExec.WebDrive.LocalCache.Model.CacheItemInfoToUpload(dictation, new SpExec.WebDrive.LocalCache.Model.CacheItemChangeInfo
+            {
+                CacheItemInfoWithHash = new SpExec.WebDrive.LocalCache.Model.CacheItemInfoWithHash("letter.dss", "Inbox", Guid.NewGuid(), 42, null, dictation)
+            }, "author@example.com", DateTime.Now, default(SpExec.WebDrive.LocalCache.Model.UploadPriority)));
+            Assert.Equal("letter.dss", Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue.WebDriveQueueUploader.I.UploadQueue.UploadQueue.Rows.Find(dictation)["Filename"]);
             Assert.True(ObjectFactory.ContainsInstance<AzureController>());
         }
 
@@ -199,7 +205,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 
         internal int InitializeCalls;
         internal Action<SpExec.WebDrive.LocalCache.Model.CacheItemInfoToUpload> Added;
-        internal bool HasQueueListener => Added != null;
 
         internal static FakeCacheRepository Register()
         {
