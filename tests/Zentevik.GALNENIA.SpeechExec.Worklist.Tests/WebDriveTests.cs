@@ -127,10 +127,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.True(IsHidden(toolbar, MainFunctionality.CLEAR_UPLOAD_QUEUE));
             Assert.False(IsHidden(toolbar, MainFunctionality.GET_TRANSCRIPTION));
             Assert.True(FunctionalityController.IsEnabled(FunctionalityID.MNU_VIEW_UPLOAD_QUEUE));
+            Assert.True(FormManager.I.WLMain.UploadQueueViewEnabled);
 
             ObjectFactory.GetInstance<WebDriveSettingsController>().DeleteNonProxySettings();
             Assert.False(IsHidden(toolbar, MainFunctionality.NEW_DICT));
             Assert.False(FunctionalityController.IsEnabled(FunctionalityID.FUNC_WEBDRIVE_UPLOADS));
+            Assert.False(FormManager.I.WLMain.UploadQueueViewEnabled);
         }
 
         [Fact]

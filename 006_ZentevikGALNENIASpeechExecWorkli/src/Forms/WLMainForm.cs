@@ -43,13 +43,36 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             help.DropDownItems.Add(Item("License agreement...", FunctionalityHandlers.ShowEULA));
             help.DropDownItems.Add(Item("System information...", FunctionalityHandlers.showSystemInfoDialog));
             help.DropDownItems.Add(Item("About...", FunctionalityHandlers.showAboutBox));
-            _menu.Items.AddRange(new ToolStripItem[] { file, device, help });
+            var view = new ToolStripMenuItem("&View");
+            var uploadQueue = new ToolStripMenuItem("&Upload queue") { Name = "mnuViewUploadQueue", Checked = true, CheckOnClick = true };
+            uploadQueue.CheckedChanged += (s, e) => _uploadQueuePanel.Visible = uploadQueue.Checked;
+            view.DropDownItems.Add(uploadQueue);
+            // The upload queue can be viewed while the cloud drive's state allows it.
+            uploadQueue.Enabled = _uploadQueueViewEnabled = FunctionalityController.IsEnabled(FunctionalityID.MNU_VIEW_UPLOAD_QUEUE);
+            Action<FunctionalityID, bool> follow = (id, enabled) =>
+            {
+                if (id != FunctionalityID.MNU_VIEW_UPLOAD_QUEUE)
+                    return;
+                _uploadQueueViewEnabled = enabled;
+                if (IsHandleCreated && InvokeRequired)
+                    BeginInvoke(new Action(() => uploadQueue.Enabled = enabled));
+                else
+                    uploadQueue.Enabled = enabled;
+            };
+            FunctionalityController.Changed += follow;
+            Disposed += (s, e) => FunctionalityController.Changed -= follow;
+            _menu.Items.AddRange(new ToolStripItem[] { file, view, device, help });
 
             _uploadQueuePanel = new UploadQueuePanel { Dock = DockStyle.Fill, Name = "uploadQueuePanel" };
             Controls.Add(_uploadQueuePanel);
             Controls.Add(_menu);
             MainMenuStrip = _menu;
         }
+
+        private bool _uploadQueueViewEnabled;
+
+        /// <summary>The upload queue can be viewed (the menu item is enabled).</summary>
+        public bool UploadQueueViewEnabled => _uploadQueueViewEnabled;
 
         /// <summary>The upload queue panel.</summary>
         public UploadQueuePanel UploadQueuePanel => _uploadQueuePanel;
