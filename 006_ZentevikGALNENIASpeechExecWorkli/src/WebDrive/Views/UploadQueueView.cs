@@ -32,7 +32,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.Views
             };
             _eventManager.GenericErrorOccured += fault =>
             {
-                LastError = fault == null ? null : fault.ToString();
+                LastError = fault?.Exception?.Message;
                 throw new InvalidOperationException(LastError);
             };
         }
