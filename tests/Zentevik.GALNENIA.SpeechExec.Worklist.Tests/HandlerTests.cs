@@ -289,6 +289,24 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Contains("The cloud drive cannot be reached.", _shown);
         }
 
+        [Fact]
+        public void BackupWorkItem_ToAMissingTargetShowsTheClientsErrorAndBacksUpNothing()
+        {
+            _answer = form =>
+            {
+                if (form is Zentevik.GALNENIA.SpeechExec.UICommon.Forms.ProgressForms.TransparentProgress)
+                    return false;
+                form.Close();
+                return true;
+            };
+            var param = new SpExec.WebDrive.Client.ThreadParams.BackupWebDriveFolderThreadParam(_folder, Path.Combine(_folder, "missing")) { NumberOfBackedUpDictations = -1 };
+
+            new WebDrive.WebDriveProcess().Start(WebDrive.WebDriveThreadFunctions.BackupWebDriveFolder, param);
+
+            Assert.Contains("The backup target folder does not exist.", _shown);
+            Assert.Equal(0, param.NumberOfBackedUpDictations);
+        }
+
         /// <summary>Records what is handed to the desktop (mails).</summary>
         private class MailRecorder : ProcessHelper
         {

@@ -1,4 +1,5 @@
 using System;
+using SpExec.WebDrive.Client.BackupWebDriveFolder;
 using SpExec.WebDrive.Client.ThreadParams;
 using SpExec.WebDrive.Client.ViewModels;
 using SpExec.WebDrive.Client.ViewModels.SingleDictationOperations;
@@ -25,6 +26,27 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
         {
             var param = (RenameDictationThreadParam)threadParam;
             Run(param, view => new RenameDictationVM(view).Rename(param.DictationFileSpec, param.NewDictationFileSpec, true));
+        }
+
+        /// <summary>Backs up the local folder of a <see cref="BackupWebDriveFolderThreadParam"/> into its target folder.</summary>
+        internal static void BackupWebDriveFolder(object threadParam)
+        {
+            var param = (BackupWebDriveFolderThreadParam)threadParam;
+            Run(param, view => param.NumberOfBackedUpDictations = new WebDriveFolderBackupCreator(view).CreateWebDriveFolderBackup(param.LocalFolderPath, param.TargetFolderPath).NumberOfBackedUpDictations);
+        }
+
+        /// <summary>Checks out the dictations of an <see cref="EditDictationPropertiesThreadParam"/> for editing.</summary>
+        internal static void EditDictationPropertiesCheckOut(object threadParam)
+        {
+            var param = (EditDictationPropertiesThreadParam)threadParam;
+            Run(param, view => param.ViewModel.CheckOut(param.IsSimplePlayer));
+        }
+
+        /// <summary>Checks in the edited dictations of an <see cref="EditDictationPropertiesThreadParam"/>.</summary>
+        internal static void EditDictationPropertiesCheckIn(object threadParam)
+        {
+            var param = (EditDictationPropertiesThreadParam)threadParam;
+            Run(param, view => param.ViewModel.CheckIn(param.CheckInType));
         }
 
         private static void Run(WebDriveThreadParamBase param, Action<WorkItemView> operation)
