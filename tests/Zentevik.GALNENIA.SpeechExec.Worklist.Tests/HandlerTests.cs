@@ -307,6 +307,108 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Assert.Equal(0, param.NumberOfBackedUpDictations);
         }
 
+        [Fact]
+        public void AttachWorkItem_PutsTheDocumentBesideTheDictationAndQueuesIt()
+        {
+            string audio = Path.Combine(_folder, "letter.dss");
+            File.WriteAllText(audio, "audio");
+            string document = Path.Combine(_folder, "typed.docx");
+            File.WriteAllText(document, "the letter");
+            var main = RegisterCloud(new DocumentMainController());
+
+            RunWorkItem(WebDrive.WebDriveThreadFunctions.AttachDetachDocument,
+                new SpExec.WebDrive.Client.ThreadParams.AttachDetachDocumentThreadParam(audio, document, null, SpExec.WebDrive.Client.ViewModels.SingleDictationOperations.DocumentOperationType.Attach));
+
+            Assert.Equal("the letter", File.ReadAllText(audio + ".docx"));
+            Assert.Equal("letter.dss.docx", SpExec.WebDrive.Client.WebDriveDictationProperty.CreateFromXml(audio + ".xml").MainDocumentFileName);
+            Assert.Equal(new[] { "letter.dss.xml", "letter.dss.docx" }, main.Queued.Select(i => i.FileName).ToArray());
+        }
+
+        [Fact]
+        public void CheckOutWorkItem_RefusedUploadStopsTheCheckOutAndShowsTheError()
+        {
+            string audio = Path.Combine(_folder, "letter.dss");
+            File.WriteAllText(audio, "audio");
+            RegisterCloud(new DocumentMainController { Upload = () => throw new InvalidOperationException("The dictation is checked out by another user.") });
+            var param = new SpExec.WebDrive.Client.ThreadParams.RecordOrTranscribeDictationThreadParam(audio, SpExec.WebDrive.Client.ViewModels.SingleDictationOperations.RecordOrTranscribeDictationType.CheckOut);
+
+            RunWorkItem(WebDrive.WebDriveThreadFunctions.RecordOrTranscribeDictation, param);
+
+            Assert.True(param.IsCheckOutStopped);
+            Assert.Contains("The dictation is checked out by another user.", _shown);
+        }
+
+        private T RegisterCloud<T>(T main) where T : SpExec.WebDrive.Client.Controllers.MainController
+        {
+            ObjectFactory.RegisterInstance<SpExec.WebDrive.Client.Controllers.MainController>(main);
+            ObjectFactory.RegisterInstance(new SpExec.WebDrive.Client.Controllers.ConnectionManager());
+            ObjectFactory.RegisterInstance<SpExec.WebDrive.Client.WebDriveUtility>(new LocalUtility());
+            return main;
+        }
+
+        private void RunWorkItem(System.Threading.ParameterizedThreadStart threadFunction, SpExec.WebDrive.Client.ThreadParams.WebDriveThreadParamBase param)
+        {
+            _answer = form =>
+            {
+                if (form is Zentevik.GALNENIA.SpeechExec.UICommon.Forms.ProgressForms.TransparentProgress)
+                    return false;
+                form.Close();
+                return true;
+            };
+            try
+            {
+                new WebDrive.WebDriveProcess().Start(threadFunction, param);
+            }
+            finally
+            {
+                ObjectFactory.UnregisterInstance(typeof(SpExec.WebDrive.Client.Controllers.MainController));
+                ObjectFactory.UnregisterInstance(typeof(SpExec.WebDrive.Client.Controllers.ConnectionManager));
+                ObjectFactory.UnregisterInstance(typeof(SpExec.WebDrive.Client.WebDriveUtility));
+            }
+        }
+
+        /// <summary>The cloud drive online: the dictation's files as its cache items, the upload queue and XML upload recorded.</summary>
+        private class DocumentMainController : TestMainController
+        {
+            public List<SpExec.WebDrive.LocalCache.Model.CacheItemInfoWithHash> Queued { get; } = new List<SpExec.WebDrive.LocalCache.Model.CacheItemInfoWithHash>();
+
+            public Action Upload { get; set; } = () => { };
+
+            private static SpExec.WebDrive.LocalCache.Model.CacheItemInfoWithHash Item(string file) =>
+                new SpExec.WebDrive.LocalCache.Model.CacheItemInfoWithHash(Path.GetFileName(file), "", Guid.Empty, 0, File.ReadAllBytes(file), Guid.Empty);
+
+            public override SpExec.WebDrive.LocalCache.Model.CacheItemInfoWithHash[] CreateCacheItemsOfDictation(string dictationFilePath, SpExec.WebDrive.Client.Interfaces.IWebDriveViewBase webDriveViewBase, SpExec.WebDrive.Client.Controllers.RecalculateHashFileTypes recalculateHashFileTypes)
+            {
+                if (!File.Exists(dictationFilePath + ".xml"))
+                    File.WriteAllText(dictationFilePath + ".xml", "<NewDataSet />");
+                return new[] { Item(dictationFilePath + ".xml") };
+            }
+
+            public override SpExec.WebDrive.LocalCache.Model.CacheItemInfoWithHash GetCacheItemOfAttachedDocumentFromXMLFile(string dictationFilePath, SpExec.WebDrive.Client.Interfaces.IWebDriveViewBase webDriveViewBase)
+            {
+                string name = webDriveViewBase.CreateWebDriveDictationFromXml(dictationFilePath + ".xml").MainDocumentFileName;
+                return name == "" ? null : Item(Path.Combine(Path.GetDirectoryName(dictationFilePath), name));
+            }
+
+            public override void AddDictationToUploadQueue(SpExec.WebDrive.LocalCache.Model.CacheItemInfoWithHash[] dictationCacheItems, string accountName, SpExec.WebDrive.LocalCache.Model.UploadPriority priority, bool setNewlyArrivedFlag, bool isBackgroundProcessed)
+            {
+                Queued.AddRange(dictationCacheItems);
+            }
+
+            public override void UploadModifiedXML(SpExec.WebDrive.LocalCache.Model.CacheItemInfoWithHash[] dictationCacheItems, SpExec.WebDrive.Client.Interfaces.IWebDriveViewBase commonWebDriveView, bool needToSaveWork)
+            {
+                Upload();
+            }
+        }
+
+        /// <summary>Dictations already where the cloud drive keeps them locally.</summary>
+        private class LocalUtility : SpExec.WebDrive.Client.WebDriveUtility
+        {
+            public override string GetProperlyCasedDictationFilePath(string dictationFilePath, SpExec.WebDrive.LocalCache.Model.CacheItemInfoWithHash[] dictationCacheItems, SpExec.WebDrive.Client.Interfaces.IWebDriveViewBase webDriveViewBase) => dictationFilePath;
+
+            public override string ObtainMissingDictationFiles(string dictationFilePath, SpExec.WebDrive.Client.Interfaces.IWebDriveViewBase webDriveViewBase, bool forceUpdate, SpExec.WebDrive.Client.GetWebDriveFileTypes fileTypes) => dictationFilePath;
+        }
+
         /// <summary>Records what is handed to the desktop (mails).</summary>
         private class MailRecorder : ProcessHelper
         {

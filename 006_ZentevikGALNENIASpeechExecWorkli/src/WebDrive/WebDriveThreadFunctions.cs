@@ -49,6 +49,53 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
             Run(param, view => param.ViewModel.CheckIn(param.CheckInType));
         }
 
+        /// <summary>Attaches, detaches or synchronizes the document of an <see cref="AttachDetachDocumentThreadParam"/>.</summary>
+        internal static void AttachDetachDocument(object threadParam)
+        {
+            var param = (AttachDetachDocumentThreadParam)threadParam;
+            Run(param, view =>
+            {
+                view.DocumentFilePath = param.DocumentFilePath;
+                new AttachDetachDocumentVM(view).DoAttachDetach(param.DictationFileSpec, param.OperationType);
+            });
+        }
+
+        /// <summary>
+        /// Runs the step of recording or transcribing a dictation that a <see cref="RecordOrTranscribeDictationThreadParam"/>
+        /// names, and hands back whether only the simple player may open it and whether the check-out was stopped.
+        /// </summary>
+        internal static void RecordOrTranscribeDictation(object threadParam)
+        {
+            var param = (RecordOrTranscribeDictationThreadParam)threadParam;
+            Run(param, view =>
+            {
+                var vm = new RecordOrTranscribeDictationVM(view);
+                switch (param.OperationType)
+                {
+                    case RecordOrTranscribeDictationType.SynchronizeSource:
+                        vm.SynchronizeSourceDictation(param.DictationFileSpec);
+                        break;
+                    case RecordOrTranscribeDictationType.CheckOut:
+                        vm.CheckOut(param.DictationFileSpec);
+                        break;
+                    case RecordOrTranscribeDictationType.FinishOrSuspend:
+                        vm.FinishOrSuspend(param.DictationFileSpec);
+                        break;
+                    case RecordOrTranscribeDictationType.FinishOrSuspendWithNewName:
+                        vm.FinishOrSuspendWithNewName(param.DictationFileSpec, param.NewDictationFileSpec);
+                        break;
+                    case RecordOrTranscribeDictationType.Delete:
+                        vm.Delete(param.DictationFileSpec);
+                        break;
+                    case RecordOrTranscribeDictationType.Cancel:
+                        vm.Cancel(param.DictationFileSpec);
+                        break;
+                }
+                param.SimplePlayerRequested = view.SimplePlayerRequested;
+                param.IsCheckOutStopped = view.IsCheckOutStopped;
+            });
+        }
+
         private static void Run(WebDriveThreadParamBase param, Action<WorkItemView> operation)
         {
             Trace.LogEnter(nameof(WebDriveThreadFunctions), nameof(Run), "{0}", param.GetType().Name);

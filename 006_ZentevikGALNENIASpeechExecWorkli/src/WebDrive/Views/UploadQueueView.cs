@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using SpExec.WebDrive.Client;
 using SpExec.WebDrive.Client.Activation.ClientSettings;
 using SpExec.WebDrive.Client.ErrorHandling;
@@ -154,12 +156,19 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.Views
         /// <inheritdoc />
         public void ClearAttachedDocument(string dictationFilePath)
         {
-            var property = GetDictationPropertyObject(dictationFilePath);
-            if (property != null)
-            {
-                property.MainDocumentFileName = string.Empty;
-                property.SaveDictationProperties();
-            }
+            SetMainDocumentFileName(dictationFilePath, string.Empty);
+        }
+
+        /// <summary>Names the attached document in the dictation's XML (its MainDocumentFileName row).</summary>
+        protected static void SetMainDocumentFileName(string dictationFilePath, string documentFileName)
+        {
+            string xml = dictationFilePath + ".xml";
+            var doc = File.Exists(xml) ? XDocument.Load(xml) : new XDocument(new XElement("NewDataSet"));
+            var row = doc.Root.Elements("DictationProperties").FirstOrDefault(r => (string)r.Element("PropertyIdentifier") == "MainDocumentFileName");
+            if (row == null)
+                doc.Root.Add(row = new XElement("DictationProperties", new XElement("PropertyIdentifier", "MainDocumentFileName")));
+            row.SetElementValue("PropertyValue", documentFileName);
+            doc.Save(xml);
         }
 
         /// <inheritdoc />
