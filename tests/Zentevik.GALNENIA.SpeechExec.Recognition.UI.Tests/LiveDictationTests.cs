@@ -198,6 +198,26 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Tests
             }
         }
 
+        [Fact]
+        public void SpeechMike_FootSwitchPedalSpeaksTheCommandBoundToItsButton()
+        {
+            Assert.True(RecognitionHelper.InitializeDragonWithProgress(new DragonProfile("author", _profileFolder), RecognitionHelper.InitializingFor.OnlineRecognition));
+            var bindings = new Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings.DSUserData.DragonCommandBindingDataTable();
+            bindings.AddDragonCommandBindingRow(Zentevik.GALNENIA.SpeechExec.UICommon.Enums.DragonCommandBindingKeys.Forward, "go to bottom");
+            var helper = RecognitionSpeechMikeHelper.I;
+            helper.Initialize(new OnlineViewModel { CurrentState = RecognitionState.Dictation }, null, bindings, null);
+            try
+            {
+                helper.HandleSpeechMikeEvents(enAudioControlDeviceEvent.SAudioEventFootSwitchREW, enAudioControlDevice.FootControl);
+                helper.HandleSpeechMikeEvents(enAudioControlDeviceEvent.SAudioEventFootSwitchFWD, enAudioControlDevice.FootControl);
+                Assert.Equal(new[] { "go to bottom" }, SingletonManager.DragonWrapper.Engine.MimickedCommands);
+            }
+            finally
+            {
+                helper.Deinitialize();
+            }
+        }
+
         [Theory]
         [InlineData(enAudioControlDeviceEvent.SAudioEventStopRelease, true)]
         [InlineData(enAudioControlDeviceEvent.SAudioEventRewRelease, true)]

@@ -18,13 +18,16 @@ namespace Zentevik.GALNENIA.SpeechExec
 		SpeechMikePremium_SpeechMicPickedUp, SpeechMikePremium_SpeechMicPutOnDesk,
 		SAudioEventPlayStopPressed = 200, SAudioEventStopPressed, SAudioEventStopRelease, SAudioEventStopLongPressed,
 		SAudioEventFullStopPressed, SAudioEventFullStopLongPressed, SAudioEventFwdPressed, SAudioEventLongFwdPressed,
-		SAudioEventRewRelease, SAudioEventLongRewPressed, SAudioEventCommandINSERT, SAudioEventCommandDELETE,
+		SAudioEventRewRelease, SAudioEventLongRewPressed, SAudioEventCommandDELETE,
 		SAudioEventLoginPressed, SAudioEventOutOfRange, SAudioEventCradleButtonDoublePressed, SAudioEventCradleButtonLongPressed,
-		SAudioEventFootSwitchPRESS, SAudioEventFootSwitchUP, SAudioEventFootSwitchDOWN, SAudioEventFootSwitchFWD,
-		SAudioEventFootSwitchREW, SAudioEventFootSwitchBACK, SAudioEventFootSwitchSTOP,
+		SAudioEventFootSwitchUP, SAudioEventFootSwitchDOWN, SAudioEventFootSwitchBACK,
 		SAudioEventButton5, SAudioEventButton6, SAudioEventButton7, SAudioEventButton8, SAudioEventButton9, SAudioEventButton10,
 		SAudioEventButton11, SAudioEventButton12, SAudioEventButton13, SAudioEventButton14, SAudioEventButton15,
-		SAudioEventButton16, SAudioEventButton17, SAudioEventButton18
+		SAudioEventButton16, SAudioEventButton17, SAudioEventButton18,
+		// The foot switch's pedals and the insert button send the recorder's events of the same buttons, so
+		// their hotkeys and engine commands are found under the recorder's names.
+		SAudioEventFootSwitchPRESS = PLAY_START, SAudioEventFootSwitchSTOP = STOP_START, SAudioEventFootSwitchFWD = FORWARD_START,
+		SAudioEventFootSwitchREW = REWIND_START, SAudioEventCommandINSERT = INSERT_START
 	}
 
 	/// <summary>
