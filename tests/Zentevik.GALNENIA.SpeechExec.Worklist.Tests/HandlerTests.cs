@@ -265,26 +265,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void RefreshWorkItem_ShowsTheClientsErrorOverTheMainWindowAndEnds()
         {
-            var main = new TestMainController { GoOnline = () => throw new InvalidOperationException("The cloud drive cannot be reached.") };
-            ObjectFactory.RegisterInstance<SpExec.WebDrive.Client.Controllers.MainController>(main);
-            ObjectFactory.RegisterInstance(new SpExec.WebDrive.Client.Controllers.ConnectionManager());
-            _answer = form =>
-            {
-                if (form is Zentevik.GALNENIA.SpeechExec.UICommon.Forms.ProgressForms.TransparentProgress)
-                    return false;
-                form.Close();
-                return true;
-            };
-            try
-            {
-                new WebDrive.WebDriveProcess().Start(WebDrive.WebDriveThreadFunctions.RefreshFolder,
-                    new SpExec.WebDrive.Client.ThreadParams.RefreshFolderThreadParam(new[] { _folder }, true, true));
-            }
-            finally
-            {
-                ObjectFactory.UnregisterInstance(typeof(SpExec.WebDrive.Client.Controllers.MainController));
-                ObjectFactory.UnregisterInstance(typeof(SpExec.WebDrive.Client.Controllers.ConnectionManager));
-            }
+            RegisterCloud(new TestMainController { GoOnline = () => throw new InvalidOperationException("The cloud drive cannot be reached.") });
+
+            RunWorkItem(WebDrive.WebDriveThreadFunctions.RefreshFolder,
+                new SpExec.WebDrive.Client.ThreadParams.RefreshFolderThreadParam(new[] { _folder }, true, true));
 
             Assert.Contains("The cloud drive cannot be reached.", _shown);
         }
@@ -292,16 +276,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void BackupWorkItem_ToAMissingTargetShowsTheClientsErrorAndBacksUpNothing()
         {
-            _answer = form =>
-            {
-                if (form is Zentevik.GALNENIA.SpeechExec.UICommon.Forms.ProgressForms.TransparentProgress)
-                    return false;
-                form.Close();
-                return true;
-            };
             var param = new SpExec.WebDrive.Client.ThreadParams.BackupWebDriveFolderThreadParam(_folder, Path.Combine(_folder, "missing")) { NumberOfBackedUpDictations = -1 };
 
-            new WebDrive.WebDriveProcess().Start(WebDrive.WebDriveThreadFunctions.BackupWebDriveFolder, param);
+            RunWorkItem(WebDrive.WebDriveThreadFunctions.BackupWebDriveFolder, param);
 
             Assert.Contains("The backup target folder does not exist.", _shown);
             Assert.Equal(0, param.NumberOfBackedUpDictations);
