@@ -162,7 +162,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.Views
         /// <summary>Names the attached document in the dictation's XML (its MainDocumentFileName row).</summary>
         protected static void SetMainDocumentFileName(string dictationFilePath, string documentFileName)
         {
-            string xml = dictationFilePath + ".xml";
+            string xml = ObjectFactory.GetInstance<WebDriveUtility>().GetXMLFileNameForDictation(dictationFilePath);
             var doc = File.Exists(xml) ? XDocument.Load(xml) : new XDocument(new XElement("NewDataSet"));
             var row = doc.Root.Elements("DictationProperties").FirstOrDefault(r => (string)r.Element("PropertyIdentifier") == "MainDocumentFileName");
             if (row == null)
