@@ -11,6 +11,7 @@ using SpExec.WebDrive.Client.Broker;
 using SpExec.WebDrive.Client.Controllers;
 using SpExec.WebDrive.Client.Interfaces;
 using SpExec.WebDrive.Client.WebDriveServer;
+using SpExec.WebDrive.Examples;
 using SpExec.WebDrive.LocalCache;
 using SpExec.WebDrive.LocalCache.Interfaces;
 using SpExec.WebDrive.LocalCache.Repositories;
@@ -130,28 +131,6 @@ namespace SpeechExec.WebDrive.Client.Activation.Example
         {
             ((IDisposable)ObjectFactory.GetInstance<ILocalCacheRepository>()).Dispose();
             ObjectFactory.UnregisterInstance(typeof(ILocalCacheRepository));
-        }
-
-        /// <summary>The author's cache with its data folder in the given folder.</summary>
-        private sealed class RootedPathProvider : LocalCacheFolderPathProvider
-        {
-            private readonly string _root;
-
-            public RootedPathProvider(string root) : base(WorklistAppType.Author, true)
-            {
-                _root = root;
-            }
-
-            public override string GetLocalCacheDbFilePath() { return Path.Combine(_root, "Cache", "WebDriveLocalCache86.sdf"); }
-
-            public override string GetLocalCacheDbFilePathVersion80() { return Path.Combine(_root, "Cache", "WebDriveLocalCache80.sdf"); }
-
-            public override string GetLocalCacheDictationsRootFolder() { return Path.Combine(_root, WEBDRIVE_DICTATIONS_SUBPATH); }
-
-            public override string GetLocalCacheDictationsFolderForSubscriptionIDFolderId(int subscriptionID, Guid seLiveFolderID)
-            {
-                return Path.Combine(GetLocalCacheDictationsRootFolder(), subscriptionID.ToString(), seLiveFolderID.ToString());
-            }
         }
 
         /// <summary>Progress and errors of the cloud drive calls, on the console.</summary>

@@ -10,6 +10,7 @@ using SpExec.WebDrive.Client.Controllers;
 using SpExec.WebDrive.Client.Interfaces;
 using SpExec.WebDrive.Client.ViewModels.MultipleDictationOperations;
 using SpExec.WebDrive.Client.WebDriveServer;
+using SpExec.WebDrive.Examples;
 using SpExec.WebDrive.LocalCache;
 using SpExec.WebDrive.LocalCache.Interfaces;
 using SpExec.WebDrive.LocalCache.Repositories;
@@ -135,42 +136,6 @@ namespace SpExec.WebDrive.Client.Tests
             catch (IOException)
             {
             }
-        }
-    }
-
-    /// <summary>The author's cache with its data folder in the given folder.</summary>
-    public sealed class RootedPathProvider : LocalCacheFolderPathProvider
-    {
-        private readonly string _root;
-
-        public RootedPathProvider(string root) : base(WorklistAppType.Author, true)
-        {
-            _root = root;
-        }
-
-        public override string GetLocalCacheDbFilePath()
-        {
-            return Path.Combine(_root, "Cache", "WebDriveLocalCache86.sdf");
-        }
-
-        public override string GetLocalCacheDbFilePathVersion80()
-        {
-            return Path.Combine(_root, "Cache", "WebDriveLocalCache80.sdf");
-        }
-
-        public override string GetLocalCacheDictationsRootFolder()
-        {
-            return Path.Combine(_root, WEBDRIVE_DICTATIONS_SUBPATH);
-        }
-
-        public override string GetLocalCacheDictationsFolderForSubscriptionIDFolderId(int subscriptionID, Guid seLiveFolderID)
-        {
-            return Path.Combine(GetLocalCacheDictationsRootFolder(), subscriptionID.ToString(), seLiveFolderID.ToString());
-        }
-
-        public override string GetLocalPathForCacheItem(int subscriptionId, Guid seLiveFolderID, string hierarchy, string filename)
-        {
-            return Path.Combine(GetLocalCacheDictationsFolderForSubscriptionIDFolderId(subscriptionId, seLiveFolderID), hierarchy, filename);
         }
     }
 
