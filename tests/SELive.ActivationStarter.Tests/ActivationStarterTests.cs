@@ -239,9 +239,21 @@ namespace SELive.ActivationStarter.Tests
 			Assert.True(form.IsDisposed);
 		}
 
+		/// <summary>
+		/// The link goes through the real ProcessHelper to the desktop's opener: a script named
+		/// xdg-open on PATH notes the URL it is handed.
+		/// </summary>
 		[Fact]
 		public void NoApplication_OffersDownloadPerTypeOfRole_ClickOpensUrl()
 		{
+			string opened = Path.Combine(m_folder, "opened.txt");
+			string bin = Path.Combine(m_folder, "bin");
+			Directory.CreateDirectory(bin);
+			File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > " + opened + ".tmp && mv " + opened + ".tmp " + opened + "\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+			string path = Environment.GetEnvironmentVariable("PATH");
+			Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+			ObjectFactory.RegisterInstance(new ProcessHelper());
 			Install("Dictate", "SEDict.exe");
 			FrmActivationStarterMain form = Start("role=T", "id=ACT-3", "subsId=7", "extra1=typist");
 			Control page = WaitForPage(form, c => c is NoSuitableApplicationFoundPage);
@@ -250,8 +262,13 @@ namespace SELive.ActivationStarter.Tests
 			Assert.All(items, i => Assert.StartsWith("Download application", i.LinkText));
 
 			ClickLink(items[1]);
+			for (int i = 0; i < 100 && !File.Exists(opened); i++)
+			{
+				Thread.Sleep(50);
+			}
+			Environment.SetEnvironmentVariable("PATH", path);
 
-			Assert.Equal(Constants.ApplicationDownloadURLs.DownloadURLByAppType[Enums.SEAppType.ProTranscribe], Assert.Single(m_processes.Started));
+			Assert.Equal(Constants.ApplicationDownloadURLs.DownloadURLByAppType[Enums.SEAppType.ProTranscribe] + "\n", File.ReadAllText(opened));
 			Assert.True(form.IsDisposed);
 		}
 

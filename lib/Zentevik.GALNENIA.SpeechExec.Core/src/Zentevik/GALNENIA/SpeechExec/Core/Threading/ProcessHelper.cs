@@ -53,10 +53,19 @@ namespace Zentevik.GALNENIA.SpeechExec.Core.Threading
 		}
 
 		/// <summary>
-		/// Opens a file, a program or a URL with the program the desktop assigns to it.
+		/// Opens a file, a program or a URL with the program the desktop assigns to it. Off Windows
+		/// a URL (https:, mailto: ...) goes to the desktop's opener "xdg-open", found on PATH.
 		/// </summary>
 		public virtual void Start(string fileOrUrl)
 		{
+			Uri uri;
+			if (Environment.OSVersion.Platform == PlatformID.Unix && Uri.TryCreate(fileOrUrl, UriKind.Absolute, out uri) && !uri.IsFile)
+			{
+				ProcessStartInfo startInfo = new ProcessStartInfo("xdg-open", "\"" + fileOrUrl.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"");
+				startInfo.UseShellExecute = false;
+				Process.Start(startInfo).Dispose();
+				return;
+			}
 			Process.Start(fileOrUrl);
 		}
 
