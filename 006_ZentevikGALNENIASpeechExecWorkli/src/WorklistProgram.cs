@@ -4,8 +4,12 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using SpExec.Controls.Wpf.Toolbar.ViewModels;
+using SpExec.Common.Environment;
 using SpExec.Functionality.Main;
+using SpExec.WebDrive.LocalCache;
+using Zentevik.GALNENIA.SpeechExec.Common.Enums;
 using Zentevik.GALNENIA.SpeechExec.Common.Resources;
+using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.Core.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.Shared.Exceptions;
@@ -44,7 +48,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
             Application.SetCompatibleTextRenderingDefault(false);
 
             var commandLine = new CommandLine(args);
-            UserSettController.I.CurrentProductType = GetProductTypeOfProgram();
+            SetProductType(GetProductTypeOfProgram());
             if (!ObjectFactory.ContainsInstance<IDialogDisplayer>())
                 ObjectFactory.RegisterInstance<IDialogDisplayer>(new DialogDisplayer());
 
@@ -155,14 +159,35 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
         }
 
         /// <summary>
+        /// Tells every part what the program runs as: the product type, the author or
+        /// transcriptionist side, and the application's level (SD/ST workstation, PD/PT
+        /// professional) and role (dictation or transcription).
+        /// </summary>
+        internal static void SetProductType(ProductType productType)
+        {
+            UserSettController.I.CurrentProductType = productType;
+            bool dictation = productType == ProductType.SD || productType == ProductType.PD;
+            AppType.I.IsAuthor = dictation;
+            ApplicationInfo.I.Level = productType == ProductType.SD || productType == ProductType.ST ? ApplicationLevel.Workstation : ApplicationLevel.Professional;
+            ApplicationInfo.I.Role = dictation ? Role.Dictation : Role.ForTranscribers;
+        }
+
+        /// <summary>
         /// Behind a valid licence: the cloud drive functionality with the toolbar view model and the
         /// logon values of the command line, the upload queue, and the main window.
         /// </summary>
-        private static void RunWorklist(CommandLine commandLine)
+        internal static void RunWorklist(CommandLine commandLine)
         {
             Trace.LogEnter(nameof(WorklistProgram), nameof(RunWorklist));
             var toolbar = Toolbar.WorklistToolbar.Create(null, f => Trace.LogEnter(nameof(WorklistProgram), "Toolbar", "{0}", f));
+            // The local cache of the product type's role (D, T, PD or PT).
+            ProductType productType = UserSettController.I.CurrentProductType;
+            ObjectFactory.GetInstance<LocalCacheFolderPathProvider>(true,
+                productType == ProductType.SD ? WorklistAppType.Author : productType == ProductType.ST ? WorklistAppType.Transcriptionist : WorklistAppType.Both,
+                AppType.I.IsAuthor);
             WebDriveFunctionality.I.ActivatedDuringStartup = !string.IsNullOrEmpty(commandLine.ActivationId);
+            if (WebDriveFunctionality.I.ActivatedDuringStartup)
+                WebDriveFunctionality.I.ShowActivationWizard(commandLine.SubscriptionId, commandLine.ActivationId);
             WebDriveFunctionality.I.InitializeWebDriveClientStateController(toolbar, commandLine.SubscriptionId, commandLine.UserInfo);
 
             var mainForm = new WLMainForm();

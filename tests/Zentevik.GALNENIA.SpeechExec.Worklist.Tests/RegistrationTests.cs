@@ -119,6 +119,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 key.SetValue(SalesForceCommunication.RegistrationServiceUrlValueName, service.Url);
                 try
                 {
+                    WorklistProgram.SetProductType(ProductType.ST);
                     var helper = new UserDemographicsHelper();
                     var info = helper.ReadUserDemographicsFile();
                     info.RegInfo["Email"] = "ann@example.com";
@@ -135,6 +136,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                 var sent = Assert.Single(service.Registrations);
                 Assert.Contains(ProDictateDemoKey, sent);
                 Assert.Contains("ann@example.com", sent);
+                Assert.Contains("<Product>T</Product>", sent);
                 Assert.Equal(RegistrationServiceStandIn.RegistrationXml, File.ReadAllText(Path.Combine(ProductInfoFolder, "SalesForce.xml")));
             }
         }

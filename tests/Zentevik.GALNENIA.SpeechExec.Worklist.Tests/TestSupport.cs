@@ -43,6 +43,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             Dialogs = new FakeDialogDisplayer();
             ObjectFactory.RegisterInstance<ProcessHelper>(Worker);
             ObjectFactory.RegisterInstance<IDialogDisplayer>(Dialogs);
+            WorklistProgram.SetProductType(ProductType.PD);
             _oldProductInfoFolder = DirectoryHelper.PRODUCT_INFO_FOLDER;
             _productInfoFolder = Path.Combine(Path.GetTempPath(), "wltest-" + Guid.NewGuid().ToString("N"));
             DirectoryHelper.PRODUCT_INFO_FOLDER = _productInfoFolder;

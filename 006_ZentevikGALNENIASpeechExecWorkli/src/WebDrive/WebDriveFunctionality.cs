@@ -18,6 +18,8 @@ using SpExec.Functionality.Main;
 using SpExec.WebDrive.Client;
 using SpExec.WebDrive.Client.Activation.ClientSettings;
 using SpExec.WebDrive.Client.Activation.ClientState;
+using SpExec.WebDrive.Client.Activation.ViewModels;
+using SpExec.WebDrive.Client.Activation.Windows;
 using SpExec.WebDrive.Client.Controllers;
 using SpExec.WebDrive.LocalCache.Interfaces;
 using SpExec.WebDrive.LocalCache.Repositories;
@@ -196,6 +198,49 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
             // Subscribed last, so settings changes raised during the load above are not saved back
             // through this handler.
             webDriveSettingsController.SELiveClientSettingsChanged += this.WebDriveSettingsController_SELiveClientSettingsChanged;
+        }
+
+        /// <summary>
+        /// The account wizard for the cloud drive activation the activation starter handed over
+        /// (subscription and activation id; an id that is no GUID is left for the user to type),
+        /// opened before the cloud drive is initialized, which then loads the settings a finished
+        /// wizard saved. Returns the wizard's view model.
+        /// </summary>
+        internal ConfigurationWizardVM ShowActivationWizard(int subscriptionId, string activationId)
+        {
+            Trace.LogEnter("WebDriveFunctionality", "ShowActivationWizard", "{0}, {1}", subscriptionId, activationId);
+
+            // The broker is asked without an account yet.
+            if (!ObjectFactory.ContainsInstance<AzureController>())
+            {
+                ObjectFactory.RegisterInstance<AzureController>(new AzureController(null, null, 0));
+            }
+            Guid id;
+            Guid.TryParse(activationId, out id);
+            var wizard = new ConfigurationWizardVM(AppType.I.IsAuthor ? SpExec.WebDrive.Client.WebDriveServer.UserRole.Author : SpExec.WebDrive.Client.WebDriveServer.UserRole.Transcriptionist, subscriptionId, id, null);
+            try
+            {
+                ShowConfigurationWizard(wizard);
+            }
+            catch (FileNotFoundException windowsMissing)
+            {
+                // The wizard is a WPF window; where WPF is missing (Mono) it is not shown.
+                Trace.LogError(windowsMissing);
+            }
+
+            DSAPPSETTINGS settings = wizard.WebDriveSettings;
+            if (settings != null)
+            {
+                SaveSELiveSettings(settings);
+            }
+            wizard.Dispose();
+            return wizard;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void ShowConfigurationWizard(ConfigurationWizardVM wizard)
+        {
+            ObjectFactory.GetInstance<IWebDriveConfigurationWizard, WndConfigurationWizard>(false, wizard).ShowConfigurationWizard(IntPtr.Zero);
         }
 
         /// <summary>

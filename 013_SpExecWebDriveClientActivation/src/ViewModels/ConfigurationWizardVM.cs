@@ -349,6 +349,32 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels
             }
         }
 
+        /// <summary>
+        /// The wizard for an invitation handed over at the start: it opens on the activation page
+        /// for the subscription and activation id, whose check with the broker runs at once (with
+        /// an empty id the user types it in, and Back leads to the welcome page).
+        /// </summary>
+        public ConfigurationWizardVM(UserRole role, int accountId, Guid activationId, Dispatcher dispatcher)
+        {
+            Trace.LogEnter("ConfigurationWizardVM", "ConfigurationWizardVM", "{0}, {1}, {2}", role, accountId, activationId);
+
+            _dispatcher = dispatcher;
+            _connectionTimeOut = ObjectFactory.GetInstance<AzureControllerConfigurationHelper>().GetWebDriveGeneralConnectionTimeoutSecondsFromRegistry();
+            UserRole = role;
+            AccountId = accountId;
+            ActivationId = activationId;
+            _pagesViewModel = new Dictionary<ConfigurationWizardPages, INotifyPropertyChanged>();
+
+            CurrentPage = ConfigurationWizardPages.Activation;
+
+            this.AddPropertyDependecy(x => x.CurrentPage, x => x.CurrentPageVM);
+            this.AddPropertyDependecy(x => x.CurrentPage, x => x.IsNextVisible);
+            this.AddPropertyDependecy(x => x.CurrentPage, x => x.IsBackVisible);
+            this.AddPropertyDependecy(x => x.CurrentPage, x => x.IsCloseVisible);
+            this.AddPropertyDependecy(x => x.CurrentPage, x => x.IsFinishStep);
+            InitializeCommands();
+        }
+
         protected virtual void InitializeCommands()
         {
             Trace.LogEnter("ConfigurationWizardVM", "InitializeCommands");
