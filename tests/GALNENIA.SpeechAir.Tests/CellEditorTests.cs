@@ -7,18 +7,6 @@ using Xunit;
 
 namespace GALNENIA.SpeechAir.Tests
 {
-    public enum AudioFormat { DS2, WAV }
-
-    public enum DataListRefreshInterval { _5_minutes, _1_day }
-
-    /// <summary>A free-text cell as a grid would add it.</summary>
-    internal class TextCell : CellEditorBase<string>
-    {
-        public TextCell(string propertyName) : base("PDR", propertyName) { }
-
-        public override string GetDisplayText(string value) { return value; }
-    }
-
     public class CellEditorTests
     {
         [Fact]
@@ -41,7 +29,7 @@ namespace GALNENIA.SpeechAir.Tests
                 EnumCellEditor.GetEnumSpec<DataListRefreshInterval>());
             cell.Value = DataListRefreshInterval._1_day;
 
-            Assert.Equal(new[] { "5 min", "1 day" }, cell.DropdownItems.Select(i => i.Name));
+            Assert.Equal(new[] { "5 min", "15 min", "1 hour", "1 day" }, cell.DropdownItems.Select(i => i.Name));
             Assert.Equal("1 day", cell.GetDisplayText(cell.Value));
             Assert.Equal("OK", cell.WithSDKPropertyName("RefreshInterval").Validate());
         }
@@ -72,7 +60,7 @@ namespace GALNENIA.SpeechAir.Tests
         [InlineData("12345678", "OK", null)]
         public void RowChecksEachNewValueAndGivesTheErrorText(string key, string id, string errorText)
         {
-            var row = new Setting<string>("PDR.EncryptionKey", new TextCell("EncryptionKey"));
+            var row = new Setting<string>("PDR.EncryptionKey", new TextCellEditor("PDR", "EncryptionKey"));
 
             row.Editor.Value = key;
 
@@ -84,7 +72,7 @@ namespace GALNENIA.SpeechAir.Tests
         [Fact]
         public void CheckUsesTheSdkPropertyName()
         {
-            var cell = new TextCell("Key");
+            var cell = new TextCellEditor("PDR", "Key");
             cell.Value = "short";
             Assert.Equal("OK", cell.Validate());
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using GALNENIA.SpeechAir.Editor.Configuration;
 using GALNENIA.SpeechAir.Editor.Configuration.Cells;
 using GALNENIA.SpeechAir.Editor.Configuration.Rows;
@@ -22,23 +23,10 @@ namespace GALNENIA.SpeechAir.Tests
             Directory.Delete(_Folder, true);
         }
 
-        /// <summary>A configuration of three settings, as a caller lists them.</summary>
-        private class TestConfiguration : EditorConfigurationBase
+        /// <summary>The audio format's row of the configuration.</summary>
+        private static Setting<object> FormatRow(DeviceConfiguration configuration)
         {
-            public readonly BooleanCellEditor UseEncryption = new BooleanCellEditor("PDR", "UseEncryption") { DefaultValue = false };
-            public readonly TextCell Key = new TextCell("EncryptionKey") { DefaultValue = "" };
-            public readonly EnumCellEditor Format = new EnumCellEditor("PDR", "AudioFormat",
-                EnumCellEditor.GetEnumSpec<AudioFormat>()) { DefaultValue = AudioFormat.DS2 };
-            public readonly Setting<object> FormatRow;
-
-            public TestConfiguration(EditorType type) : base(1, type)
-            {
-                this.FormatRow = new Setting<object>("PDR.AudioFormat", this.Format, typeof(AudioFormat));
-                this.Settings.AddRange(
-                    new Setting<bool>("PDR.UseEncryption", this.UseEncryption),
-                    new Setting<string>("PDR.EncryptionKey", this.Key),
-                    this.FormatRow);
-            }
+            return configuration.Settings.OfType<Setting<object>>().Single(s => s.Key == "PDR.AudioFormat");
         }
 
         [Fact]
@@ -47,40 +35,40 @@ namespace GALNENIA.SpeechAir.Tests
             var file = Path.Combine(_Folder, "device.txt");
             File.WriteAllText(file, "[Configuration]\nPDR.AudioFormat=WAV\n[Device]\nPDR.AudioFormat=DS2\n");
             var store = new SpeechAirDeviceStore(file);
-            var configuration = new TestConfiguration(EditorType.Device);
+            var configuration = new DeviceConfiguration(1, EditorType.Device);
 
             configuration.LoadFrom(store);
-            Assert.Equal(AudioFormat.WAV, configuration.Format.Value);
-            Assert.Equal("DS2", configuration.FormatRow.LastKnownValueDisplayText);
+            Assert.Equal(AudioFormat.WAV, configuration.AudioFormat.Value);
+            Assert.Equal("DS2", FormatRow(configuration).LastKnownValueDisplayText);
             Assert.True(configuration.IsValid);
-            Assert.True(configuration.HasChanges);   // two keys the store does not hold yet
+            Assert.True(configuration.HasChanges);   // keys the store does not hold yet
 
-            configuration.Key.Value = "short";
+            configuration.EncryptionKey.Value = "short";
             Assert.False(configuration.IsValid);
-            configuration.Key.Value = "long enough";
+            configuration.EncryptionKey.Value = "long enough";
             configuration.UseEncryption.Value = true;
             Assert.True(configuration.IsValid);
             configuration.SaveTo(store);
             Assert.False(configuration.HasChanges);
 
-            var reloaded = new TestConfiguration(EditorType.None);
+            var reloaded = new DeviceConfiguration(1, EditorType.None);
             reloaded.LoadFrom(store);
-            Assert.Equal("long enough", reloaded.Key.Value);
+            Assert.Equal("long enough", reloaded.EncryptionKey.Value);
             Assert.True(reloaded.UseEncryption.Value);
-            Assert.Null(reloaded.FormatRow.LastKnownValue);
+            Assert.Null(FormatRow(reloaded).LastKnownValue);
             Assert.False(reloaded.HasChanges);
         }
 
         [Fact]
         public void AnOfflineDeviceGivesNotAvailableLastKnownValues()
         {
-            var configuration = new TestConfiguration(EditorType.Device);
+            var configuration = new DeviceConfiguration(1, EditorType.Device);
 
             configuration.LoadFrom(new SpeechAirDeviceStore(Path.Combine(_Folder, "none.txt")));
 
-            Assert.IsType<EmptyLastKnownValue>(configuration.FormatRow.LastKnownValue);
-            Assert.Equal("N/A", configuration.FormatRow.LastKnownValueDisplayText);
-            Assert.Equal(AudioFormat.DS2, configuration.Format.Value);
+            Assert.IsType<EmptyLastKnownValue>(FormatRow(configuration).LastKnownValue);
+            Assert.Equal("N/A", FormatRow(configuration).LastKnownValueDisplayText);
+            Assert.Equal(AudioFormat.DS2, configuration.AudioFormat.Value);
         }
     }
 }

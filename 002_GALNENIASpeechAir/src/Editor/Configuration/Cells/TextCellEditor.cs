@@ -1,6 +1,6 @@
 using GALNENIA.SpeechAir.Editor.Configuration.Cells;
 
-namespace GALNENIA.SpeechAir.Example
+namespace GALNENIA.SpeechAir.Editor.Configuration.Cells
 {
     /// <summary>
     /// A free-text cell (e.g. the encryption key): shows the text itself.

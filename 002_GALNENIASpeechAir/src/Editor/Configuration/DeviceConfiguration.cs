@@ -3,7 +3,7 @@ using GALNENIA.SpeechAir.Editor.Configuration;
 using GALNENIA.SpeechAir.Editor.Configuration.Cells;
 using GALNENIA.SpeechAir.Editor.Configuration.Rows;
 
-namespace GALNENIA.SpeechAir.Example
+namespace GALNENIA.SpeechAir.Editor.Configuration
 {
     /// <summary>Audio formats of the recorder (names as in the resources).</summary>
     internal enum AudioFormat { DS2, WAV }
@@ -25,9 +25,9 @@ namespace GALNENIA.SpeechAir.Example
             this.UseEncryption = new BooleanCellEditor(SettingPrefix.PDR, "UseEncryption") { DefaultValue = false };
             this.EncryptionKey = new TextCellEditor(SettingPrefix.PDR, "EncryptionKey") { DefaultValue = "" };
             this.AudioFormat = new EnumCellEditor(SettingPrefix.PDR, "AudioFormat",
-                EnumCellEditor.GetEnumSpec<AudioFormat>()) { DefaultValue = Example.AudioFormat.DS2 };
+                EnumCellEditor.GetEnumSpec<AudioFormat>()) { DefaultValue = Configuration.AudioFormat.DS2 };
             this.MicrophoneSensitivity = new EnumCellEditor(SettingPrefix.PDR, "MicrophoneSensitivity",
-                EnumCellEditor.GetEnumSpec<MicrophoneSensitivity>()) { DefaultValue = Example.MicrophoneSensitivity.Medium };
+                EnumCellEditor.GetEnumSpec<MicrophoneSensitivity>()) { DefaultValue = Configuration.MicrophoneSensitivity.Medium };
             this.RefreshInterval = new EnumCellEditor(SettingPrefix.PDR, "DataListRefreshInterval",
                 EnumCellEditor.GetEnumSpec<DataListRefreshInterval>()) { DefaultValue = DataListRefreshInterval._1_hour };
             this.CameraEnabled = new BooleanCellEditor(SettingPrefix.OS, "CameraEnabled") { DefaultValue = true };
