@@ -113,6 +113,15 @@ namespace SELive.ActivationStarter.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Retry.
+        /// </summary>
+        internal static string Retry {
+            get {
+                return ResourceManager.GetString("Retry", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to A Zentevik SpeechExec application is already running. &lt;br /&gt; To complete activation, exit the Zentevik SpeechExec application and click Retry.
         /// </summary>
         internal static string SpeechExecApplicationAlreadyRunningExitAndRetryActivation {

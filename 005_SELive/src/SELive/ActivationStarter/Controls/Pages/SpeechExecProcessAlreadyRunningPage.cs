@@ -23,7 +23,7 @@ namespace SELive.ActivationStarter.Controls.Pages
 			lblMessage.Text = ActivationStarterStrings.SpeechExecApplicationAlreadyRunningExitAndRetryActivation.Replace("<br />", Environment.NewLine);
 			lblMessage.SetBounds(8, 8, 540, 80);
 			lblMessage.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-			btnRetry.Text = "Retry";
+			btnRetry.Text = ActivationStarterStrings.Retry;
 			btnRetry.SetBounds(8, 96, 90, 26);
 			btnRetry.Click += btnRetry_Click;
 			Controls.Add(lblMessage);
