@@ -199,8 +199,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
 
     /// <summary>
     /// Requires exactly one foot control and throws a plain Exception otherwise, without a retry
-    /// prompt. Only LFH 6212, 6220 and 2330 get past the model check. A null device info also gets
-    /// past it.
+    /// prompt. Only LFH 6212, 6220 and 2330 get past the model check.
     /// </summary>
     public enFootControlPedalStyle GetFootControlPedalStyle()
     {
