@@ -248,8 +248,21 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm
                       Item(RecorderMenuItem.ChannelModeMono, ChannelModeCommand(AudioChannelMode.Mono), isStereo),
                       Item(RecorderMenuItem.ChannelModeLeft, ChannelModeCommand(AudioChannelMode.Left), isStereo),
                       Item(RecorderMenuItem.ChannelModeRight, ChannelModeCommand(AudioChannelMode.Right), isStereo)));
+            Predicate<AudioManagerVM> always = vm => true;
+            var volume = Menu(RecorderMenuItem.VolumeMenu, false,
+                Group(SettingItem(RecorderMenuItem.VolumeIncrease, RecorderMenuItem.Volume, _audioVM.VolumeCommand, SettingChangeType.Increase, always),
+                      SettingItem(RecorderMenuItem.VolumeDecrease, RecorderMenuItem.Volume, _audioVM.VolumeCommand, SettingChangeType.Decrease, always)),
+                Group(SettingItem(RecorderMenuItem.RecordingVolumeIncrease, RecorderMenuItem.RecordingVolume, _audioVM.RecordingVolumeCommand, SettingChangeType.Increase, isRecorder),
+                      SettingItem(RecorderMenuItem.RecordingVolumeDecrease, RecorderMenuItem.RecordingVolume, _audioVM.RecordingVolumeCommand, SettingChangeType.Decrease, isRecorder)));
+            var speed = Menu(RecorderMenuItem.SpeedMenu, false,
+                Group(SettingItem(RecorderMenuItem.SpeedIncrease, RecorderMenuItem.Speed, _audioVM.SpeedCommand, SettingChangeType.Increase, always),
+                      SettingItem(RecorderMenuItem.SpeedDecrease, RecorderMenuItem.Speed, _audioVM.SpeedCommand, SettingChangeType.Decrease, always)));
+            var tone = Menu(RecorderMenuItem.ToneMenu, false,
+                Group(SettingItem(RecorderMenuItem.ToneIncrease, RecorderMenuItem.Tone, _audioVM.ToneCommand, SettingChangeType.Increase, always),
+                      SettingItem(RecorderMenuItem.ToneDecrease, RecorderMenuItem.Tone, _audioVM.ToneCommand, SettingChangeType.Decrease, always)));
             var settings = Menu(RecorderMenuItem.SettingsMenu, false,
                 Group(channelMode),
+                Group(volume, speed, tone),
                 Group(Item(RecorderMenuItem.AudioSettings, HostCommand(RecorderMenuItem.AudioSettings)),
                       Item(RecorderMenuItem.DictationProperties, HostCommand(RecorderMenuItem.DictationProperties))));
 
@@ -277,6 +290,17 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm
             // follow the opened file.
             item.AttachIsVisibleToProperty<AudioManagerVM, bool, MenuItemTool>(_audioVM, x => x.IsSpokenInstructionEnabled, isVisible);
             item.AttachIsVisibleToProperty<AudioManagerVM, bool, MenuItemTool>(_audioVM, x => x.IsStereo, isVisible);
+            return item;
+        }
+
+        /// <summary>
+        /// An entry that steps a setting (volume, speed, tone, recording volume) up or down; it shows
+        /// the setting's image, so both directions of one setting share it.
+        /// </summary>
+        private MenuItemTool SettingItem(RecorderMenuItem id, RecorderMenuItem imageId, RelayCommand<SettingChangeType> command, SettingChangeType changeType, Predicate<AudioManagerVM> isVisible)
+        {
+            var item = Item(id, new RelayCommand(() => command.Execute(changeType)), isVisible);
+            item.ImageId = imageId;
             return item;
         }
 
