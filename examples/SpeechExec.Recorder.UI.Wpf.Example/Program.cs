@@ -45,6 +45,11 @@ namespace SpeechExec.Recorder.UI.Wpf.Example
 			audioVM.FilePath = path;
 			Run("Open", audioVM.OpenCommand);
 			Console.WriteLine("opened {0}: {1} ms, state {2}", audioVM.FilePath, audioVM.SoundLength, audioVM.State);
+			if (audioVM.State == AudioState.Closed)
+			{
+				Console.WriteLine("{0} could not be opened", path);
+				return 1;
+			}
 
 			Record(audioVM, 1500);
 			audioVM.SoundPosition = 500;
@@ -70,6 +75,10 @@ namespace SpeechExec.Recorder.UI.Wpf.Example
 			Console.WriteLine("stopped at the end: {0} of {1}", audioVM.SoundPosition, audioVM.SoundLength);
 
 			PrintMenu(layoutVM.MenuItems, "");
+			var volumeUp = layoutVM.GetMenuItem(RecorderMenuItem.VolumeIncrease);
+			int volume = audioManager.AudioSettingsFeatures.Volume;
+			volumeUp.CommandTool.Command.Execute(null);
+			Console.WriteLine("{0}: volume {1} -> {2}", volumeUp.Text, volume, audioManager.AudioSettingsFeatures.Volume);
 			Console.WriteLine("buttons: " + string.Join(" ", layoutVM.AudioButtons.Where(b => b.IsVisible).Select(b => b.Text + (b.CommandTool.Command.CanExecute(null) ? "" : "(off)"))));
 
 			Run("Save", audioVM.SaveCommand);

@@ -62,6 +62,19 @@ namespace SpeechExec.Recorder.UI.Wpf.Tests
 		}
 
 		[Fact]
+		public void SettingEntriesStepTheAudioSettings()
+		{
+			var manager = new AudioManager { IsRecorder = false };
+			var layout = new LayoutVM(new AudioManagerVM(manager, null));
+			int volume = manager.AudioSettingsFeatures.Volume;
+
+			layout.GetMenuItem(RecorderMenuItem.VolumeDecrease).CommandTool.Command.Execute(null);
+
+			Assert.Equal(volume - 5, manager.AudioSettingsFeatures.Volume);
+			Assert.False(layout.GetMenuItem(RecorderMenuItem.RecordingVolumeIncrease).IsVisible);
+		}
+
+		[Fact]
 		public void HotkeyTextsComeFromTheHostsList()
 		{
 			var item = new HotkeyItem { ShortcutString = "Ctrl+F9" };
