@@ -30,8 +30,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.Tests
 			Button ok = (Button)editor.Controls.Find("btnOK", true)[0];
 
 			written.Text = "";
-			// The OK button is bound to this flag (Mono's bindings do not follow PropertyChanged back to the button).
-			bool okWhenEmpty = Field<WordEditorViewModel>(editor, "_wordEditorViewModel").IsOKEnabled;
+			bool okWhenEmpty = ok.Enabled;
 			bool errorShown = editor.Controls.Find("picWordEditorError", true)[0].Visible;
 			written.Text = "Stent";
 			ok.PerformClick();
