@@ -9,7 +9,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.Adaptation
 	/// <summary>
 	/// A dictation in the adaptation folder: the audio file, its corrected text beside it (same name,
 	/// .txt) and its properties (same name, .xml: adaptation mode and state). Without a property file
-	/// it is for full adaptation and waits (Dictated).
+	/// it is for both adaptations (Mixed) and waits (Dictated).
 	/// </summary>
 	public class AdaptationDictation : IDictationProperty
 	{
@@ -17,7 +17,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.Adaptation
 		public AdaptationDictation(string audioPath)
 		{
 			DictationFileName = audioPath;
-			AdaptationMode = AdaptationMode.Full;
+			AdaptationMode = AdaptationMode.Mixed;
 			State = enDictationState.Dictated;
 			if (File.Exists(XMLFileName))
 			{
