@@ -4,6 +4,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace RichTextLib
@@ -131,6 +132,35 @@ namespace AxRichTextLib
 			get { return ColorTranslator.ToOle(SelectionColor); }
 			set { SelectionColor = ColorTranslator.FromOle(Convert.ToInt32(value)); }
 		}
+
+		/// <summary>
+		/// Takes the window system's keyboard focus for the box's window, as the native control does. Under X
+		/// without a window manager no window of the program has it, and keys sent to the focused control
+		/// (SendKeys, e.g. Ctrl+Z for undo) went nowhere.
+		/// </summary>
+		protected override void OnGotFocus(EventArgs e)
+		{
+			base.OnGotFocus(e);
+			Form form = FindForm();
+			if (Environment.OSVersion.Platform == PlatformID.Unix && form != null && Form.ActiveForm == null)
+			{
+				IntPtr display = XOpenDisplay(IntPtr.Zero);
+				if (display != IntPtr.Zero)
+				{
+					XSetInputFocus(display, form.Handle, 2, IntPtr.Zero);
+					XCloseDisplay(display);
+				}
+			}
+		}
+
+		[DllImport("libX11")]
+		private static extern IntPtr XOpenDisplay(IntPtr name);
+
+		[DllImport("libX11")]
+		private static extern int XSetInputFocus(IntPtr display, IntPtr window, int revertTo, IntPtr time);
+
+		[DllImport("libX11")]
+		private static extern int XCloseDisplay(IntPtr display);
 
 		/// <summary>Designer initialization start (nothing to do).</summary>
 		public void BeginInit() { }

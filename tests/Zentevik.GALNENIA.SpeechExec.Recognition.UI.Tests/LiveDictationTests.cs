@@ -96,6 +96,26 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Tests
         }
 
         [Fact]
+        public void RichTextBox_UndoesTheLastEditByDefault()
+        {
+            using (var form = new Zentevik.GALNENIA.SpeechExec.Recognition.UI.Forms.FrmRecognition())
+            using (var rtf = new RtfBox())
+            {
+                form.Controls.Add(rtf);
+                form.Show();
+                rtf.Reset(@"{\rtf1\ansi hello\par}");
+                rtf.Focus();
+                System.Windows.Forms.SendKeys.SendWait(" world");
+                System.Windows.Forms.Application.DoEvents();
+                Assert.Equal("hello world", rtf.Text.Replace("\n", string.Empty));
+
+                rtf.Undo();
+                System.Windows.Forms.Application.DoEvents();
+                Assert.Equal("hello", rtf.Text.Trim());
+            }
+        }
+
+        [Fact]
         public void RichTextBox_FormatsTheSelectionAndUndoesStepByStep()
         {
             RtfBox.UseCustomMultiLevelUndoRedo = true;
