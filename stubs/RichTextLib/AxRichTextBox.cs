@@ -153,6 +153,16 @@ namespace AxRichTextLib
 			}
 		}
 
+		/// <summary>Redraws the box after Ctrl+Z, whose undo the WinForms box does without redrawing (Mono).</summary>
+		protected override void WndProc(ref Message m)
+		{
+			base.WndProc(ref m);
+			if (m.Msg == 0x100 && ((Keys)m.WParam.ToInt32() & Keys.KeyCode) == Keys.Z && (ModifierKeys & Keys.Control) != 0)
+			{
+				Invalidate();
+			}
+		}
+
 		[DllImport("libX11")]
 		private static extern IntPtr XOpenDisplay(IntPtr name);
 
