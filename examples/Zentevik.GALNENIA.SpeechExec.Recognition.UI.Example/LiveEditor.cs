@@ -61,25 +61,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Example
                         case RTFToolbarItems.AlignLeft: rtf.ChangeSelectionAlignment(SelAlignmentConstants.rtfLeft); break;
                         case RTFToolbarItems.Center: rtf.ChangeSelectionAlignment(SelAlignmentConstants.rtfCenter); break;
                         case RTFToolbarItems.AlignRight: rtf.ChangeSelectionAlignment(SelAlignmentConstants.rtfRight); break;
+                        case RTFToolbarItems.Cut: rtf.Cut(); break;
+                        case RTFToolbarItems.Copy: rtf.Copy(); break;
+                        case RTFToolbarItems.Paste: rtf.Paste(); break;
+                        case RTFToolbarItems.Undo: rtf.Undo(); break;
+                        case RTFToolbarItems.Redo: rtf.Redo(); break;
                     }
                 };
 
                 // The engine opens a profile in a temporary folder; what it hears goes in at the caret.
                 string profileFolder = Path.Combine(Path.GetTempPath(), "LiveDictationExample", "profile");
-                if (RecognitionHelper.InitializeDragonWithProgress(new DragonProfile("author", profileFolder), RecognitionHelper.InitializingFor.OnlineRecognition))
-                {
-                    SingletonManager.DragonWrapper.Engine.TextHeard += text =>
-                    {
-                        if (form.InvokeRequired)
-                        {
-                            form.Invoke(new Action(() => rtf.SelText = text));
-                        }
-                        else
-                        {
-                            rtf.SelText = text;
-                        }
-                    };
-                }
+                RecognitionHelper.InitializeDragonWithProgress(new DragonProfile("author", profileFolder), RecognitionHelper.InitializingFor.OnlineRecognition);
 
                 form.Shown += (s, e) =>
                 {
@@ -89,6 +81,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Example
                         TrainManager.I.TrainUser(new Owner(form), new DragonProfile("author", profileFolder), () => Console.WriteLine("Troubleshooting link clicked"));
                         SpeechEngine.Fault = EngineFault.None;
                         Console.WriteLine("Profile trained: " + TrainManager.I.IsProfileTrained(profileFolder, "author", 0));
+                    }
+                    // Training opens the profile anew: the text comes from the engine open now.
+                    if (SingletonManager.DragonWrapper.Engine != null)
+                    {
+                        SingletonManager.DragonWrapper.Engine.TextHeard += text =>
+                        {
+                            if (form.InvokeRequired)
+                            {
+                                form.Invoke(new Action(() => rtf.SelText = text));
+                            }
+                            else
+                            {
+                                rtf.SelText = text;
+                            }
+                        };
                     }
                     model.ProcessToolbarAction(RecorderToolbarItems.CMD_TOGGLE_RECORDING);
                     rtf.SelStart = rtf.TextLength;

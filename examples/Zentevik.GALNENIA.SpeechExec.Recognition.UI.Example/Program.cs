@@ -17,12 +17,14 @@ using System.Text;
 using System.Windows.Forms;
 using Zentevik.GALNENIA.SpeechExec;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
+using Zentevik.GALNENIA.SpeechExec.Correction;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms;
 using Zentevik.GALNENIA.SpeechMagic.SmXAudioLib;
 using global::SpeechExec.Recognition.Settings.UI.Enums;
+using global::SpeechExec.Recognition.Settings.UI.Exceptions;
 
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Example
 {
@@ -32,17 +34,22 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Example
         private static int Main(string[] args)
         {
             Application.EnableVisualStyles();
-            string[] files = args.Where(a => !a.StartsWith("/")).ToArray();
+            // Options are the names below (alone or with ":value"); every other argument is a file, so an
+            // absolute path starting with "/" is a file too.
+            string[] options = { "/play", "/live", "/train", "/button", "/close", "/hear" };
+            string[] files = args.Where(a => !options.Any(o => a.Equals(o, StringComparison.OrdinalIgnoreCase) || a.StartsWith(o + ":", StringComparison.OrdinalIgnoreCase))).ToArray();
+            bool live = args.Contains("/live", StringComparer.OrdinalIgnoreCase);
             bool play = args.Contains("/play", StringComparer.OrdinalIgnoreCase);
             string button = Option(args, "/button:");
             string close = Option(args, "/close:");
 
             string audioPath;
             string rtfPath;
-            if (files.Length >= 2)
+            if (files.Length >= 2 || (live && files.Length == 1))
             {
+                // The document is the last file; the live editor needs no audio.
                 audioPath = Path.GetFullPath(files[0]);
-                rtfPath = Path.GetFullPath(files[1]);
+                rtfPath = Path.GetFullPath(files[files.Length - 1]);
             }
             else
             {
@@ -53,8 +60,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Example
                 SampleDictation.Write(audioPath, rtfPath);
             }
 
-            if (args.Contains("/live", StringComparer.OrdinalIgnoreCase))
+            if (live)
             {
+                if (!File.Exists(rtfPath))
+                {
+                    Console.Error.WriteLine(new RtfDocumentNotFoundException(rtfPath).Message);
+                    return 1;
+                }
                 return LiveEditor.Run(rtfPath, Option(args, "/hear:"), args.Contains("/train", StringComparer.OrdinalIgnoreCase) ? string.Empty : Option(args, "/train:"), close);
             }
 
@@ -69,9 +81,23 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Example
                 form.EnableSpeechMikeSupport += (s, e) => CorrectionSpeechMikeHelper.I.Initialize(form.CorrectionViewModel, new HotkeyItem[0], dictation);
                 form.DisableSpeechMikeSupport += (s, e) => CorrectionSpeechMikeHelper.I.Deinitialize();
 
-                if (!form.CorrectionViewModel.Open(audioPath, rtfPath))
+                // A missing audio file or document is refused with its message.
+                try
                 {
-                    Console.Error.WriteLine("The document could not be opened: " + rtfPath);
+                    if (!form.CorrectionViewModel.Open(audioPath, rtfPath))
+                    {
+                        Console.Error.WriteLine("The document could not be opened: " + rtfPath);
+                        return 1;
+                    }
+                }
+                catch (CorrectionBaseException e)
+                {
+                    Console.Error.WriteLine(e.LocalizedMessage);
+                    return 1;
+                }
+                catch (Exception e) when (e is RtfDocumentNotFoundException || e is RtfDocumentNotValidException)
+                {
+                    Console.Error.WriteLine(e.Message);
                     return 1;
                 }
                 form.SetFormTitle(audioPath, rtfPath);
