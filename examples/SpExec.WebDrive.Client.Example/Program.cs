@@ -101,7 +101,7 @@ namespace SpExec.WebDrive.Client.Example
             repository.Initialize();
             ObjectFactory.RegisterInstance<ILocalCacheRepository>(repository);
             ObjectFactory.RegisterInstance(new ConnectionManager());
-            var credentials = new ClientEndpointBehavior(new ClientMessageInspector(new UserAccount(view.SubscriptionId, view.UserName, SELiveServer.Program.DemoPassword, UserRole.Author)));
+            var credentials = new ClientEndpointBehavior(new ClientMessageInspector(new UserAccount(view.SubscriptionId, view.UserName, Zentevik.GALNENIA.SpeechExec.Common.Utility.Encryption.I.EncryptString(SELiveServer.Program.DemoPassword), UserRole.Author)));
             ObjectFactory.RegisterInstance(new AzureController(null, credentials, view.SubscriptionId));
         }
 

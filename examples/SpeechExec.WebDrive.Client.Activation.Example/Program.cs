@@ -123,7 +123,7 @@ namespace SpeechExec.WebDrive.Client.Activation.Example
             repository.Initialize();
             ObjectFactory.RegisterInstance<ILocalCacheRepository>(repository);
             ObjectFactory.RegisterInstance(new ConnectionManager());
-            var credentials = new ClientEndpointBehavior(new ClientMessageInspector(new UserAccount(subscriptionId, user, password, UserRole.Author)));
+            var credentials = new ClientEndpointBehavior(new ClientMessageInspector(new UserAccount(subscriptionId, user, Encryption.I.EncryptString(password), UserRole.Author)));
             ObjectFactory.RegisterInstance(new AzureController(null, credentials, subscriptionId));
         }
 

@@ -30,7 +30,7 @@ namespace SpExec.WebDrive.Client.Tests
 
         private static ClientEndpointBehavior Credentials(string password)
         {
-            return new ClientEndpointBehavior(new ClientMessageInspector(new UserAccount(SELiveServer.Program.DemoSubscriptionId, SELiveServer.Program.DemoUser, password, UserRole.Author)));
+            return new ClientEndpointBehavior(new ClientMessageInspector(new UserAccount(SELiveServer.Program.DemoSubscriptionId, SELiveServer.Program.DemoUser, Zentevik.GALNENIA.SpeechExec.Common.Utility.Encryption.I.EncryptString(password), UserRole.Author)));
         }
 
         [Fact]

@@ -74,7 +74,7 @@ namespace SpExec.WebDrive.Client.Tests
             repository.Initialize();
             ObjectFactory.RegisterInstance<ILocalCacheRepository>(repository);
             ObjectFactory.RegisterInstance(new ConnectionManager());
-            ObjectFactory.RegisterInstance<SELiveService>(new SELiveServiceStandIn(State, Blobs, new UserAccount(View.SubscriptionId, View.UserName, SELiveServer.Program.DemoPassword, UserRole.Author)));
+            ObjectFactory.RegisterInstance<SELiveService>(new SELiveServiceStandIn(State, Blobs, new UserAccount(View.SubscriptionId, View.UserName, Zentevik.GALNENIA.SpeechExec.Common.Utility.Encryption.I.EncryptString(SELiveServer.Program.DemoPassword), UserRole.Author)));
             ObjectFactory.RegisterInstance<ISELiveBroker>(new SELiveBrokerStandIn(State));
             ObjectFactory.RegisterInstance(new AzureController(null, null, View.SubscriptionId));
             InboxPath = ObjectFactory.GetInstance<LocalCacheFolderPathProvider>().GetLocalCacheDictationsFolderForSubscriptionIDFolderId(View.SubscriptionId, Inbox);

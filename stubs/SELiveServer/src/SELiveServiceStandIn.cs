@@ -281,7 +281,7 @@ namespace SELiveServer
         {
             UserAccount caller = _caller ?? ReadCallerFromHeaders();
             Subscription subscription = caller != null ? _state.FindSubscription(caller.SubscriptionId) : null;
-            if (subscription == null || !subscription.Users.Any(u => string.Equals(u.Email, caller.UserName, StringComparison.OrdinalIgnoreCase) && u.Password == caller.EncryptedPassword))
+            if (subscription == null || !subscription.Users.Any(u => string.Equals(u.Email, caller.UserName, StringComparison.OrdinalIgnoreCase) && u.Password == ReadPassword(caller.EncryptedPassword)))
             {
                 throw new FaultException<UserDoesNotExistOrPasswordIsInvalidFault>(new UserDoesNotExistOrPasswordIsInvalidFault(), "The user does not exist or the password is invalid.");
             }
@@ -294,6 +294,22 @@ namespace SELiveServer
                 throw new FaultException<SubscriptionSuspendedFault>(new SubscriptionSuspendedFault(), "The subscription is suspended.");
             }
             return subscription;
+        }
+
+        /// <summary>
+        /// The password the client sent encrypted for its user (Encryption); this stand-in runs as
+        /// that user on the same machine, so it reads it. Null when it can't be read.
+        /// </summary>
+        private static string ReadPassword(string encryptedPassword)
+        {
+            try
+            {
+                return Zentevik.GALNENIA.SpeechExec.Common.Utility.Encryption.I.DecryptString(encryptedPassword);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
         private static UserAccount ReadCallerFromHeaders()
