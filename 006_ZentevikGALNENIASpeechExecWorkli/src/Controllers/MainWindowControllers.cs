@@ -1,12 +1,17 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
 using Infragistics.Win.UltraWinGrid;
 using System.Windows.Forms;
 using DPMDevices;
+using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.Property;
 using Zentevik.GALNENIA.SpeechExec.DPM;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
@@ -36,6 +41,52 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
         /// <summary>The files of the selected dictations.</summary>
         public string[] SelectedDictationFileSpecs { get; set; } = new string[0];
+
+        /// <summary>The folder whose dictations the list shows (null when none is chosen).</summary>
+        public string FolderPath { get; private set; }
+
+        /// <summary>
+        /// Lists the dictations of the folder in the grid (name and date of each audio file, or of
+        /// its XML where only that came down from the cloud drive) and selects again the ones that
+        /// were selected.
+        /// </summary>
+        public void ShowFolder(string folderPath)
+        {
+            Trace.LogEnter(nameof(FileListController), nameof(ShowFolder), "{0}", folderPath);
+            FolderPath = folderPath;
+            var table = new DataTable("Dictations");
+            table.PrimaryKey = new[] { table.Columns.Add(FileSpecColumn) };
+            table.Columns.Add("Name");
+            table.Columns.Add("Date", typeof(DateTime));
+            if (Directory.Exists(folderPath))
+            {
+                foreach (string file in Directory.GetFiles(folderPath).OrderBy(f => f, StringComparer.OrdinalIgnoreCase))
+                {
+                    string dictation = file.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? file.Substring(0, file.Length - 4) : file;
+                    if (ExtensionConstants.MediaExtensions.Contains(Path.GetExtension(dictation).ToLowerInvariant()) && table.Rows.Find(dictation) == null)
+                        table.Rows.Add(dictation, Path.GetFileName(dictation), File.GetLastWriteTime(File.Exists(dictation) ? dictation : file));
+                }
+            }
+            string[] selected = SelectedDictationFileSpecs;
+            Grid.DataSource = table;
+            ColumnsCollection columns = Grid.DisplayLayout.Bands[0].Columns;
+            columns[FileSpecColumn].Hidden = true;
+            columns["Name"].Header.Caption = WLStrings.COLUMN_NAME;
+            columns["Date"].Header.Caption = WLStrings.COLUMN_DATE;
+            Grid.Selected.Rows.Clear();
+            foreach (UltraGridRow row in Grid.Rows)
+                row.Selected = selected.Contains((string)row.Cells[FileSpecColumn].Value);
+            UpdateSelection();
+        }
+
+        /// <summary>Takes the selected rows as the selected dictations.</summary>
+        public void UpdateSelection()
+        {
+            SelectedDictationFileSpecs = Grid.Selected.Rows.Cast<UltraGridRow>().Select(r => (string)r.Cells[FileSpecColumn].Value).ToArray();
+            updateRowRelatedFunctionality();
+        }
+
+        private const string FileSpecColumn = "FileSpec";
 
         /// <summary>Raised when the functions of the selected rows are to be updated.</summary>
         public event Action RowRelatedFunctionalityUpdated;

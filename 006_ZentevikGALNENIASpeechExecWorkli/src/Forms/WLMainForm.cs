@@ -1,15 +1,20 @@
 using System;
 using System.Windows.Forms;
+using SpExec.WebDrive.Client.Activation.ClientSettings;
+using Zentevik.GALNENIA.SpeechExec.Core;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.UploadQueue;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
+using Zentevik.GALNENIA.SpeechExec.Worklist.UI;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 {
     /// <summary>
-    /// The main window of the worklist: a menu whose items call the functionality handlers, and
-    /// the upload queue panel of the cloud drive.
+    /// The main window of the worklist: a menu whose items call the functionality handlers, the
+    /// cloud drive's folders beside the list of the selected folder's dictations, and the upload
+    /// queue panel of the cloud drive.
     /// </summary>
     public class WLMainForm : Form
     {
@@ -25,26 +30,32 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             ClientSize = new System.Drawing.Size(760, 480);
             StartPosition = FormStartPosition.CenterScreen;
 
-            var file = new ToolStripMenuItem("&File");
-            file.DropDownItems.Add(Item("Split dictation...", FunctionalityHandlers.SplitDictation));
-            file.DropDownItems.Add(Item("Search...", FunctionalityHandlers.showSearchPanel));
+            var file = new ToolStripMenuItem(WLStrings.MENU_FILE);
+            file.DropDownItems.Add(Item(WLStrings.MENU_FILE_SPLIT, FunctionalityHandlers.SplitDictation));
+            file.DropDownItems.Add(Item(WLStrings.MENU_FILE_SEARCH, FunctionalityHandlers.showSearchPanel));
             file.DropDownItems.Add(new ToolStripSeparator());
-            file.DropDownItems.Add(Item("E&xit", Close));
-            var device = new ToolStripMenuItem("&Pocket memo");
-            device.DropDownItems.Add(Item("Download now", FunctionalityHandlers.performDPMManualDownload));
-            device.DropDownItems.Add(Item("Settings...", FunctionalityHandlers.showDPMAdvSettings));
-            device.DropDownItems.Add(Item("Download settings...", FunctionalityHandlers.showDPMAdvSettingsDownloadSettingsPage));
-            device.DropDownItems.Add(Item("Configuration wizard...", FunctionalityHandlers.showDPMWizard));
-            var help = new ToolStripMenuItem("&Help");
-            help.DropDownItems.Add(Item("License information...", FunctionalityHandlers.showLicenseInfo));
-            help.DropDownItems.Add(Item("Upload smart key license", () => FunctionalityHandlers.TransferLicense(true, false)));
-            help.DropDownItems.Add(Item("Download smart key license", () => FunctionalityHandlers.TransferLicense(false, false)));
-            help.DropDownItems.Add(Item("Consent and privacy...", FunctionalityHandlers.ShowUpdateConsentAndPrivacyDialog));
-            help.DropDownItems.Add(Item("License agreement...", FunctionalityHandlers.ShowEULA));
-            help.DropDownItems.Add(Item("System information...", FunctionalityHandlers.showSystemInfoDialog));
-            help.DropDownItems.Add(Item("About...", FunctionalityHandlers.showAboutBox));
-            var view = new ToolStripMenuItem("&View");
-            var uploadQueue = new ToolStripMenuItem("&Upload queue") { Name = "mnuViewUploadQueue", Checked = true, CheckOnClick = true };
+            file.DropDownItems.Add(Item(WLStrings.MENU_FILE_EXIT, Close));
+            var webDrive = new ToolStripMenuItem(WLStrings.MENU_WEBDRIVE);
+            webDrive.DropDownItems.Add(Item(WLStrings.MENU_WEBDRIVE_REFRESH, FunctionalityHandlers.RefreshWebDriveFolder));
+            webDrive.DropDownItems.Add(Item(WLStrings.MENU_WEBDRIVE_RENAME, FunctionalityHandlers.RenameWebDriveDictation));
+            webDrive.DropDownItems.Add(Item(WLStrings.MENU_WEBDRIVE_BACKUP, FunctionalityHandlers.BackupWebDriveFolder));
+            webDrive.DropDownItems.Add(Item(WLStrings.MENU_WEBDRIVE_ATTACH, FunctionalityHandlers.AttachDocument));
+            webDrive.DropDownItems.Add(Item(WLStrings.MENU_WEBDRIVE_DETACH, FunctionalityHandlers.DetachDocument));
+            var device = new ToolStripMenuItem(WLStrings.MENU_POCKET_MEMO);
+            device.DropDownItems.Add(Item(WLStrings.MENU_POCKET_MEMO_DOWNLOAD, FunctionalityHandlers.performDPMManualDownload));
+            device.DropDownItems.Add(Item(WLStrings.MENU_POCKET_MEMO_SETTINGS, FunctionalityHandlers.showDPMAdvSettings));
+            device.DropDownItems.Add(Item(WLStrings.MENU_POCKET_MEMO_DOWNLOAD_SETTINGS, FunctionalityHandlers.showDPMAdvSettingsDownloadSettingsPage));
+            device.DropDownItems.Add(Item(WLStrings.MENU_POCKET_MEMO_WIZARD, FunctionalityHandlers.showDPMWizard));
+            var help = new ToolStripMenuItem(WLStrings.MENU_HELP);
+            help.DropDownItems.Add(Item(WLStrings.MENU_HELP_LICENSE_INFO, FunctionalityHandlers.showLicenseInfo));
+            help.DropDownItems.Add(Item(WLStrings.MENU_HELP_UPLOAD_SMART_KEY, () => FunctionalityHandlers.TransferLicense(true, false)));
+            help.DropDownItems.Add(Item(WLStrings.MENU_HELP_DOWNLOAD_SMART_KEY, () => FunctionalityHandlers.TransferLicense(false, false)));
+            help.DropDownItems.Add(Item(WLStrings.MENU_HELP_CONSENT, FunctionalityHandlers.ShowUpdateConsentAndPrivacyDialog));
+            help.DropDownItems.Add(Item(WLStrings.MENU_HELP_EULA, FunctionalityHandlers.ShowEULA));
+            help.DropDownItems.Add(Item(WLStrings.MENU_HELP_SYSTEM_INFO, FunctionalityHandlers.showSystemInfoDialog));
+            help.DropDownItems.Add(Item(WLStrings.MENU_HELP_ABOUT, FunctionalityHandlers.showAboutBox));
+            var view = new ToolStripMenuItem(WLStrings.MENU_VIEW);
+            var uploadQueue = new ToolStripMenuItem(WLStrings.MENU_VIEW_UPLOAD_QUEUE) { Name = "mnuViewUploadQueue", Checked = true, CheckOnClick = true };
             uploadQueue.CheckedChanged += (s, e) => _uploadQueuePanel.Visible = uploadQueue.Checked;
             view.DropDownItems.Add(uploadQueue);
             // The upload queue can be viewed while the cloud drive's state allows it.
@@ -61,12 +72,74 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             };
             FunctionalityController.Changed += follow;
             Disposed += (s, e) => FunctionalityController.Changed -= follow;
-            _menu.Items.AddRange(new ToolStripItem[] { file, view, device, help });
+            _menu.Items.AddRange(new ToolStripItem[] { file, view, webDrive, device, help });
 
-            _uploadQueuePanel = new UploadQueuePanel { Dock = DockStyle.Fill, Name = "uploadQueuePanel" };
+            // The cloud drive's folders beside the list of the selected folder's dictations.
+            var lists = new SplitContainer { Dock = DockStyle.Fill, Name = "splitLists", FixedPanel = FixedPanel.Panel1 };
+            _folderTree = new TreeView { Dock = DockStyle.Fill, Name = "folderTree", HideSelection = false };
+            _folderTree.AfterSelect += (s, e) =>
+            {
+                FolderTreeController.SelectedTree.SelectedFolderNode = e.Node;
+                FileListController.Instance.ShowFolder((string)e.Node.Tag);
+            };
+            var grid = new WorklistGrid { Dock = DockStyle.Fill, Name = "grdDictations" };
+            grid.AfterSelectChange += (s, e) => FileListController.Instance.UpdateSelection();
+            FileListController.Instance.Grid = grid;
+            MainGridController.ActiveController = FileListController.Instance;
+            lists.Panel1.Controls.Add(_folderTree);
+            lists.Panel2.Controls.Add(grid);
+
+            _uploadQueuePanel = new UploadQueuePanel { Dock = DockStyle.Bottom, Height = 160, Name = "uploadQueuePanel" };
+            Controls.Add(lists);
             Controls.Add(_uploadQueuePanel);
             Controls.Add(_menu);
+            lists.SplitterDistance = 200;
             MainMenuStrip = _menu;
+            LoadFolders();
+        }
+
+        private readonly TreeView _folderTree;
+
+        /// <summary>
+        /// Lists the cloud drive's folders as its settings give them (by folder type, with their
+        /// local paths); the folder selected before stays selected.
+        /// </summary>
+        private void LoadFolders()
+        {
+            if (!ObjectFactory.ContainsInstance<WebDriveSettingsController>())
+                return;
+            var settings = ObjectFactory.GetInstance<WebDriveSettingsController>();
+            string selected = FileListController.Instance.FolderPath;
+            _folderTree.Nodes.Clear();
+            foreach (WebDriveFolderTypes type in Enum.GetValues(typeof(WebDriveFolderTypes)))
+            {
+                foreach (var folder in settings.GetSELiveFoldersForType(type))
+                {
+                    TreeNode node = _folderTree.Nodes.Add(folder.Key);
+                    node.Tag = folder.Value;
+                    if (folder.Value == selected)
+                        _folderTree.SelectedNode = node;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Lists the folders of the files the menu's commands work on again, and the dictations of
+        /// the selected one.
+        /// </summary>
+        public void RefreshLists()
+        {
+            if (IsDisposed)
+                return;
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action(RefreshLists));
+                return;
+            }
+            LoadFolders();
+            // A folder still listed was shown again when it was selected.
+            if (_folderTree.SelectedNode == null && FileListController.Instance.FolderPath != null)
+                FileListController.Instance.ShowFolder(FileListController.Instance.FolderPath);
         }
 
         private bool _uploadQueueViewEnabled;
@@ -85,11 +158,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             WebDriveQueueUploader.I.ProgressCallback = _uploadQueuePanel;
         }
 
-        /// <summary>Redraws the cloud drive folder's image in the folder grid after a state change.</summary>
+        /// <summary>Shows the cloud drive's folders again after a change of its settings.</summary>
         public void refreshSELiveFolderGridLabelImage(object folderNode)
         {
             Trace.LogEnter(nameof(WLMainForm), nameof(refreshSELiveFolderGridLabelImage));
-            Refresh();
+            RefreshLists();
         }
 
         private ToolStripMenuItem Item(string text, Action handler)
@@ -100,6 +173,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
                 try
                 {
                     handler();
+                    RefreshLists();
                 }
                 catch (Exception ex)
                 {

@@ -1,13 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using Infragistics.Win.UltraWinGrid;
 using Zentevik.GALNENIA.SpeechExec.Core.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing.DongleLicensing;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Enums;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 {
@@ -33,14 +36,37 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
         /// <summary>The open search panel (null when none is open).</summary>
         public static Form SearchPanel { get; private set; }
 
-        /// <summary>Makes the search panel.</summary>
+        /// <summary>Makes the search panel: Find selects the rows of the dictation list whose texts contain the text typed.</summary>
         public static void InitializeSearchPanel()
         {
             Trace.LogEnter(nameof(DictSearchHelper), nameof(InitializeSearchPanel));
-            var panel = new Form { Name = "FrmSearch", Text = "Search", ClientSize = new System.Drawing.Size(300, 80) };
-            panel.Controls.Add(new TextBox { Name = "txtSearch", Dock = DockStyle.Top });
+            var panel = new Form { Name = "FrmSearch", Text = WLStrings.TEXT_SEARCH, ClientSize = new System.Drawing.Size(300, 60) };
+            var text = new TextBox { Name = "txtSearch", Dock = DockStyle.Top };
+            var find = new Button { Name = "btnFind", Text = WLStrings.TEXT_FIND, Bounds = new System.Drawing.Rectangle(217, 30, 75, 24) };
+            find.Click += (s, e) => SelectRowsContaining(text.Text);
+            panel.Controls.Add(find);
+            panel.Controls.Add(text);
+            panel.AcceptButton = find;
             panel.FormClosed += (s, e) => SearchPanel = null;
             SearchPanel = panel;
+        }
+
+        /// <summary>Selects the rows of the dictation list with a cell whose text contains <paramref name="text"/> (case ignored); the number found.</summary>
+        public static int SelectRowsContaining(string text)
+        {
+            Trace.LogEnter(nameof(DictSearchHelper), nameof(SelectRowsContaining), "{0}", text);
+            UltraGrid grid = FileListController.Instance.Grid;
+            grid.Selected.Rows.Clear();
+            int found = 0;
+            foreach (UltraGridRow row in grid.Rows)
+            {
+                if (row.Cells.Cast<UltraGridCell>().Any(c => !c.Column.Hidden && Convert.ToString(c.Value).IndexOf(text, StringComparison.CurrentCultureIgnoreCase) >= 0))
+                {
+                    row.Selected = true;
+                    found++;
+                }
+            }
+            return found;
         }
     }
 

@@ -333,5 +333,261 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Resources
         {
             get { return ResourceManager.GetString("UploadQueueUploadFailed", Culture); }
         }
+
+        /// <summary>
+        /// Looks up a localized string similar to &amp;File
+        /// </summary>
+        public static string MENU_FILE
+        {
+            get { return ResourceManager.GetString("MENU_FILE", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Split dictation...
+        /// </summary>
+        public static string MENU_FILE_SPLIT
+        {
+            get { return ResourceManager.GetString("MENU_FILE_SPLIT", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Search...
+        /// </summary>
+        public static string MENU_FILE_SEARCH
+        {
+            get { return ResourceManager.GetString("MENU_FILE_SEARCH", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to E&amp;xit
+        /// </summary>
+        public static string MENU_FILE_EXIT
+        {
+            get { return ResourceManager.GetString("MENU_FILE_EXIT", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to &amp;View
+        /// </summary>
+        public static string MENU_VIEW
+        {
+            get { return ResourceManager.GetString("MENU_VIEW", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to &amp;Upload queue
+        /// </summary>
+        public static string MENU_VIEW_UPLOAD_QUEUE
+        {
+            get { return ResourceManager.GetString("MENU_VIEW_UPLOAD_QUEUE", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to &amp;Cloud drive
+        /// </summary>
+        public static string MENU_WEBDRIVE
+        {
+            get { return ResourceManager.GetString("MENU_WEBDRIVE", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to &amp;Refresh folder
+        /// </summary>
+        public static string MENU_WEBDRIVE_REFRESH
+        {
+            get { return ResourceManager.GetString("MENU_WEBDRIVE_REFRESH", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Re&amp;name dictation...
+        /// </summary>
+        public static string MENU_WEBDRIVE_RENAME
+        {
+            get { return ResourceManager.GetString("MENU_WEBDRIVE_RENAME", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to &amp;Back up folder...
+        /// </summary>
+        public static string MENU_WEBDRIVE_BACKUP
+        {
+            get { return ResourceManager.GetString("MENU_WEBDRIVE_BACKUP", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to &amp;Attach document...
+        /// </summary>
+        public static string MENU_WEBDRIVE_ATTACH
+        {
+            get { return ResourceManager.GetString("MENU_WEBDRIVE_ATTACH", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to &amp;Detach document
+        /// </summary>
+        public static string MENU_WEBDRIVE_DETACH
+        {
+            get { return ResourceManager.GetString("MENU_WEBDRIVE_DETACH", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to &amp;Pocket memo
+        /// </summary>
+        public static string MENU_POCKET_MEMO
+        {
+            get { return ResourceManager.GetString("MENU_POCKET_MEMO", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Download now
+        /// </summary>
+        public static string MENU_POCKET_MEMO_DOWNLOAD
+        {
+            get { return ResourceManager.GetString("MENU_POCKET_MEMO_DOWNLOAD", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Settings...
+        /// </summary>
+        public static string MENU_POCKET_MEMO_SETTINGS
+        {
+            get { return ResourceManager.GetString("MENU_POCKET_MEMO_SETTINGS", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Download settings...
+        /// </summary>
+        public static string MENU_POCKET_MEMO_DOWNLOAD_SETTINGS
+        {
+            get { return ResourceManager.GetString("MENU_POCKET_MEMO_DOWNLOAD_SETTINGS", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Configuration wizard...
+        /// </summary>
+        public static string MENU_POCKET_MEMO_WIZARD
+        {
+            get { return ResourceManager.GetString("MENU_POCKET_MEMO_WIZARD", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to &amp;Help
+        /// </summary>
+        public static string MENU_HELP
+        {
+            get { return ResourceManager.GetString("MENU_HELP", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to License information...
+        /// </summary>
+        public static string MENU_HELP_LICENSE_INFO
+        {
+            get { return ResourceManager.GetString("MENU_HELP_LICENSE_INFO", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Upload smart key license
+        /// </summary>
+        public static string MENU_HELP_UPLOAD_SMART_KEY
+        {
+            get { return ResourceManager.GetString("MENU_HELP_UPLOAD_SMART_KEY", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Download smart key license
+        /// </summary>
+        public static string MENU_HELP_DOWNLOAD_SMART_KEY
+        {
+            get { return ResourceManager.GetString("MENU_HELP_DOWNLOAD_SMART_KEY", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Consent and privacy...
+        /// </summary>
+        public static string MENU_HELP_CONSENT
+        {
+            get { return ResourceManager.GetString("MENU_HELP_CONSENT", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to License agreement...
+        /// </summary>
+        public static string MENU_HELP_EULA
+        {
+            get { return ResourceManager.GetString("MENU_HELP_EULA", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to System information...
+        /// </summary>
+        public static string MENU_HELP_SYSTEM_INFO
+        {
+            get { return ResourceManager.GetString("MENU_HELP_SYSTEM_INFO", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to About...
+        /// </summary>
+        public static string MENU_HELP_ABOUT
+        {
+            get { return ResourceManager.GetString("MENU_HELP_ABOUT", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Name
+        /// </summary>
+        public static string COLUMN_NAME
+        {
+            get { return ResourceManager.GetString("COLUMN_NAME", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Date
+        /// </summary>
+        public static string COLUMN_DATE
+        {
+            get { return ResourceManager.GetString("COLUMN_DATE", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Search
+        /// </summary>
+        public static string TEXT_SEARCH
+        {
+            get { return ResourceManager.GetString("TEXT_SEARCH", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to &amp;Find
+        /// </summary>
+        public static string TEXT_FIND
+        {
+            get { return ResourceManager.GetString("TEXT_FIND", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to OK
+        /// </summary>
+        public static string TEXT_OK
+        {
+            get { return ResourceManager.GetString("TEXT_OK", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to New name of the dictation:
+        /// </summary>
+        public static string TEXT_RENAME_DICTATION
+        {
+            get { return ResourceManager.GetString("TEXT_RENAME_DICTATION", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Attach document
+        /// </summary>
+        public static string TEXT_ATTACH_DOCUMENT
+        {
+            get { return ResourceManager.GetString("TEXT_ATTACH_DOCUMENT", Culture); }
+        }
     }
 }

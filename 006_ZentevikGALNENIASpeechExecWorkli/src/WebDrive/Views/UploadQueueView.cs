@@ -137,7 +137,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.Views
         /// <inheritdoc />
         public void RenameDictation(string dictationFilePath, string newDictationFilePath)
         {
-            File.Move(dictationFilePath, newDictationFilePath);
+            // A dictation of the cloud drive may have only its XML here until its audio is played.
+            if (File.Exists(dictationFilePath))
+                File.Move(dictationFilePath, newDictationFilePath);
             if (File.Exists(dictationFilePath + ".xml"))
                 File.Move(dictationFilePath + ".xml", newDictationFilePath + ".xml");
         }
