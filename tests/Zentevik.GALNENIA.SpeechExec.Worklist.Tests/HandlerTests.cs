@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
+using SpExec.WebDrive.Client.Activation.ClientSettings;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.Common.Property;
 using Zentevik.GALNENIA.SpeechExec.Core;
@@ -65,6 +66,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             PlugIn(null);
             DPMController.I.StopDeviceWatch();
             DPMDevices.PocketMemoBus.FilePath = null;
+            ObjectFactory.UnregisterInstance(typeof(SpExec.WebDrive.LocalCache.LocalCacheFolderPathProvider));
+            ObjectFactory.UnregisterInstance(typeof(SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveSettingsController));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
+            UnregisterCloud();
             MainGridController.ActiveController = null;
             FormManager.I.CurrentlyOpenFormTypes = OpenFormTypes.None;
             FormManager.I.WLMain.Dispose();
@@ -87,6 +92,91 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             FileListController.Instance.SelectedDictationFileSpecs = new[] { path };
             MainGridController.ActiveController = FileListController.Instance;
             return path;
+        }
+
+        /// <summary>
+        /// A finished folder of the cloud drive (kept under XDG_DATA_HOME) with these files (a
+        /// DSS file holds a 3-minute dictation), selected in the main window's folder list.
+        /// </summary>
+        private string ShowCloudFolder(params string[] files)
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(_folder, "data"));
+            var paths = new SpExec.WebDrive.LocalCache.LocalCacheFolderPathProvider(Common.Enums.WorklistAppType.Author, true);
+            ObjectFactory.RegisterInstance(paths);
+            var settings = new SpExec.WebDrive.Client.Activation.ClientSettings.DSAPPSETTINGS();
+            settings.LIVEFOLDERS.AddOrUpdateWebDriveFolder(7, new SpExec.WebDrive.Client.WebDriveServer.WebDriveFolder { FolderId = Guid.Empty, FolderType = 2, IsOwnedByMe = true });
+            var controller = new SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveSettingsController();
+            controller.LoadSettings(settings);
+            ObjectFactory.RegisterInstance(controller);
+            string folder = paths.GetLocalCacheDictationsFolderForSubscriptionIDFolderId(7, Guid.Empty);
+            Directory.CreateDirectory(folder);
+            foreach (string file in files)
+                File.WriteAllText(Path.Combine(folder, file), file.EndsWith(".dss") ? "DSS vendor=Zentevik length=180000 encrypted=false state=Dictated" : file);
+            FormManager.I.WLMain.RefreshLists();
+            var tree = (TreeView)FormManager.I.WLMain.Controls.Find("folderTree", true)[0];
+            tree.SelectedNode = tree.Nodes[0];
+            return folder;
+        }
+
+        private static string[] ListedNames() =>
+            FileListController.Instance.Grid.Rows.Cast<UltraGridRow>().Select(r => (string)r.Cells["Name"].Value).ToArray();
+
+        private static void SelectListed(string name) =>
+            FileListController.Instance.Grid.Rows.Cast<UltraGridRow>().Single(r => (string)r.Cells["Name"].Value == name).Selected = true;
+
+        private static void ClickMenu(string menu, string item) =>
+            FormManager.I.WLMain.MainMenuStrip.Items.Cast<ToolStripMenuItem>().Single(m => m.Text == menu)
+                .DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
+
+        [Fact]
+        public void MainWindow_ListsTheDictationsOfTheSelectedCloudFolder()
+        {
+            string folder = ShowCloudFolder("b.wav", "a.dss.xml", "notes.txt");
+
+            SelectListed("b.wav");
+
+            Assert.Equal(new[] { "a.dss", "b.wav" }, ListedNames());
+            Assert.Equal(new[] { Path.Combine(folder, "b.wav") }, FileListController.Instance.SelectedDictationFileSpecs);
+        }
+
+        [Fact]
+        public void MainWindow_SplitFromTheMenuListsTheTwoParts()
+        {
+            ShowCloudFolder("memo.dss");
+            SelectListed("memo.dss");
+            _answer = form =>
+            {
+                ((Button)form.Controls.Find("btnSplit", true)[0]).PerformClick();
+                return true;
+            };
+
+            ClickMenu(WLStrings.MENU_FILE, WLStrings.MENU_FILE_SPLIT);
+
+            Assert.Equal(new[] { "memo.dss", "memo_1.dss", "memo_2.dss" }, ListedNames());
+        }
+
+        [Fact]
+        public void MainWindow_RenameFromTheListQueuesTheDictationUnderItsNewName()
+        {
+            string folder = ShowCloudFolder("rec.dss");
+            var main = RegisterCloud(new DocumentMainController());
+            SelectListed("rec.dss");
+            _answer = form =>
+            {
+                if (form is Zentevik.GALNENIA.SpeechExec.UICommon.Forms.ProgressForms.TransparentProgress)
+                    return false;
+                if (form.Name == "FrmAskText")
+                    form.Controls.Find("txtValue", true)[0].Text = "jones";
+                form.AcceptButton.PerformClick();
+                return true;
+            };
+
+            ClickMenu(WLStrings.MENU_WEBDRIVE, WLStrings.MENU_WEBDRIVE_RENAME);
+
+            Assert.Equal(new[] { "FrmAskText" }, _shown.Where(f => f != "TransparentProgress").ToArray());
+            Assert.Contains("jones.dss", ListedNames());
+            Assert.False(File.Exists(Path.Combine(folder, "rec.dss")));
+            Assert.Contains("jones.dss.xml", main.QueuedWithNewName);
         }
 
         [Fact]
@@ -167,7 +257,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
-        public void SearchPanel_WarnsOnAnEmptyListElseOpensOnce()
+        public void SearchPanel_WarnsOnAnEmptyListElseOpensOnceAndSelectsTheRowsFound()
         {
             var table = new DataTable("Dictations");
             table.Columns.Add("Name");
@@ -178,12 +268,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             FunctionalityHandlers.showSearchPanel();
             table.Rows.Add("letter");
             FunctionalityHandlers.showSearchPanel();
+            table.Rows.Add("memo");
             var panel = DictSearchHelper.SearchPanel;
             FunctionalityHandlers.showSearchPanel();
+            panel.Controls.Find("txtSearch", true)[0].Text = "ETT";
+            ((Button)panel.Controls.Find("btnFind", true)[0]).PerformClick();
 
             Assert.Equal(new[] { WLStrings.MESSAGE_NO_DICTATION_IN_THE_LIST }, _shown.ToArray());
             Assert.NotNull(panel);
             Assert.Same(panel, DictSearchHelper.SearchPanel);
+            Assert.Equal("letter", Assert.Single(grid.Selected.Rows.Cast<UltraGridRow>()).Cells["Name"].Value);
             panel.Close();
         }
 
@@ -338,10 +432,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             }
             finally
             {
-                ObjectFactory.UnregisterInstance(typeof(SpExec.WebDrive.Client.Controllers.MainController));
-                ObjectFactory.UnregisterInstance(typeof(SpExec.WebDrive.Client.Controllers.ConnectionManager));
-                ObjectFactory.UnregisterInstance(typeof(SpExec.WebDrive.Client.WebDriveUtility));
+                UnregisterCloud();
             }
+        }
+
+        private static void UnregisterCloud()
+        {
+            ObjectFactory.UnregisterInstance(typeof(SpExec.WebDrive.Client.Controllers.MainController));
+            ObjectFactory.UnregisterInstance(typeof(SpExec.WebDrive.Client.Controllers.ConnectionManager));
+            ObjectFactory.UnregisterInstance(typeof(SpExec.WebDrive.Client.WebDriveUtility));
         }
 
         /// <summary>The cloud drive online: the dictation's files as its cache items, the upload queue and XML upload recorded.</summary>
@@ -352,7 +451,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             public Action Upload { get; set; } = () => { };
 
             private static SpExec.WebDrive.LocalCache.Model.CacheItemInfoWithHash Item(string file) =>
-                new SpExec.WebDrive.LocalCache.Model.CacheItemInfoWithHash(Path.GetFileName(file), "", Guid.Empty, 0, File.ReadAllBytes(file), Guid.Empty);
+                new SpExec.WebDrive.LocalCache.Model.CacheItemInfoWithHash(Path.GetFileName(file), "", Guid.Empty, 0, File.ReadAllBytes(file), DictationId);
+
+            private static readonly Guid DictationId = new Guid("00000000-0000-0000-0000-0000000000d1");
 
             public override SpExec.WebDrive.LocalCache.Model.CacheItemInfoWithHash[] CreateCacheItemsOfDictation(string dictationFilePath, SpExec.WebDrive.Client.Interfaces.IWebDriveViewBase webDriveViewBase, SpExec.WebDrive.Client.Controllers.RecalculateHashFileTypes recalculateHashFileTypes)
             {
@@ -370,6 +471,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             public override void AddDictationToUploadQueue(SpExec.WebDrive.LocalCache.Model.CacheItemInfoWithHash[] dictationCacheItems, string accountName, SpExec.WebDrive.LocalCache.Model.UploadPriority priority, bool setNewlyArrivedFlag, bool isBackgroundProcessed)
             {
                 Queued.AddRange(dictationCacheItems);
+            }
+
+            public List<string> QueuedWithNewName { get; } = new List<string>();
+
+            public override void AddDictationToUploadQueueWithNewName(Guid sourceDictationId, string accountName, SpExec.WebDrive.LocalCache.Model.CacheItemInfoWithHash[] dictationCacheItems, SpExec.WebDrive.LocalCache.Model.UploadPriority priority)
+            {
+                QueuedWithNewName.AddRange(dictationCacheItems.Select(i => i.FileName));
             }
 
             public override void UploadModifiedXML(SpExec.WebDrive.LocalCache.Model.CacheItemInfoWithHash[] dictationCacheItems, SpExec.WebDrive.Client.Interfaces.IWebDriveViewBase commonWebDriveView, bool needToSaveWork)

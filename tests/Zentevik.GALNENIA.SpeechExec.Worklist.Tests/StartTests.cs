@@ -24,6 +24,7 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Exceptions.FlexNetExceptions;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing.Native;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Resources;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 {
@@ -113,7 +114,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
                     ObjectFactory.UnregisterInstance(type);
             }
 
-            Assert.Equal(new[] { "&File", "&View", "&Pocket memo", "&Help" }, menus);
+            Assert.Equal(new[] { WLStrings.MENU_FILE, WLStrings.MENU_VIEW, WLStrings.MENU_WEBDRIVE, WLStrings.MENU_POCKET_MEMO, WLStrings.MENU_HELP }, menus);
             Assert.True(queueShown);
             Assert.True(File.Exists(Path.Combine(data, "Zentevik Speech", "SpeechExec", "PD", "SpeechDrive", "Cache", "WebDriveLocalCache86.sdf")));
         }

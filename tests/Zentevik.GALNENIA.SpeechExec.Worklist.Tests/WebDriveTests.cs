@@ -33,7 +33,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         private static readonly Type[] CloudTypes =
         {
             typeof(MainController), typeof(ConnectionManager), typeof(WebDriveSettingsController), typeof(ClientStateController),
-            typeof(ILocalCacheRepository), typeof(AzureController)
+            typeof(ILocalCacheRepository), typeof(AzureController), typeof(SpExec.WebDrive.LocalCache.LocalCacheFolderPathProvider)
         };
         private readonly TestMainController _main = new TestMainController();
 
@@ -45,6 +45,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             foreach (var type in CloudTypes)
                 ObjectFactory.UnregisterInstance(type);
             ObjectFactory.RegisterInstance<MainController>(_main);
+            ObjectFactory.RegisterInstance(new SpExec.WebDrive.LocalCache.LocalCacheFolderPathProvider(Common.Enums.WorklistAppType.Author, true));
             Cache = FakeCacheRepository.Register();
             FormManager.I.WLMain = new WLMainForm();
         }

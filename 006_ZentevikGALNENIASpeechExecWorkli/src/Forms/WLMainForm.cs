@@ -106,9 +106,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         /// </summary>
         private void LoadFolders()
         {
-            if (!ObjectFactory.ContainsInstance<WebDriveSettingsController>())
+            var settings = ObjectFactory.ContainsInstance<WebDriveSettingsController>() ? ObjectFactory.GetInstance<WebDriveSettingsController>() : null;
+            if (settings?.Settings == null)
                 return;
-            var settings = ObjectFactory.GetInstance<WebDriveSettingsController>();
             string selected = FileListController.Instance.FolderPath;
             _folderTree.Nodes.Clear();
             foreach (WebDriveFolderTypes type in Enum.GetValues(typeof(WebDriveFolderTypes)))
