@@ -41,6 +41,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             webDrive.DropDownItems.Add(Item(WLStrings.MENU_WEBDRIVE_BACKUP, FunctionalityHandlers.BackupWebDriveFolder));
             webDrive.DropDownItems.Add(Item(WLStrings.MENU_WEBDRIVE_ATTACH, FunctionalityHandlers.AttachDocument));
             webDrive.DropDownItems.Add(Item(WLStrings.MENU_WEBDRIVE_DETACH, FunctionalityHandlers.DetachDocument));
+            webDrive.DropDownItems.Add(Item(WLStrings.MENU_WEBDRIVE_RECORD, FunctionalityHandlers.OpenInRecorder));
             var device = new ToolStripMenuItem(WLStrings.MENU_POCKET_MEMO);
             device.DropDownItems.Add(Item(WLStrings.MENU_POCKET_MEMO_DOWNLOAD, FunctionalityHandlers.performDPMManualDownload));
             device.DropDownItems.Add(Item(WLStrings.MENU_POCKET_MEMO_SETTINGS, FunctionalityHandlers.showDPMAdvSettings));

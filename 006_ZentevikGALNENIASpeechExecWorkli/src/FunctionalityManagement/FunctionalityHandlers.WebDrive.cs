@@ -1,9 +1,17 @@
+using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using SpExec.Functionality.Execution;
+using SpExec.Recorder.Types.UI;
+using SpExec.Recorder.UI.Wpf.Mvvm;
+using SpExec.Recorder.UI.Wpf.Windows;
 using SpExec.WebDrive.Client.ThreadParams;
 using SpExec.WebDrive.Client.ViewModels.SingleDictationOperations;
+using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive;
 
@@ -75,6 +83,60 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
             if (dictation != null)
                 new WebDriveProcess().Start(dictation, WebDriveThreadFunctions.AttachDetachDocument,
                     new AttachDetachDocumentThreadParam(dictation, null, null, DocumentOperationType.Detach));
+        }
+
+        /// <summary>
+        /// Records or transcribes the one selected dictation: it is checked out of the cloud drive,
+        /// opened in the recorder window and, when it was finished or suspended there, checked in
+        /// again; otherwise the check-out is cancelled.
+        /// </summary>
+        internal static void OpenInRecorder()
+        {
+            Trace.LogEnter(nameof(FunctionalityHandlers), nameof(OpenInRecorder));
+            string dictation = SingleSelectedDictation();
+            if (dictation == null)
+                return;
+            var process = new WebDriveProcess();
+            var checkOut = new RecordOrTranscribeDictationThreadParam(dictation, RecordOrTranscribeDictationType.CheckOut);
+            process.Start(dictation, WebDriveThreadFunctions.RecordOrTranscribeDictation, checkOut);
+            if (checkOut.IsCheckOutStopped)
+                return;
+            bool saved = false;
+            try
+            {
+                saved = ShowRecorder(dictation);
+            }
+            catch (FileNotFoundException windowsMissing)
+            {
+                // The recorder is a WPF window; where WPF is missing (Mono) it does not open.
+                Trace.LogError(windowsMissing);
+            }
+            process.Start(dictation, WebDriveThreadFunctions.RecordOrTranscribeDictation,
+                new RecordOrTranscribeDictationThreadParam(dictation, saved ? RecordOrTranscribeDictationType.FinishOrSuspend : RecordOrTranscribeDictationType.Cancel));
+        }
+
+        /// <summary>Opens the dictation in the recorder window; true when it was finished or suspended there.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static bool ShowRecorder(string dictation)
+        {
+            var audioVM = new AudioManagerVM(new AudioManager.AudioManager { IsRecorder = AppType.I.IsAuthor }, new RecorderErrorDisplayer());
+            bool saved = false;
+            audioVM.CommandExecuting += e => saved |= e == UIControlEvent.Finish || e == UIControlEvent.Suspend;
+            var window = new WndRecorder { DataContext = new RecorderVM(audioVM, new LayoutVM(audioVM)) };
+            audioVM.FilePath = dictation;
+            audioVM.OpenCommand.Execute(null);
+            window.ShowDialog();
+            return saved;
+        }
+
+        /// <summary>Shows the recorder's errors over the main window.</summary>
+        private sealed class RecorderErrorDisplayer : IErrorDisplayer
+        {
+            public Exception HandleDeviceOpenErrorDuringPlayback(COMException exception) => exception;
+
+            public Exception HandleDeviceOpenErrorDuringRecording(COMException exception) => exception;
+
+            public void DisplayError(Exception exception) => ErrorHelper.ShowErrorMessage(exception);
         }
 
         /// <summary>The selected dictation when exactly one is selected, else null.</summary>

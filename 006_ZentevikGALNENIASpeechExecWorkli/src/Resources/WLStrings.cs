@@ -589,5 +589,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Resources
         {
             get { return ResourceManager.GetString("TEXT_ATTACH_DOCUMENT", Culture); }
         }
+
+        /// <summary>
+        /// Looks up a localized string similar to &amp;Open in the recorder...
+        /// </summary>
+        public static string MENU_WEBDRIVE_RECORD
+        {
+            get { return ResourceManager.GetString("MENU_WEBDRIVE_RECORD", Culture); }
+        }
     }
 }
