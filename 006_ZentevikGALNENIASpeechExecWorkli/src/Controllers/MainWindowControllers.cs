@@ -60,9 +60,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             table.Columns.Add("Date", typeof(DateTime));
             if (Directory.Exists(folderPath))
             {
+                var utility = Core.ObjectFactory.GetInstance<SpExec.WebDrive.Client.WebDriveUtility>(false);
                 foreach (string file in Directory.GetFiles(folderPath).OrderBy(f => f, StringComparer.OrdinalIgnoreCase))
                 {
-                    string dictation = file.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? file.Substring(0, file.Length - 4) : file;
+                    string dictation = utility.GetAudioFileNameForDictation(file);
                     if (ExtensionConstants.MediaExtensions.Contains(Path.GetExtension(dictation).ToLowerInvariant()) && table.Rows.Find(dictation) == null)
                         table.Rows.Add(dictation, Path.GetFileName(dictation), File.GetLastWriteTime(File.Exists(dictation) ? dictation : file));
                 }
