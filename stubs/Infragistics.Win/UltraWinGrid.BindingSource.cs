@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -98,7 +99,10 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			if (rowIndex < 0 || columnIndex < 0 || rowIndex >= View.Rows.Count) { return null; }
 			UltraGridRow row = View.Rows[rowIndex].Tag as UltraGridRow;
-			return row == null ? null : row.Cells.Find(View.Columns[columnIndex].Name);
+			// A row its table removed (the upload queue does so on its thread) is drawn as it was
+			// until the rows are built again.
+			if (row == null || (row.DataRow != null && (row.DataRow.RowState == DataRowState.Deleted || row.DataRow.RowState == DataRowState.Detached))) { return null; }
+			return row.Cells.Find(View.Columns[columnIndex].Name);
 		}
 
 		private void View_CellFormattingCells(object sender, DataGridViewCellFormattingEventArgs e)
