@@ -79,7 +79,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         public void Worker_FailedUploadIsConflictedAndReportedUntilRestart()
         {
             _uploader.Enqueue(Old, "old.dss", DateTime.Now, 0, Guid.Empty, null);
-            _sync.Fail = new InvalidOperationException("The dictation was changed on the server.");
+            _sync.Fail = new InvalidOperationException();
             var errors = new List<string>();
             _uploader.ErrorOccuredDuringUpload += errors.Add;
 
@@ -90,7 +90,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             bool afterRestart = _uploader.ProcessNext();
 
             Assert.False(first || whileConflicted);
-            Assert.Equal(new[] { "The dictation was changed on the server." }, errors.ToArray());
+            Assert.Equal(new[] { string.Format(WLStrings.UploadQueueUploadFailed, "old.dss") }, errors.ToArray());
             Assert.True(afterRestart);
             Assert.Equal(0, _uploader.UploadQueue.UploadQueue.CountSynchronized);
         }

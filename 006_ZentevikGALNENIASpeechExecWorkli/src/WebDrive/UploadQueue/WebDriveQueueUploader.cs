@@ -142,8 +142,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue
             }
             catch (Exception ex)
             {
+                // The client's text when it gave one, else the queue's own: no raw exception text.
                 Trace.LogError(ex);
-                error = (ex.InnerException ?? ex).Message;
+                error = View.LastError ?? string.Format(Resources.WLStrings.UploadQueueUploadFailed, item.Filename);
             }
             finally
             {
