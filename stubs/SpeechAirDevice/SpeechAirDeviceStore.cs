@@ -8,6 +8,9 @@
 //   PDR.UseEncryption=False
 //
 // Lines starting with '#' and blank lines are ignored. Keys and values are kept as they are.
+// The connected device's file (for the worklist's about box) comes from SpeechAirDeviceStore.FilePath,
+// else the environment variable SPEECHAIR_DEVICE_FILE; its [Device] section reports OS.DeviceName,
+// OS.Firmware and OS.SerialNumber while the device is connected.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,6 +27,18 @@ namespace SpeechAirDevice
     {
         private const string ConfigurationSection = "Configuration";
         private const string DeviceSection = "Device";
+
+        /// <summary>The environment variable that names the connected device's file.</summary>
+        public const string FileVariable = "SPEECHAIR_DEVICE_FILE";
+
+        /// <summary>The connected device's file set by the host; null falls back to the environment variable.</summary>
+        public static string FilePath { get; set; }
+
+        /// <summary>The connected device's file in use, or null.</summary>
+        public static string CurrentFile
+        {
+            get { return FilePath ?? Environment.GetEnvironmentVariable(FileVariable); }
+        }
 
         /// <summary>
         /// A store over the file at path; a missing file is an empty store with the device offline.
