@@ -55,6 +55,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             _timer.Start();
             PocketMemoFile = Path.Combine(_folder, "pocketmemos.xml");
             DPMDevices.PocketMemoBus.FilePath = PocketMemoFile;
+            // A recorder plugged in downloads automatically: into the test's folder.
+            DPMAutoDownloadHelper.I.DownloadFolder = Path.Combine(_folder, "auto");
         }
 
         private string PocketMemoFile { get; }
@@ -65,6 +67,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
             PlugIn(null);
             DPMController.I.StopDeviceWatch();
             DPMDevices.PocketMemoBus.FilePath = null;
+            SpeechMikeDevices.DeviceBus.FilePath = null;
+            SpeechAirDevice.SpeechAirDeviceStore.FilePath = null;
             MainGridController.ActiveController = null;
             FormManager.I.CurrentlyOpenFormTypes = OpenFormTypes.None;
             FormManager.I.WLMain.Dispose();
@@ -156,14 +160,42 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
-        public void SystemInfo_ShowsTheSummary()
+        public void AboutBox_ShowsTheConnectedSpeechMikeAndSpeechAir()
         {
-            string title = null;
-            _answer = form => { title = form.Text; form.Close(); return true; };
+            SpeechMikeDevices.DeviceBus.FilePath = Path.Combine(_folder, "speechmikes.xml");
+            File.WriteAllText(SpeechMikeDevices.DeviceBus.FilePath, "<devices><device kind=\"SpeechMike\" lfh=\"3500\" vendor=\"0x911\" firmware=\"532\" serial=\"SM1\" /></devices>");
+            SpeechAirDevice.SpeechAirDeviceStore.FilePath = Path.Combine(_folder, "speechair.txt");
+            File.WriteAllText(SpeechAirDevice.SpeechAirDeviceStore.FilePath, "[Device]\nOS.DeviceName=SpeechAir\nOS.Firmware=2.1.7\nOS.SerialNumber=SA1\n");
+            string[] info = null;
+            _answer = form => { info = new[] { ((FrmAboutBoxBase)form).SpeechMikeInfo, ((FrmAboutBoxBase)form).SpeechAirInfo }; form.Close(); return true; };
 
-            FunctionalityHandlers.showSystemInfoDialog();
+            FunctionalityHandlers.showAboutBox();
+
+            Assert.Equal(new[] { "SpeechMike Premium (LFH3500), firmware 02.14, serial number SM1", "SpeechAir, firmware 2.1.7, serial number SA1" }, info);
+        }
+
+        [Fact]
+        public void SystemInfo_ShowsTheSummaryWithTheMailProgram()
+        {
+            string mailProgram = Path.Combine(_folder, "xdg-open");
+            File.WriteAllText(mailProgram, "#!/bin/sh");
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", _folder + Path.PathSeparator + path);
+            string title = null;
+            object[] items = null;
+            _answer = form => { title = form.Text; items = ((ListBox)form.Controls.Find("lstItems", true)[0]).Items.Cast<object>().ToArray(); form.Close(); return true; };
+
+            try
+            {
+                FunctionalityHandlers.showSystemInfoDialog();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
 
             Assert.Equal(WLStrings.FORM_TITLE_SYSTEM_INFO, title);
+            Assert.Equal(new object[] { WLStrings.DELIVERY_SIMPLE_MAPI + ": " + string.Format(WLStrings.DELIVERY_MAIL_PROGRAM_FOUND, mailProgram) }, items);
         }
 
         [Fact]
@@ -219,9 +251,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         [Fact]
         public void Eula_ShowsTheAgreementReadOnly()
         {
+            TextBox text = null;
+            _answer = form => { text = (TextBox)form.Controls.Find("txtEula", true)[0]; form.Close(); return true; };
+
             FunctionalityHandlers.ShowEULA();
 
             Assert.Equal(new[] { "FrmEula" }, _shown.ToArray());
+            Assert.True(text.ReadOnly);
+            Assert.StartsWith("PLACEHOLDER LICENSE AGREEMENT", text.Text);
         }
 
         [Fact]
@@ -260,6 +297,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
 
             Assert.Equal("pageDownloadSettings", page);
             Assert.Equal(new[] { "DPM0001.dss" }, Directory.GetFiles(download).Select(Path.GetFileName).ToArray());
+        }
+
+        [Fact]
+        public void PocketMemoPluggedIn_DownloadsItsRecordingsAutomatically()
+        {
+            string recorder = Directory.CreateDirectory(Path.Combine(_folder, "recorder")).FullName;
+            File.WriteAllText(Path.Combine(recorder, "DPM0001.dss"), "DSS vendor=Zentevik length=5000 encrypted=false state=Dictated");
+            File.WriteAllText(Path.Combine(recorder, "DPM0002.dss"), "DSS vendor=Zentevik length=9000 encrypted=false state=Dictated");
+            PlugIn(null);
+            DPMController.I.StartDeviceWatch(60000);
+
+            File.WriteAllText(PocketMemoFile, "<pocketmemos><device id=\"7\" model=\"DPM8000\" serial=\"P1\" folder=\"" + recorder + "\" /></pocketmemos>");
+            DPMController.I.PollDevices();
+
+            Assert.Equal(new[] { "DPM0001.dss", "DPM0002.dss" }, Directory.GetFiles(DPMAutoDownloadHelper.I.DownloadFolder).Select(Path.GetFileName).OrderBy(f => f).ToArray());
         }
 
         [Fact]

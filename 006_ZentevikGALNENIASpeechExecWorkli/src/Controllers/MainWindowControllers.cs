@@ -10,7 +10,10 @@ using DPMDevices;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.Property;
 using Zentevik.GALNENIA.SpeechExec.DPM;
+using Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing;
 
@@ -149,7 +152,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
         /// <summary>
         /// Watches the pocket memos plugged in (every <paramref name="intervalMs"/> milliseconds): a
-        /// recorder plugged in makes the connection ready with its model, one pulled out disconnects.
+        /// recorder plugged in makes the connection ready with its model and runs the automatic
+        /// download, one pulled out disconnects.
         /// </summary>
         public void StartDeviceWatch(int intervalMs)
         {
@@ -161,6 +165,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                 ConnectedDevice = device;
                 DpmDeviceType type;
                 DPM.OnDeviceReady(device.Id, Enum.TryParse(device.Model, true, out type) ? type : DpmDeviceType.Unknown);
+                FunctionalityHandlers.performDPMAutoDownload();
             };
             _bus.Disconnected += id =>
             {
@@ -312,10 +317,19 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         /// <summary>The controller of the program.</summary>
         public static DeliveryController I => _instance ?? (_instance = new DeliveryController());
 
-        /// <summary>Adds one log item per delivery plug-in test to the list.</summary>
+        /// <summary>
+        /// Adds one log item per delivery plug-in test to the list: the e-mail delivery, whose mails
+        /// go to the desktop's mail program (found or not).
+        /// </summary>
         public virtual void TestPlugins(ArrayList results)
         {
             Trace.LogEnter(nameof(DeliveryController), nameof(TestPlugins));
+            string mailProgram = new MailManager().FindMailProgram();
+            results.Add(new LogItem
+            {
+                ItemName = WLStrings.DELIVERY_SIMPLE_MAPI,
+                Result = mailProgram != null ? string.Format(WLStrings.DELIVERY_MAIL_PROGRAM_FOUND, mailProgram) : WLStrings.DELIVERY_MAIL_PROGRAM_NOT_FOUND
+            });
         }
     }
 
@@ -346,8 +360,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         /// <summary>The helper of the program.</summary>
         public static SpeechMike2ConfigHelper I => _instance ?? (_instance = new SpeechMike2ConfigHelper());
 
-        /// <summary>The connected SpeechMike's text (empty when none is connected).</summary>
-        public string ConnectedSpeechMikeInfo => string.Empty;
+        /// <summary>The connected SpeechMike's model, firmware and serial number (empty when none is connected).</summary>
+        public string ConnectedSpeechMikeInfo
+        {
+            get
+            {
+                DeviceInfo info;
+                new DCWizard().GetDeviceInfo(out info);
+                return info.DeviceName == null ? string.Empty : string.Format(WLStrings.TEXT_DEVICE_INFO, info.DeviceName, info.FirmwareVersion, info.SerialNumber);
+            }
+        }
     }
 
     /// <summary>
@@ -360,7 +382,25 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         /// <summary>The controller of the program.</summary>
         public static SpeechAirController I => _instance ?? (_instance = new SpeechAirController());
 
-        /// <summary>The connected SpeechAir's text (empty when none is connected).</summary>
-        public string SpeechAirInfoForAboutBox => string.Empty;
+        /// <summary>
+        /// The connected SpeechAir's name, firmware and serial number as the device reported them
+        /// (empty when none is connected).
+        /// </summary>
+        public string SpeechAirInfoForAboutBox
+        {
+            get
+            {
+                string file = SpeechAirDevice.SpeechAirDeviceStore.CurrentFile;
+                if (string.IsNullOrEmpty(file))
+                    return string.Empty;
+                var device = new SpeechAirDevice.SpeechAirDeviceStore(file);
+                string name, firmware, serial;
+                if (!device.TryGetLastKnownValue("OS.DeviceName", out name))
+                    return string.Empty;
+                device.TryGetLastKnownValue("OS.Firmware", out firmware);
+                device.TryGetLastKnownValue("OS.SerialNumber", out serial);
+                return string.Format(WLStrings.TEXT_DEVICE_INFO, name, firmware, serial);
+            }
+        }
     }
 }

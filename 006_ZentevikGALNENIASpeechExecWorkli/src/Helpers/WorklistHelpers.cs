@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -141,13 +142,33 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                 body.Replace("{" + param.Key + "}", param.Value);
             Core.ObjectFactory.GetInstance<Core.Threading.ProcessHelper>(true).Start("mailto:" + to + "?subject=" + Uri.EscapeDataString(subject ?? string.Empty) + "&body=" + Uri.EscapeDataString(body.ToString()));
         }
+
+        /// <summary>
+        /// The desktop's program that takes the mails (the mailto: links): off Windows the opener
+        /// "xdg-open" found on PATH, on Windows the command registered for mailto:; null when there
+        /// is none.
+        /// </summary>
+        public virtual string FindMailProgram()
+        {
+            Trace.LogEnter(nameof(MailManager), nameof(FindMailProgram));
+            if (Environment.OSVersion.Platform != PlatformID.Unix)
+            {
+                using (var command = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(@"mailto\shell\open\command"))
+                    return command?.GetValue(null) as string;
+            }
+            return (Environment.GetEnvironmentVariable("PATH") ?? string.Empty).Split(Path.PathSeparator)
+                .Where(folder => folder.Length > 0).Select(folder => Path.Combine(folder, "xdg-open")).FirstOrDefault(File.Exists);
+        }
     }
 
     /// <summary>
-    /// The licence agreement window.
+    /// The licence agreement window: shows the agreement document shipped beside the program.
     /// </summary>
     public class EulaController
     {
+        /// <summary>The agreement document's file name, beside the program.</summary>
+        public const string EulaFileName = "EULA.txt";
+
         private readonly string _title;
 
         /// <summary>The agreement window with the title.</summary>
@@ -162,7 +183,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
             Trace.LogEnter(nameof(EulaController), nameof(ShowEULAWindow), "{0}", readOnly);
             using (var form = new Form { Name = "FrmEula", Text = _title, ClientSize = new System.Drawing.Size(480, 360) })
             {
-                form.Controls.Add(new TextBox { Multiline = true, ReadOnly = true, Dock = DockStyle.Fill, ScrollBars = ScrollBars.Vertical, Name = "txtEula" });
+                string document = Path.Combine(Path.GetDirectoryName(typeof(EulaController).Assembly.Location), EulaFileName);
+                form.Controls.Add(new TextBox { Multiline = true, ReadOnly = true, Dock = DockStyle.Fill, ScrollBars = ScrollBars.Vertical, Name = "txtEula", Lines = File.ReadAllLines(document) });
                 form.ShowDialog(new OwnerHandle(ownerHandle));
             }
         }

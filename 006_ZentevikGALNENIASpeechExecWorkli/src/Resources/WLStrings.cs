@@ -39,6 +39,30 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Resources
         }
 
         /// <summary>
+        /// Looks up a localized string similar to Found: {0}
+        /// </summary>
+        public static string DELIVERY_MAIL_PROGRAM_FOUND
+        {
+            get { return ResourceManager.GetString("DELIVERY_MAIL_PROGRAM_FOUND", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Not found: no program takes e-mail (mailto:) links
+        /// </summary>
+        public static string DELIVERY_MAIL_PROGRAM_NOT_FOUND
+        {
+            get { return ResourceManager.GetString("DELIVERY_MAIL_PROGRAM_NOT_FOUND", Culture); }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to {0}, firmware {1}, serial number {2}
+        /// </summary>
+        public static string TEXT_DEVICE_INFO
+        {
+            get { return ResourceManager.GetString("TEXT_DEVICE_INFO", Culture); }
+        }
+
+        /// <summary>
         /// Looks up a localized string similar to System information
         /// </summary>
         public static string FORM_TITLE_SYSTEM_INFO
