@@ -332,13 +332,7 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels
                 _changeUserVM.Password = Encryption.I.DecryptString(currentEncryptedPassword);
             }
 
-            // These raise change notifications for the page-derived properties whenever
-            // CurrentPage changes.
-            this.AddPropertyDependecy(x => x.CurrentPage, x => x.CurrentPageVM);
-            this.AddPropertyDependecy(x => x.CurrentPage, x => x.IsNextVisible);
-            this.AddPropertyDependecy(x => x.CurrentPage, x => x.IsBackVisible);
-            this.AddPropertyDependecy(x => x.CurrentPage, x => x.IsCloseVisible);
-            this.AddPropertyDependecy(x => x.CurrentPage, x => x.IsFinishStep);
+            AddCurrentPagePropertyDependencies();
             AddChangeUserVMPropertyDependencies();
 
             InitializeCommands();
@@ -367,12 +361,19 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels
 
             CurrentPage = ConfigurationWizardPages.Activation;
 
+            AddCurrentPagePropertyDependencies();
+            InitializeCommands();
+        }
+
+        private void AddCurrentPagePropertyDependencies()
+        {
+            // These raise change notifications for the page-derived properties whenever
+            // CurrentPage changes.
             this.AddPropertyDependecy(x => x.CurrentPage, x => x.CurrentPageVM);
             this.AddPropertyDependecy(x => x.CurrentPage, x => x.IsNextVisible);
             this.AddPropertyDependecy(x => x.CurrentPage, x => x.IsBackVisible);
             this.AddPropertyDependecy(x => x.CurrentPage, x => x.IsCloseVisible);
             this.AddPropertyDependecy(x => x.CurrentPage, x => x.IsFinishStep);
-            InitializeCommands();
         }
 
         protected virtual void InitializeCommands()
