@@ -184,6 +184,29 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
+        public void MainWindow_OpenInRecorderWithoutItsWindowCancelsTheCheckOutEveryTime()
+        {
+            ShowCloudFolder("rec.dss");
+            int uploads = 0;
+            RegisterCloud(new DocumentMainController { Upload = () => uploads++ });
+            SelectListed("rec.dss");
+            _answer = form =>
+            {
+                if (form is Zentevik.GALNENIA.SpeechExec.UICommon.Forms.ProgressForms.TransparentProgress)
+                    return false;
+                form.Close();
+                return true;
+            };
+
+            // Mono has no WPF: the first try misses the assembly, the second the recorder's types.
+            ClickMenu(WLStrings.MENU_WEBDRIVE, WLStrings.MENU_WEBDRIVE_RECORD);
+            ClickMenu(WLStrings.MENU_WEBDRIVE, WLStrings.MENU_WEBDRIVE_RECORD);
+
+            Assert.DoesNotContain(_shown, f => f != "TransparentProgress");
+            Assert.Equal(4, uploads); // the check-out and its cancellation, twice
+        }
+
+        [Fact]
         public void DeviceList_SelectsAndLocksTheConnectedModelUntilUnplugged()
         {
             PlugIn(null);

@@ -106,9 +106,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
             {
                 saved = ShowRecorder(dictation);
             }
-            catch (FileNotFoundException windowsMissing)
+            catch (Exception windowsMissing) when (windowsMissing is FileNotFoundException || windowsMissing is TypeLoadException)
             {
-                // The recorder is a WPF window; where WPF is missing (Mono) it does not open.
+                // The recorder is a WPF window; where WPF is missing (Mono) it does not open: the
+                // first try finds no assembly, later ones no type.
                 Trace.LogError(windowsMissing);
             }
             process.Start(dictation, WebDriveThreadFunctions.RecordOrTranscribeDictation,

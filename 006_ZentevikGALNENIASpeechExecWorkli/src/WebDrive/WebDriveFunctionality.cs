@@ -222,9 +222,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
             {
                 ShowConfigurationWizard(wizard);
             }
-            catch (FileNotFoundException windowsMissing)
+            catch (Exception windowsMissing) when (windowsMissing is FileNotFoundException || windowsMissing is TypeLoadException)
             {
-                // The wizard is a WPF window; where WPF is missing (Mono) it is not shown.
+                // The wizard is a WPF window; where WPF is missing (Mono) it is not shown: the
+                // first try finds no assembly, later ones no type.
                 Trace.LogError(windowsMissing);
             }
 
