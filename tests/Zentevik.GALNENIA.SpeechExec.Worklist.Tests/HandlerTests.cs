@@ -366,6 +366,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         }
 
         [Fact]
+        public void ConsentAndPrivacy_InvalidRegistryKeyShowsTheLocalizedText()
+        {
+            SetRegistryKey(ProductType.PD, "PD", "PDCO-100-NOT-A-KEY");
+            UseStorage();
+
+            ClickMenu(WLStrings.MENU_HELP, WLStrings.MENU_HELP_CONSENT);
+
+            Assert.Equal(new[] { Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Resources.Strings.ErrorInvalidKeyFoundAtStartup }, _shown.ToArray());
+        }
+
+        [Fact]
         public void Eula_ShowsTheAgreementReadOnly()
         {
             TextBox text = null;

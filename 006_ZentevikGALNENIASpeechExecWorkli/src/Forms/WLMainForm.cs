@@ -5,6 +5,7 @@ using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.UploadQueue;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.UI;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue;
@@ -178,8 +179,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
                 }
                 catch (Exception ex)
                 {
-                    Trace.LogError(ex);
-                    FormManager.MsgBoxError(ex.Message);
+                    ErrorHelper.ShowErrorMessage(ex);
                 }
             };
             return item;
