@@ -99,9 +99,7 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			if (rowIndex < 0 || columnIndex < 0 || rowIndex >= View.Rows.Count) { return null; }
 			UltraGridRow row = View.Rows[rowIndex].Tag as UltraGridRow;
-			// A row its table removed (the upload queue does so on its thread) is drawn as it was
-			// until the rows are built again.
-			if (row == null || (row.DataRow != null && (row.DataRow.RowState == DataRowState.Deleted || row.DataRow.RowState == DataRowState.Detached))) { return null; }
+			if (row == null || IsRemoved(row)) { return null; }
 			return row.Cells.Find(View.Columns[columnIndex].Name);
 		}
 

@@ -1051,8 +1051,15 @@ namespace Infragistics.Win.UltraWinGrid
 			foreach (DataGridViewRow vr in m_view.Rows)
 			{
 				UltraGridRow row = vr.Tag as UltraGridRow;
-				if (row != null) { FillViewRow(vr, row); }
+				if (row != null && !IsRemoved(row)) { FillViewRow(vr, row); }
 			}
+		}
+
+		/// <summary>Whether the row's table removed its data row (the upload queue does so on its thread);
+		/// the shown row stays as it was until the rows are built again.</summary>
+		internal static bool IsRemoved(UltraGridRow row)
+		{
+			return row.DataRow != null && (row.DataRow.RowState == DataRowState.Deleted || row.DataRow.RowState == DataRowState.Detached);
 		}
 
 		private UltraGridCell CellAt(int rowIndex, int colIndex, out bool isButton, out bool isExpander)
