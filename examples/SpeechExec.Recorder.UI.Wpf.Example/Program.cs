@@ -29,7 +29,8 @@ namespace SpeechExec.Recorder.UI.Wpf.Example
 		{
 			string path = args.FirstOrDefault(a => !a.StartsWith("--")) ?? Path.Combine(Path.GetTempPath(), "recorder_example.wav");
 			var audioManager = new AudioManager { IsRecorder = true, IsCancelVisible = true };
-			var audioVM = new AudioManagerVM(audioManager, new ConsoleErrorDisplayer()) { IsDisplayingErrorMessages = true };
+			var errors = new ConsoleErrorDisplayer();
+			var audioVM = new AudioManagerVM(audioManager, errors) { IsDisplayingErrorMessages = true };
 			var layoutVM = new LayoutVM(audioVM);
 			var recorderVM = new RecorderVM(audioVM, layoutVM);
 			audioVM.TitleBarAdditionalInfoType = TitleBarAdditionalInfoType.SecondsPlayed;
@@ -81,7 +82,13 @@ namespace SpeechExec.Recorder.UI.Wpf.Example
 			Console.WriteLine("{0}: volume {1} -> {2}", volumeUp.Text, volume, audioManager.AudioSettingsFeatures.Volume);
 			Console.WriteLine("buttons: " + string.Join(" ", layoutVM.AudioButtons.Where(b => b.IsVisible).Select(b => b.Text + (b.CommandTool.Command.CanExecute(null) ? "" : "(off)"))));
 
+			errors.Shown = false;
 			Run("Save", audioVM.SaveCommand);
+			if (errors.Shown)
+			{
+				Console.WriteLine("{0} could not be saved", path);
+				return 1;
+			}
 			Console.WriteLine("saved {0}: {1} bytes", path, new FileInfo(path).Length);
 			Run("Finish", audioVM.FinishCommand);
 			Console.WriteLine("state after finish: {0}", audioVM.State);
@@ -131,6 +138,8 @@ namespace SpeechExec.Recorder.UI.Wpf.Example
 
 		private class ConsoleErrorDisplayer : IErrorDisplayer
 		{
+			public bool Shown;
+
 			public Exception HandleDeviceOpenErrorDuringPlayback(COMException exception)
 			{
 				return null;
@@ -143,6 +152,7 @@ namespace SpeechExec.Recorder.UI.Wpf.Example
 
 			public void DisplayError(Exception exception)
 			{
+				Shown = true;
 				Console.WriteLine("error: " + exception.Message);
 			}
 		}
