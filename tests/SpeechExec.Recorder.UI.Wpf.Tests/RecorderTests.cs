@@ -282,12 +282,17 @@ namespace SpeechExec.Recorder.UI.Wpf.Tests
 			vm.RecordSpecialInstructionCommand.Execute(null);
 			Assert.Equal(AudioState.MuteRecording, vm.State);
 			Assert.False(vm.PlayCommand.CanExecute(null));
+			Assert.False(vm.StopCommand.CanExecute(null));
 			Thread.Sleep(150);
 			vm.RecordSpecialInstructionCommand.Execute(null);
 
 			Assert.Equal(AudioState.Stop, vm.State);
 			Assert.True(vm.DoesSpecialInstructionFileExist);
 			Assert.True(vm.PlaySpecialInstructionCommand.CanExecute(null));
+			vm.PlaySpecialInstructionCommand.Execute(null);
+			Assert.Equal(AudioState.MutePlaying, vm.State);
+			Assert.False(vm.StopCommand.CanExecute(null));
+			vm.PlaySpecialInstructionCommand.Execute(null);
 			vm.DeleteSpecialInstructionCommand.Execute(null);
 			Assert.False(File.Exists(manager.SpecialInstruction.FileName));
 		}

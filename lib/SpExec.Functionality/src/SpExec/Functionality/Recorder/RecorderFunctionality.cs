@@ -73,12 +73,14 @@ namespace SpExec.Functionality.Recorder
 		}
 
 		/// <summary>
-		/// Stop works while anything runs.
+		/// Stop works while the dictation runs; a special instruction is ended by its own command,
+		/// which also turns device control back on.
 		/// </summary>
 		public virtual bool IsStopEnabled(RecordCanExecuteArgs args)
 		{
 			Trace.LogEnter("RecorderFunctionality", "IsStopEnabled", "{0}", args.State);
-			return !string.IsNullOrEmpty(args.FilePath) && IsOpen(args.State) && args.State != AudioState.Stop;
+			return !string.IsNullOrEmpty(args.FilePath) && IsOpen(args.State) && args.State != AudioState.Stop
+				&& !IsSpecialInstructionRecording(args.State) && !IsSpecialInstructionPlaying(args.State);
 		}
 
 		/// <summary>
