@@ -99,7 +99,7 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			if (rowIndex < 0 || columnIndex < 0 || rowIndex >= View.Rows.Count) { return null; }
 			UltraGridRow row = View.Rows[rowIndex].Tag as UltraGridRow;
-			if (row == null || IsRemoved(row)) { return null; }
+			if (row == null || IsRemoved(row.DataRow)) { return null; }
 			return row.Cells.Find(View.Columns[columnIndex].Name);
 		}
 

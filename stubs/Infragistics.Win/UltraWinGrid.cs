@@ -684,7 +684,7 @@ namespace Infragistics.Win.UltraWinGrid
 					}
 					foreach (DataRow dr in m_table.Rows)
 					{
-						if (dr.RowState == DataRowState.Deleted || dr.RowState == DataRowState.Detached) { continue; }
+						if (IsRemoved(dr)) { continue; }
 						list.Add(GetRow(dr, m_layout.Bands[0], null));
 					}
 				}
@@ -1051,15 +1051,15 @@ namespace Infragistics.Win.UltraWinGrid
 			foreach (DataGridViewRow vr in m_view.Rows)
 			{
 				UltraGridRow row = vr.Tag as UltraGridRow;
-				if (row != null && !IsRemoved(row)) { FillViewRow(vr, row); }
+				if (row != null && !IsRemoved(row.DataRow)) { FillViewRow(vr, row); }
 			}
 		}
 
-		/// <summary>Whether the row's table removed its data row (the upload queue does so on its thread);
-		/// the shown row stays as it was until the rows are built again.</summary>
-		internal static bool IsRemoved(UltraGridRow row)
+		/// <summary>Whether the data row was removed from its table (the upload queue does so on its thread);
+		/// a shown row of it stays as it was until the rows are built again.</summary>
+		internal static bool IsRemoved(DataRow dataRow)
 		{
-			return row.DataRow != null && (row.DataRow.RowState == DataRowState.Deleted || row.DataRow.RowState == DataRowState.Detached);
+			return dataRow != null && (dataRow.RowState == DataRowState.Deleted || dataRow.RowState == DataRowState.Detached);
 		}
 
 		private UltraGridCell CellAt(int rowIndex, int colIndex, out bool isButton, out bool isExpander)
