@@ -33,10 +33,10 @@ namespace GALNENIA.SpeechAir.Lib
         /// <returns>True if the value was changed, false it it stays the same.</returns>
         protected bool SetValue<TYPE>(ref TYPE storage, TYPE newValue, string propertyName)
         {
-            // When storage is null, any newValue counts as a change, even null, so assigning null
-            // twice still raises the event and sets IsModified. For non-nullable value types only
+            // When storage is null, any non-null newValue counts as a change; assigning null again
+            // does not. For non-nullable value types only
             // Equals decides.
-            if (storage == null || !storage.Equals(newValue))
+            if (storage == null ? newValue != null : !storage.Equals(newValue))
             {
                 storage = newValue;
                 IsModified = true;
