@@ -1418,6 +1418,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.OfflineRecognition
 			{
 				components.Dispose();
 			}
+			if (disposing && this._adaptationManager != null)
+			{
+				this._adaptationManager.AdaptationFolderContentChanged -= this.AdaptationFolderMonitor_AdaptationFolderContentChanged;
+			}
+			if (disposing && this._adaptFolderMonitor != null)
+			{
+				this._adaptFolderMonitor.AdaptationFolderContentChanged -= this.AdaptationFolderMonitor_AdaptationFolderContentChanged;
+				this._adaptFolderMonitor.AdaptationFolderNotAvailable -= this.AdaptationFolderMonitor_AdaptationFolderNotAvailable;
+			}
 			base.Dispose(disposing);
 		}
 
@@ -2199,6 +2208,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.OfflineRecognition
 				frmMessage.Title = SpExec.Core.UI.Resources.Strings.ERROR_GENERIC_TITLE;
 				frmMessage.Icon = SystemIcons.Error;
                 frmMessage.ShowDialog(this.FindForm());
+                frmMessage.Dispose();
 			}
 			else
 			{
