@@ -720,6 +720,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
                     //How to handle SmTones specific problems (because the sound is to short)
                     if ((_rewindSoundPositions.GetLength(1) == 1) && (_rewindSoundPositions[0, 0] == _rewindSoundPositions[1, 0]))
                     {
+                        _isProcessing = false;
                         Stop(true);
                         OnAudioStateChange();
                     }
@@ -768,6 +769,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
                     //How to handle SmTones specific problems (because the sound is to short)
                     if ((_soundPlayList.GetLength(1) == 1) && (_soundPlayList[0, 0] == _soundPlayList[1, 0]))
                     {
+                        _isProcessing = false;
                         Stop(true);
                         OnAudioStateChange();
                     }
