@@ -62,7 +62,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
         {
             var sections = new List<SoundSection>();
 
-            if ((a.Start == b.Start && a.End == b.End))
+            if (b.Start <= a.Start && b.End >= a.End)
             {
                 return sections;
             }
