@@ -118,6 +118,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Tests
         }
 
         [Fact]
+        public void PlayList_KeepsAnUnsavedEditMarkedForSaving()
+        {
+            using (var dictation = new Dictation().Open())
+            {
+                RichTextBox box = dictation.Control.Controls.OfType<RichTextBox>().Single();
+                box.Select(6, 0);
+                box.SelectedText = "very ";
+
+                TextManager.I.CreatePlaylistFromCurrentPosition();
+
+                Assert.True(dictation.Control.IsDocumentModified());
+            }
+        }
+
+        [Fact]
         public void Save_WritesTheEditedTextWithItsBookmarksInPlace()
         {
             using (var dictation = new Dictation().Open())

@@ -185,14 +185,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
             Trace.LogEnter("TextManager", "CreatePlaylistFromCurrentPosition");
             // BM_START_POSITION is deleted first so it is not counted by GetBookmarksNumber and
             // does not end up in the playlist.
+            bool wasModified = _correctionControl.IsDocumentModified();
             DeleteBookmark("BM_START_POSITION");
             int bookmarkIndex = I.GetBookmarksNumber();
             // Passing the bookmark count as the exclusive upper index covers every bookmark,
             // starting at index 0.
             _recognizedWordList = CreatePlaylist(0, bookmarkIndex);
             // Building the playlist moves the cursor and changes the selection, so the
-            // modification flag is cleared afterwards to keep the document from looking edited.
-            _correctionControl.SetModificationFlag(false);
+            // modification flag is restored afterwards to the value it had before the playlist was built.
+            _correctionControl.SetModificationFlag(wasModified);
         }
 
         /// <summary>
