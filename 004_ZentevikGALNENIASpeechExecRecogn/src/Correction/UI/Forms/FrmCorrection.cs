@@ -219,10 +219,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms
                 // field is cleared.
                 if (_frmSpMikeOutOfRange == null)
                 {
-                    _frmSpMikeOutOfRange = new FrmSpeechMikeOutOfRange();
-                    _frmSpMikeOutOfRange.TopMost = true;
-                    _frmSpMikeOutOfRange.ShowDialog(this);
-                    _frmSpMikeOutOfRange = null;
+                    using (FrmSpeechMikeOutOfRange frmOutOfRange = new FrmSpeechMikeOutOfRange())
+                    {
+                        _frmSpMikeOutOfRange = frmOutOfRange;
+                        frmOutOfRange.TopMost = true;
+                        frmOutOfRange.ShowDialog(this);
+                        _frmSpMikeOutOfRange = null;
+                    }
                 }
             }
             catch
@@ -285,6 +288,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms
 
             // This blocks until the SecondPaint handler closes the window.
             frmProgress.ShowDialog(this);
+            frmProgress.Dispose();
         }
         #endregion
 
@@ -417,6 +421,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms
                                         d.DialogResult = DialogResult.Yes;
                                         d.Close();
                                     }
+                                    dlg.Dispose();
                                 });
                             taskDlg.SetButtonOptions(2, SRUIStrings.TEXT_DO_NOT_EXPORT, SRUIStrings.TEXT_DO_NOT_EXPORT_DESCRIPTION, FluentUISegoeMDL2TaskDialogIcon.Cancel);
 
