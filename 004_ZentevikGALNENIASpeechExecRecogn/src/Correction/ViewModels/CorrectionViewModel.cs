@@ -576,8 +576,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
         public CorrectionControl CorrectionControl
         {
             get { return _correctionControl; }
-            // The handler is attached on every assignment and never detached. Assigning the same
-            // control again would make its tool clicks run twice.
+            // The handler is attached on every assignment and detached only in DeInitialize. Assigning
+            // the same control again without DeInitialize would make its tool clicks run twice.
             private set
             {
                 _correctionControl = value;
@@ -1033,6 +1033,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
                 // it's ok - just for sure
             }
 
+            if (_correctionControl != null)
+            {
+                _correctionControl.ToolClicked -= CorrectionControlToolClicked;
+            }
             _correctionControl = null;
 
             ObjectFactory.UnregisterInstance(typeof(CorrectionViewModelHelper));
