@@ -65,6 +65,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers
         public void TrainUser(IWindow parent, DragonProfile profile, VoidDelegate linkClickedCallback)
         {
             Trace.LogEnter("TrainManager", "TrainUser", "profile: {0}", profile);
+            FrmCloseMessageBox trainingForm = null;
             try
             {
                 // Any subscriber can veto training by setting Cancel; nothing is initialized or
@@ -101,15 +102,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers
                         SingletonManager.DragonWrapper.DialogClosed += DragonWrapper_DialogClosed;
 
                         _trainingForm = new FrmCloseMessageBox();
+                        trainingForm = _trainingForm;
                         _trainingForm.Title = RecognitionErrorStrings.DRAGON_DIALOG_GENERAL_TRAINING;
                         _trainingForm.Message = RecognitionErrorStrings.DRAGON_GENERAL_TRAINING_IN_PROGRESS;
                         _trainingForm.ButtonText = CommonStrings.CLOSE;
+                        // The handle is created here so that a close from another thread is
+                        // marshalled to this thread.
+                        IntPtr trainingFormHandle = _trainingForm.Handle;
 
                         // Dragon's training dialog is started before the modal progress form,
                         // because ShowDialog blocks until the form is closed by the DialogClosed
                         // handler or by the user.
                         SingletonManager.DragonWrapper.TrainUser(parent);
-                        _trainingForm.ShowDialog(parent);
+                        // Not shown when the DialogClosed handler has already closed the form.
+                        if (_trainingForm != null)
+                            _trainingForm.ShowDialog(parent);
 
                         //Save user files
                         SingletonManager.DragonWrapper.SaveUser();
@@ -137,6 +144,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers
                 // Runs on every exit path, including cancel and exceptions, so the progress form
                 // never stays open; it is a no-op once the form is null.
                 CloseTrainingAudioSetupForm();
+                if (trainingForm != null)
+                    trainingForm.Dispose();
             }
         }
 
@@ -182,17 +191,24 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers
         public virtual void RunAudioSetupForOpenedUser(IWindow parent)
         {  
             Trace.LogEnter("TrainManager", "RunAudioSetupForOpenedUser");
+            FrmCloseMessageBox trainingForm = null;
             try
             {
                 SingletonManager.DragonWrapper.DialogClosed += new Zentevik.GALNENIA.SpeechExec.Recognition.Helpers.DragonDialogHandler(DragonWrapper_DialogClosed);
 
                 _trainingForm = new FrmCloseMessageBox();
+                trainingForm = _trainingForm;
                 _trainingForm.Title = RecognitionErrorStrings.DRAGON_DIALOG_AUDIO_SETUP;
                 _trainingForm.Message = RecognitionErrorStrings.DRAGON_AUDIO_SETUP_IN_PROGRESS;
                 _trainingForm.ButtonText = CommonStrings.CLOSE;
+                // The handle is created here so that a close from another thread is
+                // marshalled to this thread.
+                IntPtr trainingFormHandle = _trainingForm.Handle;
 
                 SingletonManager.DragonWrapper.RunAudioSetupForOpenedUser(parent);
-                _trainingForm.ShowDialog(parent);
+                // Not shown when the DialogClosed handler has already closed the form.
+                if (_trainingForm != null)
+                    _trainingForm.ShowDialog(parent);
 
                 // The user files are saved only if Dragon reports the audio setup as completed;
                 // closing early leaves them unsaved.
@@ -205,6 +221,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers
             finally
             {
                 CloseTrainingAudioSetupForm();
+                if (trainingForm != null)
+                    trainingForm.Dispose();
             }
         }
         #endregion
