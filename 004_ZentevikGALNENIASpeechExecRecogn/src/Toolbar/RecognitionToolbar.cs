@@ -411,7 +411,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
             // Only Return commits a typed font name. Other keys are left to the combo box.
             if (e.KeyCode == Keys.Return)
             {
-                if (_fontChanged != null)
+                if (_fontChanged != null && _fltFontName.Value != null)
                 {
                     _fontChanged(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Font, _fltFontName.Value.ToString());
                 }
@@ -427,7 +427,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
             Trace.LogEnter("RecognitionToolbar", "OnFontNameAfterToolCloseup");
             // This covers choosing a name from the drop-down list. Together with Return, it is one
             // of two paths that report the current font name.
-            if (_fontChanged != null)
+            if (_fontChanged != null && _fltFontName.Value != null)
             {
                 _fontChanged(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.Font, _fltFontName.Value.ToString());
             }
@@ -444,7 +444,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
             // Only Return commits a typed font size. The value is sent as text, for example "12".
             if (e.KeyCode==Keys.Return)
             {
-                if(_fontChanged!=null)
+                if(_fontChanged!=null && this._cbFontSize.Value != null)
                 {
                     _fontChanged(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.FontSize, this._cbFontSize.Value.ToString());
                 }
@@ -459,7 +459,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
         {
             Trace.LogEnter("RecognitionToolbar", "OnFontSizeAfterToolCloseup");
             // This reports the size chosen from the list as its string, for example "12".
-            if (_fontChanged != null)
+            if (_fontChanged != null && this._cbFontSize.Value != null)
             {
                 _fontChanged(Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums.RTFToolbarItems.FontSize, this._cbFontSize.Value.ToString());
             }
