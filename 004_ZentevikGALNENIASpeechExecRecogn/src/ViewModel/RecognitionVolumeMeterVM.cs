@@ -45,20 +45,20 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel
             RecognitionState state = State;
             // The resource key comes from the enum name, for example Recording gives
             // "AUDIO_STATE_RECORDING".
-            string szAudioStateText = ToolbarStrings.ResourceManager.GetString("AUDIO_STATE_" + state.ToString().ToUpper());
+            string szAudioStateText = ToolbarStrings.ResourceManager.GetString("AUDIO_STATE_" + state.ToString().ToUpperInvariant());
 
             if (String.IsNullOrEmpty(szAudioStateText))
             {
                 // Fallback if the state name is not defined in the resources
                 state = RecognitionState.Unknown;
-                szAudioStateText = ToolbarStrings.ResourceManager.GetString("AUDIO_STATE_" + state.ToString().ToUpper());
+                szAudioStateText = ToolbarStrings.ResourceManager.GetString("AUDIO_STATE_" + state.ToString().ToUpperInvariant());
             }
 
             // Texts longer than 20 characters are swapped for the "SHORT_AUDIO_STATE_" variant of
             // the same state, which is the Unknown state after a fallback.
             if (szAudioStateText.Length > 20)
             {
-                szAudioStateText = ToolbarStrings.ResourceManager.GetString("SHORT_AUDIO_STATE_" + state.ToString().ToUpper());
+                szAudioStateText = ToolbarStrings.ResourceManager.GetString("SHORT_AUDIO_STATE_" + state.ToString().ToUpperInvariant());
             }
 
             return szAudioStateText.ToUpper();
