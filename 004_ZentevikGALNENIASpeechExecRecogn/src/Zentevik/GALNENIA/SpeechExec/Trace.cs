@@ -119,6 +119,7 @@ namespace Zentevik.GALNENIA.SpeechExec
                 // When module error logging is off or the logger is missing, the message still
                 // reaches the global logger. Errors are never dropped silently.
                 Logger.LogError(message);
+                Logger.LogError(exception);
             }
         }
 
