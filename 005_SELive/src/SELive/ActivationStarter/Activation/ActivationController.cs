@@ -101,6 +101,10 @@ namespace SELive.ActivationStarter.Activation
                 },
                 workerCompleted: (object bw, RunWorkerCompletedEventArgs e) =>
                 {
+                    if (e.Error != null)
+                    {
+                        Trace.LogError(e.Error);
+                    }
                     startupProgressDisplayer.SetProgressText(ActivationStarterStrings.FinishedCheckingForSuitableApplications);
                     FireQueryInstalledApplicationsFinishedEvent();
                 });
