@@ -58,9 +58,9 @@ namespace SELive.ActivationStarter.Controls.Pages
                 return;
             }
 
-            // Once this has run, the bar no longer shows the marquee animation, even when it is
+            // Once this has run, the bar shows the marquee animation whenever it is
             // made visible again.
-            progProgressBar.Style = ProgressBarStyle.Blocks;
+            progProgressBar.Style = ProgressBarStyle.Marquee;
             progProgressBar.Visible = newVisibilityValue;
         }
 
