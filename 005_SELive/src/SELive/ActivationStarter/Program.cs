@@ -36,7 +36,7 @@ namespace SELive.ActivationStarter
 			{
 				// If the "spexec" key is missing, the thread keeps the system UI culture and "en"
 				// is never applied.
-				RegistryKey classesKey = Registry.ClassesRoot.OpenSubKey("spexec");
+				using (RegistryKey classesKey = Registry.ClassesRoot.OpenSubKey("spexec"))
 				if (classesKey != null)
 				{
 					// A non-string value yields null and an unknown name throws. The catch
