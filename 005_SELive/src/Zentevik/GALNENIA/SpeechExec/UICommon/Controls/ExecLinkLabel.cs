@@ -62,6 +62,9 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls
 		protected virtual string untagText(string s)
 		{
 			Trace.LogEnter("ExecLinkLabel", "untagText", "{0}", s);
+			if (null == s) {
+				return "";
+			}
 			return s.Replace(START_LINK_TAG, "").Replace(END_LINK_TAG, "");
 		}
 
