@@ -615,6 +615,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.UploadQueue
                 var firstRow = griFirstUploadItem.Rows[0];
                 firstRow.Cells[ColIdUploadPercentage].Column.Hidden = true;
                 firstRow.Cells[ColIdResolveButton].Column.Hidden = true;
+                firstRow.ToolTipText = string.Empty;
 
                 ResetAdditionalInformationValue();
 
