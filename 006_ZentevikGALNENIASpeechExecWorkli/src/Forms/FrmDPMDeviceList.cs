@@ -48,6 +48,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         {
             if (disposing)
             {
+                Worklist.Controllers.DPMController.I.DPM.DeviceReady -= new GALNENIA.SpeechExec.DPM.DeviceReadyEvent(DPM_DeviceReady);
+                Worklist.Controllers.DPMController.I.DPM.DeviceDisconnected -= new GALNENIA.SpeechExec.DPM.DeviceDisconnectedEvent(DPM_DeviceDisconnected);
                 if (components != null)
                 {
                     components.Dispose();
