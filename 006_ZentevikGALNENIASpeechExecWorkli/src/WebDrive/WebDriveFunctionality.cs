@@ -147,20 +147,26 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                 // otherwise typist.
                 ClientEndpointBehavior clientEndpointBehavior = new ClientEndpointBehavior(new ClientMessageInspector(new UserAccount(subscriptionId, userName, encryptedPassword, AppType.I.IsAuthor ? SpExec.WebDrive.Client.WebDriveServer.UserRole.Author : SpExec.WebDrive.Client.WebDriveServer.UserRole.Transcriptionist)));
 
+                bool azureControllerRegistered = false;
                 try
                 {
                     // The two availability checks below resolve this controller from the factory,
                     // so it must be registered first.
                     ObjectFactory.RegisterInstance<AzureController>(new AzureController(webDriveProxySettings, clientEndpointBehavior, subscriptionId));
+                    azureControllerRegistered = true;
                     this.CheckTranscriptionServiceAvailabilityInAccountIfNeeded(appSettings);
                     this.CheckNDEVSRAvailabilityInAccountIfNeeded(appSettings);
                 }
-                catch
+                catch (Exception ex)
                 {
-                    // Any failure in registering or in the account checks leaves a controller with
-                    // the proxy settings but without credentials or subscription (0). The rest of
-                    // start-up then continues.
-                    ObjectFactory.RegisterInstance<AzureController>(new AzureController(webDriveProxySettings, null, 0));
+                    // A failure in registering leaves a controller with the proxy settings but
+                    // without credentials or subscription (0). A failure in the account checks
+                    // keeps the registered controller. The rest of start-up then continues.
+                    Trace.LogError("Exception occured while initializing the WebDrive controller", ex);
+                    if (!azureControllerRegistered)
+                    {
+                        ObjectFactory.RegisterInstance<AzureController>(new AzureController(webDriveProxySettings, null, 0));
+                    }
                 }
 
                 try
