@@ -41,6 +41,7 @@ namespace SpExec.WebDrive.Client.Advert
             webClient.DownloadProgressChanged -= webClient_DownloadProgressChanged;
             webClient.DownloadFileCompleted -= webClient_DownloadFileCompleted;
             webClient.Dispose();
+            downloadFinished.Close();
         }
 
         public virtual bool Download(SEAdItem adItem, string localAdItemCache)
