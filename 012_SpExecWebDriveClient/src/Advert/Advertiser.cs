@@ -187,7 +187,9 @@ namespace SpExec.WebDrive.Client.Advert
             {
                 adUrl = GetDefaultAdUrl(placement);
             }
-            if (adUrl != null)
+            Uri adUri;
+            if (adUrl != null && Uri.TryCreate(adUrl, UriKind.Absolute, out adUri) &&
+                (adUri.Scheme == Uri.UriSchemeHttp || adUri.Scheme == Uri.UriSchemeHttps))
             {
                 ObjectFactory.GetInstance<ProcessHelper>().Start(adUrl);
             }
