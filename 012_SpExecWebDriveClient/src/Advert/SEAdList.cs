@@ -40,7 +40,11 @@ namespace SpExec.WebDrive.Client.Advert
                 var versionedSeAds = Items.Where(x => x.AppType == appType && x.AppVersion == version);
                 foreach (var seAd in versionedSeAds)
                 {
-                    list[seAd.PlacementType] = seAd.FilterItemsByLanguage(language) ?? seAd.FilterItemsByLanguage("en");
+                    var adItems = seAd.FilterItemsByLanguage(language) ?? seAd.FilterItemsByLanguage("en");
+                    if (adItems != null)
+                    {
+                        list[seAd.PlacementType] = adItems;
+                    }
                 }
 
                 foreach (SEADPlacementType placement in Enum.GetValues(typeof(SEADPlacementType)))
