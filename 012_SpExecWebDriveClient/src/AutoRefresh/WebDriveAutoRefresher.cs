@@ -108,11 +108,15 @@ namespace SpExec.WebDrive.Client.AutoRefresh
             try
             {
                 _webDriveAutoSyncTimer.Stop();
-                _totalTickInterval += _refresherConfiguration.TickInterval;
+                if (_totalTickInterval < _refresherConfiguration.RefreshPeriod)
+                {
+                    _totalTickInterval += _refresherConfiguration.TickInterval;
+                }
 
                 // Example: TickInterval 60000 and RefreshPeriod 300000 fire a refresh on every
                 // fifth tick. While refresh is disabled or has no handler, the count keeps
-                // growing, so a refresh fires on the first tick after it becomes possible.
+                // growing until it reaches RefreshPeriod, so a refresh fires on the first tick
+                // after it becomes possible.
                 if (_totalTickInterval >= _refresherConfiguration.RefreshPeriod && _refresherConfiguration.IsRefreshEnabled && RefreshRequested != null)
                 {
                     _totalTickInterval = 0;
