@@ -208,9 +208,9 @@ namespace SpExec.WebDrive.Client.BackupWebDriveFolder
                         BackupTargetFolderError = BackupTargetFolderError.FolderIsNotEmpty
                     };
                 }
-                // This is a case-sensitive text prefix test. DoNotVerify returns the path even if
+                // This is a case-insensitive text prefix test. DoNotVerify returns the path even if
                 // that folder does not exist yet.
-                if (targetFolderPath.StartsWith(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "Zentevik Speech\\SpeechExec")))
+                if (targetFolderPath.StartsWith(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "Zentevik Speech\\SpeechExec"), StringComparison.OrdinalIgnoreCase))
                 {
                     throw new BackupTargetFolderNotSuitableException
                     {
