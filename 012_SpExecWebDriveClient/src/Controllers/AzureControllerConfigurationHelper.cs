@@ -48,8 +48,8 @@ namespace SpExec.WebDrive.Client.Controllers
         {
             Trace.LogEnter("AzureControllerConfigurationHelper", "ApplySecuritySettings", "{0}", serverAddress);
             
-            // Only an address starting with lowercase "https:" switches to transport security.
-            if (serverAddress.Trim().StartsWith("https:"))
+            // Only an address starting with "https:" (any case) switches to transport security.
+            if (serverAddress.Trim().StartsWith("https:", StringComparison.OrdinalIgnoreCase))
             {
                 binding.Security.Mode = SecurityMode.Transport;
             }
@@ -80,7 +80,7 @@ namespace SpExec.WebDrive.Client.Controllers
                     // With authentication, the proxy is set process-wide through
                     // WebRequest.DefaultWebProxy and the binding is told to use it. A non-numeric
                     // port throws FormatException.
-                    System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy(proxyServerAddress, System.Convert.ToInt32(proxySettings.ProxyServerPort))
+                    System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy(new Uri((proxyServerAddress.Contains("://") ? proxyServerAddress : "http://" + proxyServerAddress) + ':' + System.Convert.ToInt32(proxySettings.ProxyServerPort)))
                     {
                         Credentials = new System.Net.NetworkCredential(proxySettings.ProxyServerUserName, proxySettings.ProxyServerPassword)
                     };
