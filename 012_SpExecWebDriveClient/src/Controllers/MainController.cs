@@ -323,7 +323,8 @@ namespace SpExec.WebDrive.Client.Controllers
             }
 
             //compute hash of main attached document if it exists
-            CacheItemInfoWithHash documentCacheItem = GetCacheItemOfAttachedDocument(dictProp, dictProp.DictationFileName, subscriptionId, webFolderId, subfolderHierarchy);
+            CacheItemInfoWithHash documentCacheItem = GetCacheItemOfAttachedDocument(dictProp,
+                string.IsNullOrEmpty(dictProp.DictationFileName) ? fileName : dictProp.DictationFileName, subscriptionId, webFolderId, subfolderHierarchy);
 
             if (documentCacheItem != null)
                 retList.Add(documentCacheItem);
