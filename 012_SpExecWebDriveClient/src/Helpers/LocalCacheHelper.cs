@@ -407,7 +407,7 @@ namespace SpExec.WebDrive.Client.Helpers
 
             // Only the xml item's pending operation is checked, and it stands for the whole
             // dictation. Pending operations on the other files do not stop the delete.
-            if (XmlCacheItemHasOperation(cacheItems))
+            if (cacheItems == null || XmlCacheItemHasOperation(cacheItems))
             {
                 return;
             }
