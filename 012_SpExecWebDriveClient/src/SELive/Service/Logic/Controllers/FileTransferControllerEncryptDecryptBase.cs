@@ -60,7 +60,7 @@ namespace SELive.Service.Logic.Controllers
 		{
 		}
 
-		public virtual void Init(Stream streamToStoreData)
+		public override void Init(Stream streamToStoreData)
 		{
 			_encryptor = _rijndael.CreateEncryptor();
 			base.Init(streamToStoreData);
@@ -73,7 +73,7 @@ namespace SELive.Service.Logic.Controllers
 		{
 		}
 
-		public virtual void Init(Stream streamToStoreData)
+		public override void Init(Stream streamToStoreData)
 		{
 			_encryptor = _rijndael.CreateDecryptor();
 			base.Init(streamToStoreData);
