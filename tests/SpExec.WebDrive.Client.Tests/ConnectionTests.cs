@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.ServiceModel;
 using SpExec.WebDrive.Client.Controllers;
 using SpExec.WebDrive.Client.ViewModels;
+using SpExec.WebDrive.Client.ViewModels.SingleDictationOperations;
 using SpExec.WebDrive.Client.WebDriveServer;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.Core;
@@ -57,6 +59,19 @@ namespace SpExec.WebDrive.Client.Tests
 
             Assert.IsType<FaultException<SubscriptionCanceledFault>>(Assert.Single(View.Exceptions));
             Assert.False(ObjectFactory.GetInstance<ConnectionManager>().IsOffline);
+        }
+
+        [Fact]
+        public void OfflineDetach_FromADictationNotYetInTheCache()
+        {
+            string audio = WriteDictation("fresh.dss");
+            File.WriteAllText(audio + ".docx", "the letter");
+            TestDictationProperty.Write(audio + ".xml", "Dictated", "fresh.dss.docx");
+            ServiceUnreachable();
+
+            Assert.True(new AttachDetachDocumentVM(View).DoAttachDetach(audio, DocumentOperationType.Detach), View.Errors);
+
+            Assert.False(File.Exists(audio + ".docx"));
         }
 
         /// <summary>A regional service that cannot be reached.</summary>

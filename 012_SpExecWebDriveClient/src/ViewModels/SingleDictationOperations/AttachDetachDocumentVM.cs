@@ -203,6 +203,8 @@ namespace SpExec.WebDrive.Client.ViewModels.SingleDictationOperations
             if (localCacheHelper.IsNewlyCreatedDictation(cacheItemsRecalculated))
             {
                 (this._webDriveViewBase as IAttachDetachDocumentView).DetachDocument(dictationFilePath);
+                cacheItemsRecalculated = controller.CreateCacheItemsOfDictation(
+                    dictationFilePath, this._webDriveViewBase, RecalculateHashFileTypes.Xml | RecalculateHashFileTypes.Audio);
                 // The change is written only to the local cache under the dictation id; no upload
                 // is queued.
                 localCacheHelper.UpdateDictationInLocalCache(cacheItemsRecalculated.GetDictationId(), cacheItemsRecalculated);
