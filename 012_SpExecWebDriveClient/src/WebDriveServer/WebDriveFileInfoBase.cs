@@ -29,6 +29,7 @@ namespace SpExec.WebDrive.Client.WebDriveServer {
         [global::System.Runtime.Serialization.OptionalFieldAttribute()]
         private string NameField;
         
+        [global::System.NonSerializedAttribute()]
         private System.ComponentModel.PropertyChangedEventHandler propertyChangedField;
         
         [global::System.ComponentModel.BrowsableAttribute(false)]
