@@ -150,10 +150,11 @@ namespace SpExec.WebDrive.Client.Activation.ClientSettings
             {
                 //'Any(...)' below is TRUE if the server (WebDrive) contains the folder: 
                 // compare the sub. ID/folder ID of the current local folder against that of a list of WebDrive folders
-                if (!userSettings.FolderConfiguration.Folders.Any(row => ((UserFolderContext)row).FolderId == localSettingsFolderRow.FolderID))
+                if (localSettingsFolderRow.SubscriptionID != subscriptionId
+                    || !userSettings.FolderConfiguration.Folders.Any(row => ((UserFolderContext)row).FolderId == localSettingsFolderRow.FolderID))
                 {
-                    // The match uses FolderId alone. A local row whose folder ID also exists under
-                    // another subscription is kept.
+                    // The match uses subscription ID and FolderId. A local row from another
+                    // subscription is removed.
                     foldersToBeRemoved.Add(localSettingsFolderRow);
                     settingsChanged = true;
                 }
