@@ -316,6 +316,7 @@ namespace SpExec.WebDrive.Client.Activation.Configuration.ViewModels {
                     // Reloads the page from the new model. Edits made before the switch survive
                     // only because Save ran before the wizard opened.
                     Load();
+                    ValidateSelectedTranscribePendingFolder();
                     IsUserChanged = true;
                     // The warning needs an owner window. Without one, a suspended account is
                     // accepted without notice.
