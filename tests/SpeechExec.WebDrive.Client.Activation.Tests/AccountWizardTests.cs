@@ -114,6 +114,17 @@ namespace SpeechExec.WebDrive.Client.Activation.Tests
         }
 
         [Fact]
+        public void FolderFetchFailingBeforeItsCallsStaysOnTheLogInPageWithAnError()
+        {
+            var changeUser = Wizard("secret1");
+
+            changeUser.GetUserWebDriveFolders(_window).Wait();
+
+            Assert.Equal(ConfigurationWizardPages.ChangeUser, _wizard.CurrentPage);
+            Assert.Equal(SpExec.WebDrive.Client.Properties.Resources.ErrorUnknownError, changeUser.Errors["IsGettingUserWebDriveFolders"]);
+        }
+
+        [Fact]
         public void AShortPasswordKeepsTheLogInDisabled()
         {
             var changeUser = Wizard("abc");

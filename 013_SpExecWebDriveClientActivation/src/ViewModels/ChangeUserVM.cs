@@ -388,6 +388,10 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels {
             // GetUserWebDriveFoldersInTask handles its own faults, and success is judged only by
             // the absence of a folder error. The returned task is this continuation.
             task = task.ContinueWith((Task t) => {
+                if(t.IsFaulted) {
+                    Trace.LogError(t.Exception);
+                    SetError(_IsGettingUserWebDriveFoldersChangedArgs.PropertyName, Properties.Resources.ErrorUnknownError);
+                }
                 IsGettingUserWebDriveFolders = false;
                 if(!HasError[_IsGettingUserWebDriveFoldersChangedArgs.PropertyName])
                     if(ChangeUserFinished != null) ChangeUserFinished();
