@@ -44,6 +44,18 @@ namespace SpExec.WebDrive.LocalCache.Tests
         }
 
         [Fact]
+        public void OlderDatabaseThatCannotBeRenamedKeepsItsMigratedItems()
+        {
+            Guid id = Guid.NewGuid();
+            WriteVersion80Database(id);
+            Directory.CreateDirectory(Path.Combine(Root, "WebDriveLocalCache_Pre_86.sdf"));
+
+            Repository.Initialize();
+
+            Assert.Equal(id, Repository.GetDictationIdOfCacheItem(Item("rec1.xml")));
+        }
+
+        [Fact]
         public void UnreadableOlderDatabaseGivesAnEmptyOne()
         {
             File.WriteAllText(Db80Path, "not a database");

@@ -62,5 +62,18 @@ namespace SpExec.WebDrive.LocalCache.Tests
 
             Assert.Throws<InvalidOperationException>(() => Repository.FinishAddOrUpdateCacheItem(item, Hash(3)));
         }
+
+        [Fact]
+        public void DocumentDownloadedAgainUnderAnotherIdIsFinished()
+        {
+            Downloaded("rec1.docx", 1);
+            CacheItemInfo again = Item("rec1.docx");
+
+            Assert.True(Repository.StartAddOrUpdateCacheItemIfItHasNoOperation(again));
+            Repository.FinishAddOrUpdateCacheItem(again, Hash(2));
+
+            Assert.Null(Repository.GetDirtyCacheItem());
+            Assert.Equal(Hash(2), Stored(again).CacheItemInfoWithHash.Hash);
+        }
     }
 }

@@ -402,8 +402,8 @@ namespace SpExec.WebDrive.LocalCache.Repositories
         {
             Trace.LogEnter("LocalCacheRepository", "CreateEmptyDbFileIfNeeded");
 
-            // Migration is attempted only when the current file is missing. Any failure in copy,
-            // migrate or move falls back to the empty embedded database, so a half-copied file may
+            // Migration is attempted only when the current file is missing. Any failure in copy or
+            // migrate falls back to the empty embedded database, so a half-copied file may
             // then be overwritten by CreateFile.
             if (!this._IOOperation.FileExists(this._DbFilePath))
             {
@@ -419,7 +419,14 @@ namespace SpExec.WebDrive.LocalCache.Repositories
                         this.MigrateDataFromOldDB();
                         // The old file is renamed after migration so that it is not migrated again
                         // on the next run.
-                        this._IOOperation.MoveFile(dbFilePath80Version, Path.Combine(Path.GetDirectoryName(dbFilePath80Version), "WebDriveLocalCache_Pre_86.sdf"));
+                        try
+                        {
+                            this._IOOperation.MoveFile(dbFilePath80Version, Path.Combine(Path.GetDirectoryName(dbFilePath80Version), "WebDriveLocalCache_Pre_86.sdf"));
+                        }
+                        catch (Exception e)
+                        {
+                            Trace.Log(String.Format("Could not rename old local cache db file: {0}", e.Message));
+                        }
                     }
                     catch
                     {
@@ -617,9 +624,9 @@ namespace SpExec.WebDrive.LocalCache.Repositories
 
                 CacheItem cacheItem = this.GetCacheItem(ctx, cacheItemInfo.DictationId);
 
-                // This fallback condition differs from the one in Start, which tests for not-.xml.
-                // Here only media files fall back to the identifier lookup.
-                if (cacheItem == null && ExtensionConstants.fileHasMediaExtension(cacheItemInfo.FileName))
+                // This fallback condition matches the one in Start, which tests for not-.xml.
+                // Here every non-.xml file falls back to the identifier lookup.
+                if (cacheItem == null && !cacheItemInfo.FileName.EndsWith(".xml"))
                 {
                     // we do not delete .meta (xml) part of the dictation at this point
                     cacheItem = this.GetCacheItem(ctx, cacheItemInfo);
