@@ -170,6 +170,7 @@ namespace Zentevik.GALNENIA.SpeechExec
                 // When module error logging is off or the logger is missing, the error still
                 // reaches the shared logger, so errors are never silently dropped.
                 Logger.LogError(message);
+                Logger.LogError(exception);
             }
         }
 
