@@ -130,6 +130,7 @@ namespace SpeechExecLogTool.DataHandling
            string[] subKeys;
            string[] values;
            foreach (string key in regKeys) {
+              subKey = null;
               try {
                   subKey = reg.OpenSubKey(key);
                   // OpenSubKey returns null for a key that cannot be opened. The resulting
@@ -143,6 +144,11 @@ namespace SpeechExecLogTool.DataHandling
                      m_diagnosticsString += subKey.Name + ": " + val + ": " + subKey.GetValue(val) + "\r\n";
                   }
               } catch { }
+              finally {
+                  if (subKey != null) {
+                      subKey.Close();
+                  }
+              }
            }
         }
 
