@@ -165,6 +165,17 @@ namespace SpeechExecLogTool.Tests
         }
 
         [Fact]
+        public void SilentRun_WithoutTheApplicationsSetupKey_StillCopiesTheUserConfig()
+        {
+            m_env.Reset();
+            Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(LogToolEnvironment.AppKey + @"\Setup");
+
+            Ui.Run(() => new FrmSpeechExecLogToolMain().ActivateForm(false));
+
+            Assert.True(File.Exists(Path.Combine(m_env.LogDir, "tester.xml")));
+        }
+
+        [Fact]
         public void Apply_ConfirmedByTheUser_AlsoWritesTheDiagnosticsFile()
         {
             m_env.Reset();

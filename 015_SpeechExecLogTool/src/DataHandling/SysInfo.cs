@@ -140,6 +140,11 @@ namespace SpeechExecLogTool.DataHandling
             }
             catch { }
 
+            if (rKeyCPU != null) rKeyCPU.Close();
+            if (rKeyDesktop != null) rKeyDesktop.Close();
+            if (rKeyCommonFilesDir != null) rKeyCommonFilesDir.Close();
+            if (rKeyWindows != null) rKeyWindows.Close();
+
             //info about speechexec applications
             RegistryKey rKeyAppType;
             ApplicationInfo appInfo;
@@ -204,7 +209,11 @@ namespace SpeechExecLogTool.DataHandling
                         appInfo.UserCfgFile = Path.Combine(userCfgDir, m_currentUserName + ".xml");
 
                         rKeyExecutables = rKeyAppType.OpenSubKey("Setup");
-                        appInfo.UserCfgPathType = (string)rKeyExecutables.GetValue("USERCONFIGFILELOCATIONTYPE");
+                        if (rKeyExecutables != null)
+                        {
+                            appInfo.UserCfgPathType = (string)rKeyExecutables.GetValue("USERCONFIGFILELOCATIONTYPE");
+                            rKeyExecutables.Close();
+                        }
                     }
                     catch
                     {
@@ -234,6 +243,7 @@ namespace SpeechExecLogTool.DataHandling
                         // A missing Setup key leaves ConfigPathType unchanged; the failure is
                         // ignored on purpose.
                         appInfo.ConfigPathType = (string)rKeySetup.GetValue("CONFIGFILELOCATIONTYPE");
+                        rKeySetup.Close();
                     }
                     catch
                     {
@@ -243,6 +253,11 @@ namespace SpeechExecLogTool.DataHandling
                 // Add throws on a duplicate key; each enum value is visited only once, so this
                 // cannot happen here.
                 m_hshSpeechExecApplications.Add(appInfo.AppType, appInfo);
+            }
+
+            foreach (RegistryKey key in hshAppTypes.Values)
+            {
+                if (key != null) key.Close();
             }
         }
 
