@@ -465,7 +465,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Correction.UI.Toolbar
             // check if its a Return
             if (e.KeyCode == Keys.Return)
             {
-                if (FontChanged != null)
+                if (FontChanged != null && _fltFontName.Value != null)
                 {
                     FontChanged(RTFToolbarItems.FontName, _fltFontName.Value.ToString());
                 }
@@ -487,7 +487,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Correction.UI.Toolbar
             // Raised on every closeup of the list, including when the selection did not change.
             Trace.LogEnter(nameof(CorrectionToolbar), nameof(OnFontNameAfterToolCloseup));
 
-            if (FontChanged != null)
+            if (FontChanged != null && _fltFontName.Value != null)
             {
                 FontChanged(RTFToolbarItems.FontName, _fltFontName.Value.ToString());
             }
@@ -511,7 +511,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Correction.UI.Toolbar
             // check for Return
             if (e.KeyCode == Keys.Return)
             {
-                if (FontChanged != null)
+                if (FontChanged != null && _cbFontSize.Value != null)
                 {
                     FontChanged(RTFToolbarItems.FontSize, _cbFontSize.Value.ToString());
                 }
@@ -532,7 +532,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Correction.UI.Toolbar
         {
             Trace.LogEnter(nameof(CorrectionToolbar), nameof(OnFontSizeAfterToolCloseup));
 
-            if (FontChanged != null)
+            if (FontChanged != null && _cbFontSize.Value != null)
             {
                 FontChanged(RTFToolbarItems.FontSize, _cbFontSize.Value.ToString());
             }
