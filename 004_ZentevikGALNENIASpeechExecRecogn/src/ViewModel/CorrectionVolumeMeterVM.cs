@@ -126,7 +126,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel
                 // The resource key is built from the enum name in upper case, e.g.
                 // RecognitionState.Paused gives "AUDIO_STATE_PAUSED", so renaming an enum member
                 // also requires renaming its resource keys.
-                string stateText = ToolbarStrings.ResourceManager.GetString("AUDIO_STATE_" + recognitionState.ToString().ToUpper());
+                string stateText = ToolbarStrings.ResourceManager.GetString("AUDIO_STATE_" + recognitionState.ToString().ToUpperInvariant());
                 if (stateText == null)
                 {
                     return string.Empty;
@@ -136,7 +136,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel
                 // again.
                 if (stateText.Length > 20)
                 {
-                    stateText = ToolbarStrings.ResourceManager.GetString("SHORT_AUDIO_STATE_" + recognitionState.ToString().ToUpper());
+                    stateText = ToolbarStrings.ResourceManager.GetString("SHORT_AUDIO_STATE_" + recognitionState.ToString().ToUpperInvariant());
                 }
                 return stateText.ToUpper();
             }

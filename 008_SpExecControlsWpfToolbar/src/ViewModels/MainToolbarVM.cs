@@ -138,7 +138,7 @@ namespace SpExec.Controls.Wpf.Toolbar.ViewModels
                 {
                     Group group = new ToolbarGroup(groupDefinition.Key)
                     {
-                        Text = this._resourceManager.GetString(GroupResourcePrefix + groupDefinition.Key.ToUpper())
+                        Text = this._resourceManager.GetString(GroupResourcePrefix + groupDefinition.Key.ToUpperInvariant())
                     };
                     
                     groupDefinition.Value.ForEach(
