@@ -118,6 +118,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms
                         this.DialogResult = DialogResult.OK;
                         Close();
                     }
+                    exportFileDialog.Dispose();
                 }
                 else
                 {
