@@ -122,8 +122,8 @@ namespace Zentevik.GALNENIA.SpeechExec
     }
     
     /// <summary>
-    /// When there is no logger or Error is off, the static fallback receives only the message, not
-    /// the exception text.
+    /// When there is no logger or Error is off, the static fallback receives the message and the
+    /// exception text.
     /// </summary>
     internal static void LogError(string message, Exception exception)
     {
@@ -137,6 +137,7 @@ namespace Zentevik.GALNENIA.SpeechExec
       else
       {
         LOG.Logger.LogError(message);
+        LOG.Logger.LogError(exception);
       }
     }
 

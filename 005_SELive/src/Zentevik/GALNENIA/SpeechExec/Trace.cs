@@ -107,6 +107,7 @@ namespace Zentevik.GALNENIA.SpeechExec
 				// Fallback used when there is no module logger or its error level is off, so
 				// errors are still handed to the static Logger.
 				Logger.LogError(message);
+				Logger.LogError(exception);
 			}
 		}
 

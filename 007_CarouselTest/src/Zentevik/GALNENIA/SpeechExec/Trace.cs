@@ -165,7 +165,7 @@ namespace Zentevik.GALNENIA.SpeechExec
         }
 
         /// <summary>
-        /// The fallback path passes on only the message, not the exception details.
+        /// The fallback path passes on the message and the exception details.
         /// </summary>
         internal static void LogError(string message, Exception exception)
         {
@@ -179,6 +179,7 @@ namespace Zentevik.GALNENIA.SpeechExec
             else
             {
                 Logger.LogError(message);
+                Logger.LogError(exception);
             }
         }
 

@@ -137,6 +137,7 @@ namespace Zentevik.GALNENIA.SpeechExec
 			else
 			{
                 Logger.LogError(message);
+                Logger.LogError(exception);
 			}
 		}
 

@@ -134,6 +134,7 @@ namespace Zentevik.GALNENIA.SpeechExec
 			else
 			{
 				Zentevik.GALNENIA.SpeechExec.Internal.Logging.Logger.LogError(message);
+				Zentevik.GALNENIA.SpeechExec.Internal.Logging.Logger.LogError(exception);
 			}
 		}
 
