@@ -4,8 +4,8 @@ using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Forms
 {
     /// <summary>
-    /// The window of the live dictation editor. Plainest form (a status bar); the on-line
-    /// recognition issue completes it.
+    /// The window that hosts the live dictation editor control. It holds the status bar in which the
+    /// control shows its state.
     /// </summary>
     public class FrmRecognition : FrmBase
     {
