@@ -75,7 +75,7 @@ namespace SpExec.Controls.Wpf.Toolbar.ViewModels
                 // The resource key is the FunctionalityID with its last 33 characters removed; an
                 // ID shorter than 33 characters throws. "&" becomes "_" so the access-key marker
                 // turns into the WPF form.
-                text = _textResourceManager.GetString(clone.FunctionalityID.Remove(clone.FunctionalityID.Length - 33)).Replace("&", "_");
+                text = _textResourceManager.GetString(clone.FunctionalityID.Remove(clone.FunctionalityID.Length - MainToolbarVM.GUIDSuffixLength)).Replace("&", "_");
             }
             // CanExecute reads the dictionary on every query, so changes only show after
             // RaiseCanExecuteChanged.
