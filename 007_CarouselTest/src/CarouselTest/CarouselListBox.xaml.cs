@@ -58,8 +58,7 @@ namespace CarouselTest
             // and scrolling are skipped for the rejected change.
             if (SelectedItem is DummyCarouselCardVM)
             {
-                var placeholder = Items.OfType<DictationVM>().Where(selD => selD == DictationVM.SelectedItem);
-                SelectedItem = placeholder.FirstOrDefault();
+                SelectedItem = Items.OfType<DictationVM>().Where(selD => selD == DictationVM.SelectedItem).FirstOrDefault();
                 return;
             }
             else
@@ -132,8 +131,7 @@ namespace CarouselTest
                 {
                     if (child is XamCarouselPanel && visual is ItemsPresenter)
                     {
-                        object obised = child;
-                        cp = (XamCarouselPanel)(obised);
+                        cp = (XamCarouselPanel)child;
                     }
                     else
                         cp = GetCarouselPanel(child);
