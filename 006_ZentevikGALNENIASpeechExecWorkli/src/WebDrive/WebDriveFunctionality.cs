@@ -390,7 +390,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
             {
                 var useTSService = webDriveSettingsController.Settings.APPSETTINGS.GetSettingValue("WebDrive_UseTranscriptionService", false);
 
-                var tool = _mainToolbarVM[MainFunctionality.SEND_TO_TS_TOOL] as SpExec.Controls.Wpf.Toolbar.ViewModels.ToolbarTool;
+                var tool = _mainToolbarVM[MainFunctionality.SEND_TO_TS_TOOL];
 
                 var ts_tool = tool as WebDriveSendToTSTool;
                 if (ts_tool != null)
@@ -426,7 +426,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
             {
                 var useNDEVSR = webDriveSettingsController.Settings.APPSETTINGS.GetSettingValue("WebDrive_UseVoiceRecognition", false);
 
-                var tool = _mainToolbarVM[MainFunctionality.SEND_TO_ASR_TOOL] as SpExec.Controls.Wpf.Toolbar.ViewModels.ToolbarTool;
+                var tool = _mainToolbarVM[MainFunctionality.SEND_TO_ASR_TOOL];
 
                 var sr_tool = tool as WebDriveSendToTSTool;
                 if (sr_tool != null)
