@@ -67,14 +67,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
                 // This flag ends up true only for a .ds2 or .dss file that the file manager does
                 // not report as a Zentevik DSS file. It is also true when that check throws,
                 // because it is set before the call. Other extensions leave it false.
-                Boolean bDssFileIsZentevik = false;
+                Boolean bDssFileIsNotZentevik = false;
                 String dictNameLower = Path.GetFileName(dictsToSplit[0]).ToLower();
                 if (dictNameLower.EndsWith(".ds2") || dictNameLower.EndsWith(".dss"))
                 {
-                    bDssFileIsZentevik = true;
+                    bDssFileIsNotZentevik = true;
                     try
                     {
-                        bDssFileIsZentevik = !((IDictationFileManagerExtension)DictContWrapper.DictFileMan).IsZentevikDssFile(dictsToSplit[0]);
+                        bDssFileIsNotZentevik = !((IDictationFileManagerExtension)DictContWrapper.DictFileMan).IsZentevikDssFile(dictsToSplit[0]);
                     }
                     catch (Exception) { }
                 }
@@ -113,7 +113,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
                         return;
                     }
 
-                    if (bDssFileIsZentevik)
+                    if (bDssFileIsNotZentevik)
                     {
                         FormManager.MsgBox(WLStrings.MESSAGE_ERROR_CANNOT_SPLIT_NON_ZENTEVIK_DSS_FILE, WLResourcesHelper.FORM_TITLE_APP_ROLE_SPECIFIC,
                             MessageBoxButtons.OK, MessageBoxIcon.Warning);
