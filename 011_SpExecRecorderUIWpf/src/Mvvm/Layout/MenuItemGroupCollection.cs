@@ -23,11 +23,11 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm.Layout
             var groupNr = 0;
             foreach (MenuItemGroup group in groups)
             {
-                var i = group.Children;
+                var items = group.Children;
                 
-                for (int j = 0; j < i.Length; j++)
+                for (int j = 0; j < items.Length; j++)
                 {
-                    var tool = i[j];
+                    var tool = items[j];
                     // Each item's visibility change recomputes all separators, so hiding the only
                     // visible item of a group also hides the separator next to it.
                     tool.PropertyChanged +=
