@@ -1905,14 +1905,14 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm
         /// <summary>
         /// Audios the settings feature tone changed.
         /// </summary>
-        /// <param name="obj">The obj.</param>
-        private void AudioSettingsFeatures_ToneChanged(int obj)
+        /// <param name="tone">The tone.</param>
+        private void AudioSettingsFeatures_ToneChanged(int tone)
         {
-            Trace.LogEnter("AudioManagerVM", "AudioSettingsFeatures_ToneChanged", "{0}", obj);
+            Trace.LogEnter("AudioManagerVM", "AudioSettingsFeatures_ToneChanged", "{0}", tone);
             RaisePropertyChanged(_ToneChangedArgs);
         }
 
-        private void AudioSettingsFeatures_ChannelModeChanged(AudioChannelMode obj)
+        private void AudioSettingsFeatures_ChannelModeChanged(AudioChannelMode channelMode)
         {
             Trace.LogEnter("AudioManagerVM", "AudioSettingsFeatures_ChannelModeChanged");
             RaisePropertyChanged(_ChannelModeChangedArgs);
