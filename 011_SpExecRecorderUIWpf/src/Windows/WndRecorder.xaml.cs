@@ -59,15 +59,15 @@ namespace SpExec.Recorder.UI.Wpf.Windows {
         private void WndRecorder_Loaded(object sender, RoutedEventArgs e) {
             Trace.LogEnter("WndRecorder", "WndRecorder_Loaded");
             var recorderWindow = sender as WndRecorder;
-            var screen = System.Windows.Forms.Screen.AllScreens;
+            var screens = System.Windows.Forms.Screen.AllScreens;
 
             // The window's whole rectangle must lie inside a single working area. A window that
             // straddles two screens, or sticks partly off one, counts as off-screen and is moved.
             System.Drawing.Rectangle rectangleWindow = new System.Drawing.Rectangle((int)recorderWindow.Left, (int)recorderWindow.Top, (int)recorderWindow.Width, (int)recorderWindow.Height);
             bool InScreenDisplay = false;
 
-            for (int i = 0; i < screen.Length; i++) {
-                var workingArea = screen[i].WorkingArea;
+            for (int i = 0; i < screens.Length; i++) {
+                var workingArea = screens[i].WorkingArea;
                 // if the recorded Window's location coordinate is in the secondary screen area, keep the last opened position
                 if (workingArea.Contains(rectangleWindow)) {
                     InScreenDisplay = true;
@@ -79,8 +79,8 @@ namespace SpExec.Recorder.UI.Wpf.Windows {
             // For example, width 1920 and window width 400 give left (1920 - 400) / 2 = 760. A
             // window larger than the screen is clamped to 0 so its top-left corner stays visible.
             if (!InScreenDisplay) {
-                var desktopLeft = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
-                int startLeft = (desktopLeft.Width - rectangleWindow.Width) / 2;
+                var primaryScreenBounds = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
+                int startLeft = (primaryScreenBounds.Width - rectangleWindow.Width) / 2;
                 recorderWindow.Left = (startLeft < 0) ? 0 : startLeft;
 
                 int startTop = (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - rectangleWindow.Height) / 2;
