@@ -82,7 +82,7 @@ namespace SpExec.WebDrive.LocalCache.Tests
         [Fact]
         public void OldItemOfAnUpdatedFileIsFoundThroughItsDictation()
         {
-            CacheItemInfo xml = Downloaded("rec1.xml");
+            Downloaded("rec1.xml");
             CacheItemInfo audio = Downloaded("rec1.dss", 1);
             Repository.SetUpdateOperation(audio, new CacheItemInfoWithHash(audio, Hash(2)), false);
 

@@ -24,7 +24,7 @@ namespace SpeechExec.WebDrive.Client.Activation.Tests
         {
             Fixture.Product(ApplicationLevel.Premium, Role.Author);
             var ds = Fixture.Settings();
-            var shared = ds.LIVEFOLDERS.AddOrUpdateWebDriveFolder(7, Fixture.Folder(Fixture.Shared, WebDriveFolderTypes.General, false, "Ann", (int)WebDriveFolderTypes.Finished));
+            ds.LIVEFOLDERS.AddOrUpdateWebDriveFolder(7, Fixture.Folder(Fixture.Shared, WebDriveFolderTypes.General, false, "Ann", (int)WebDriveFolderTypes.Finished));
             var sharedRow = ds.LIVEFOLDERS.FindBySubscriptionIDFolderID(7, Fixture.Shared);
             var ownRow = ds.LIVEFOLDERS.FindBySubscriptionIDFolderID(7, Fixture.Archive);
 

@@ -141,13 +141,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Tests
         {
             var toolbar = WorklistToolbar.Create(null, f => { });
             WebDriveFunctionality.I.InitializeWebDriveClientStateController(toolbar, 7, "author@example.com", "encrypted");
-            bool tsVisibleBefore = ((SpExec.Common.Tools.ButtonTool)toolbar[MainFunctionality.SEND_TO_TS_TOOL]).IsVisible;
+            bool tsVisibleBefore = toolbar[MainFunctionality.SEND_TO_TS_TOOL].IsVisible;
 
             _main.Retrieve(7, new UserSettingsContext { FolderConfiguration = new FolderConfiguration { Folders = new WebDriveFolder[0] } }, ts: true);
 
             Assert.False(tsVisibleBefore);
-            Assert.True(((SpExec.Common.Tools.ButtonTool)toolbar[MainFunctionality.SEND_TO_TS_TOOL]).IsVisible);
-            Assert.True(((SpExec.Common.Tools.ButtonTool)toolbar[MainFunctionality.SEND_TO_TS_TIP]).IsVisible);
+            Assert.True(toolbar[MainFunctionality.SEND_TO_TS_TOOL].IsVisible);
+            Assert.True(toolbar[MainFunctionality.SEND_TO_TS_TIP].IsVisible);
             Assert.True(StoredSettings().APPSETTINGS.GetSettingValue("WebDrive_TranscriptionServiceEnabledInAccount", false));
         }
 
