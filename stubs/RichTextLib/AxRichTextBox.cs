@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using RichTextLib;
 
 namespace RichTextLib
 {
@@ -104,11 +105,11 @@ namespace AxRichTextLib
 		/// <summary>Alignment, read back as a boxed Int32 (see RichTextLib.SelAlignmentConstants).</summary>
 		public object SelAlignment
 		{
-			get { return SelectionAlignment == HorizontalAlignment.Right ? 1 : SelectionAlignment == HorizontalAlignment.Center ? 2 : 0; }
+			get { return SelectionAlignment == HorizontalAlignment.Right ? (int)SelAlignmentConstants.rtfRight : SelectionAlignment == HorizontalAlignment.Center ? (int)SelAlignmentConstants.rtfCenter : (int)SelAlignmentConstants.rtfLeft; }
 			set
 			{
 				int alignment = Convert.ToInt32(value);
-				SelectionAlignment = alignment == 1 ? HorizontalAlignment.Right : alignment == 2 ? HorizontalAlignment.Center : HorizontalAlignment.Left;
+				SelectionAlignment = alignment == (int)SelAlignmentConstants.rtfRight ? HorizontalAlignment.Right : alignment == (int)SelAlignmentConstants.rtfCenter ? HorizontalAlignment.Center : HorizontalAlignment.Left;
 			}
 		}
 
