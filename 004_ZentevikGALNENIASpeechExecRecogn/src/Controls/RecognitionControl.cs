@@ -1012,8 +1012,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
                 switch (enType)
                 {
                     case AudioClasses.enAudioType.Speed:
-                        m_sliderControl.Minimum = 0;
-                        m_sliderControl.Maximum = 100;
+                        m_sliderControl.Minimum = MIN_SPEED;
+                        m_sliderControl.Maximum = MAX_SPEED;
                         
                         m_sliderControl.Picture = Resources.Images.slider_speed;
                         m_sliderControl.SliderText =  ToolbarStrings.SPEED.Replace("&", "");
@@ -1021,8 +1021,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
                         break;
 
                     case AudioClasses.enAudioType.Tone:
-                        m_sliderControl.Minimum = 0;
-                        m_sliderControl.Maximum = 100;
+                        m_sliderControl.Minimum = MIN_TONE;
+                        m_sliderControl.Maximum = MAX_TONE;
 
                         m_sliderControl.Picture = Resources.Images.slider_tone;
                         m_sliderControl.SliderText = ToolbarStrings.TONE.Replace("&", "");
@@ -1030,8 +1030,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
                         break;
 
                     case AudioClasses.enAudioType.Volume:
-                        m_sliderControl.Minimum = 0;
-                        m_sliderControl.Maximum = 100;
+                        m_sliderControl.Minimum = MIN_VOLUME;
+                        m_sliderControl.Maximum = MAX_VOLUME;
                         this.getGlobalWaveVolumeSafe();
 
                         m_sliderControl.Picture = Resources.Images.slider_volume;
@@ -1085,8 +1085,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
                 m_sliderControl.Type = AudioClasses.enAudioType.Volume;
                 getGlobalWaveVolumeSafe();
 
-                m_sliderControl.Minimum = 0;
-                m_sliderControl.Maximum = 100;
+                m_sliderControl.Minimum = MIN_VOLUME;
+                m_sliderControl.Maximum = MAX_VOLUME;
 
                 m_sliderControl.Picture = Resources.Images.slider_volume;
 
