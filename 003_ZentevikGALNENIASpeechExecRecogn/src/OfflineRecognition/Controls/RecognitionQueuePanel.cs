@@ -2108,11 +2108,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.OfflineRecognition
 		        _displayedAdvancedMessageBox.Message = Strings.TEXT_STOP_OFFLINE_RECOGNITION_DESCRIPTION;
 		        _displayedAdvancedMessageBox.Icon = SystemIcons.Question;
 		        _displayedAdvancedMessageBox.SetButtonOptions(0, Strings.TEXT_ABORT_CURRENT_RECOGNITION,
-		            Strings.TEXT_ABORT_CURRENT_RECOGNITION_DESCRIPTION, 3, null);
+		            Strings.TEXT_ABORT_CURRENT_RECOGNITION_DESCRIPTION, (int)DialogResult.Abort, null);
 		        _displayedAdvancedMessageBox.SetButtonOptions(1, Strings.TEXT_WAIT_UNTIL_CURRENT_RECOGNITION_IS_FINISHED,
-		            Strings.TEXT_WAIT_UNTIL_CURRENT_RECOGNITION_IS_FINISHED_DESCRIPTION, 6, null);
+		            Strings.TEXT_WAIT_UNTIL_CURRENT_RECOGNITION_IS_FINISHED_DESCRIPTION, (int)DialogResult.Yes, null);
 		        _displayedAdvancedMessageBox.SetButtonOptions(2, Strings.TEXT_DO_NOT_TURN_OFF_OFFLINE_RECOGNITION,
-		            Strings.TEXT_DO_NOT_TURN_OFF_OFFLINE_RECOGNITION_DESCRIPTION, 7, null);
+		            Strings.TEXT_DO_NOT_TURN_OFF_OFFLINE_RECOGNITION_DESCRIPTION, (int)DialogResult.No, null);
 
 		        _displayedAdvancedMessageBox.SelectButton(0);
 		        _displayedAdvancedMessageBox.IsCancelable = true;
