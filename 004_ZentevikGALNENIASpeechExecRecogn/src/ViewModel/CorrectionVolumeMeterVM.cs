@@ -11,7 +11,7 @@ using SpExec.Recorder.Types.Audio;
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel
 {
     /// <summary>
-    ///   (FPC-109788) Revise the flow chart /Correction volume meter   
+    ///   The volume meter of the correction window: one mono meter, labelled with the player's audio state.
     /// </summary>
     public class CorrectionVolumeMeterVM : ObservableObject
     {

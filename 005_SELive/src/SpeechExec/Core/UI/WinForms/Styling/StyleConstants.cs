@@ -111,7 +111,7 @@ namespace SpeechExec.Core.UI.WinForms.Styling
 
 		#endregion
 
-		#region MISC Task7252
+		#region MISC
 		/// <summary>
 		/// UltraControl type use for appearance resolution in label.
 		/// </summary>
