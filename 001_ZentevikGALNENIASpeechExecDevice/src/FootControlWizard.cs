@@ -347,14 +347,14 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
                 }
 
                 int iNumberOfMicrophones = SpeechMikeManager.I.GetNumberOfDevices(SpeechMikeDeviceType.DEVICE_TYPE_ALL);
-                int iNumberOfFCs1 = SpeechMikeManager.I.GetNumberOfDevices(SpeechMikeDeviceType.DEVICE_TYPE_SPEECHMIKE);
+                int iNumberOfSpeechMikes = SpeechMikeManager.I.GetNumberOfDevices(SpeechMikeDeviceType.DEVICE_TYPE_SPEECHMIKE);
 
                 SpeechMikeDeviceInfo deviceInfo = null;
 
                 // The bound is the sum of two device counts plus one. For example, 3 devices of
                 // type DEVICE_TYPE_ALL and 1 DEVICE_TYPE_SPEECHMIKE give indices 0 to 4. The first index whose
                 // LFH number is in m_htFootControlDevices wins, and null infos are skipped.
-                for (int iDev = 0; iDev < iNumberOfMicrophones + iNumberOfFCs1 + 1; iDev++)
+                for (int iDev = 0; iDev < iNumberOfMicrophones + iNumberOfSpeechMikes + 1; iDev++)
                 {
                     deviceInfo = SpeechMikeManager.I.GetDeviceInfo(iDev);
                     if (null != deviceInfo && this.m_htFootControlDevices.Contains(deviceInfo.LFHNumber))
