@@ -40,7 +40,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.OfflineRecognition
         {
             Trace.LogEnter("RecognitionGridDrawFilter", "RenderCustomProgressIndicator");
 
-            switch ((OfflineRecognitionState)recognitionState)
+            switch (recognitionState)
             {
                 case OfflineRecognitionState.Queued:
                 case OfflineRecognitionState.Recognizing:

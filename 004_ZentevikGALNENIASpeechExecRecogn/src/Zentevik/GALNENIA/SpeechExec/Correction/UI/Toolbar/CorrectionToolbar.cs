@@ -1384,8 +1384,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Correction.UI.Toolbar
                 var key = item.ToString();
                 if (_dictToolbarItems.ContainsKey(key))
                 {
-                    var infraTool1 = _dictToolbarItems[item.ToString()];
-                    infraTool1.SharedProps.Enabled = value;
+                    var infraTool = _dictToolbarItems[item.ToString()];
+                    infraTool.SharedProps.Enabled = value;
                 }
             }
             finally
