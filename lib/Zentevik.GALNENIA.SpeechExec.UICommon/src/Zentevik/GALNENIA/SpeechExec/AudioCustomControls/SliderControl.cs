@@ -16,7 +16,7 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioCustomControls
 	}
 
 	/// <summary>
-	/// A small pop-up window with one slider. Plainest form; the on-line recognition issue completes it.
+	/// A small pop-up window with one slider.
 	/// </summary>
 	public class SliderControl : Form
 	{

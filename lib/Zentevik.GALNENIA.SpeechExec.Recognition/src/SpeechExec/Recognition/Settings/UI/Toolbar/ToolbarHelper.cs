@@ -89,8 +89,8 @@ namespace SpeechExec.Recognition.Settings.UI.Toolbar
 		}
 
 		/// <summary>
-		/// Whether a player or workflow tool of the live editor is enabled. Plainest form: every tool
-		/// is enabled; the on-line recognition issue adds the rules per state.
+		/// Whether a player or workflow tool of the live editor is enabled: every tool is, in every
+		/// mode and state.
 		/// </summary>
 		public static bool IsItemEnabled(bool isSimple, RecognitionState state, RecorderToolbarItems item)
 		{
@@ -98,8 +98,7 @@ namespace SpeechExec.Recognition.Settings.UI.Toolbar
 		}
 
 		/// <summary>
-		/// Whether a text tool of the live editor is enabled. Plainest form: every tool is enabled;
-		/// the on-line recognition issue adds the rules per state.
+		/// Whether a text tool of the live editor is enabled: every tool is, in every mode and state.
 		/// </summary>
 		public static bool IsOnlineToolbarItemEnabled(bool isSimple, RecognitionState state, RTFToolbarItems item)
 		{

@@ -111,7 +111,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Dragon
 	}
 
 	/// <summary>
-	/// The profiles known to the engine. Plainest form; the on-line recognition issue completes it.
+	/// The profiles known to the engine.
 	/// </summary>
 	public class DragonProfileManager
 	{
