@@ -139,7 +139,7 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels
                 timer.Initialize(UpdateAdProc);
             }
 
-            int timerInterval = 5000;
+            int timerInterval = Advertiser.AdvertImageSwitchIntervalSeconds * 1000;
             timer.Change(0, timerInterval);
         }
 

@@ -54,9 +54,9 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels
             get
             {
                 // The change-user page has its own help topic. Every other page shares one.
-                if (CurrentPage == ConfigurationWizardPages.ChangeUser) { return 137; }
+                if (CurrentPage == ConfigurationWizardPages.ChangeUser) { return WebDriveHelpIDs.WebDriveChangeAccount; }
 
-                return 136;
+                return WebDriveHelpIDs.WebDriveActivation;
             }
         }
 

@@ -101,9 +101,9 @@ namespace SpExec.WebDrive.Client.Activation.Configuration.ViewModels {
             SetUseWebDrive(_Model.APPSETTINGS.GetSettingValue<Boolean>("WebDrive_UseWebDrive", false));
             CurrentAccountName = _Model.APPSETTINGS.GetSettingValue<String>("WebDrive_SubscriptionName", String.Empty);
             CurrentUserEmail = _Model.APPSETTINGS.GetSettingValue<String>("WebDrive_AccountName", String.Empty);
-            AutoRefreshIntervalSeconds = _Model.APPSETTINGS.GetSettingValue<Int32>("WebDrive_AutoRefreshIntervalSeconds", 60);
+            AutoRefreshIntervalSeconds = _Model.APPSETTINGS.GetSettingValue<Int32>("WebDrive_AutoRefreshIntervalSeconds", WebDriveSettingsController.DefaultAutoRefreshPeriodInSeconds);
             // Sets a floor of 30 seconds. A stored 10 becomes 30, and a missing setting gives 60.
-            AutoRefreshIntervalSeconds = Math.Max(AutoRefreshIntervalSeconds, 30);
+            AutoRefreshIntervalSeconds = Math.Max(AutoRefreshIntervalSeconds, WebDriveSettingsController.MinimumAutoRefreshPeriodInSeconds);
             IsAutoRefreshArchiveFolderEnabled = _Model.APPSETTINGS.GetSettingValue<Boolean>("WebDrive_IsAutoRefreshArchiveFolderEnabled", false);
 
             IEnumerable<IFolderVM> folderList = null;
