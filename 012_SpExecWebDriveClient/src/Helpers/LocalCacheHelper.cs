@@ -225,7 +225,7 @@ namespace SpExec.WebDrive.Client.Helpers
             }
 
             // The id is read from the xml item only; the other items are not consulted.
-            Guid dictationId = ((CacheItemInfo)xmlItem.CacheItemInfoWithHash).DictationId;
+            Guid dictationId = xmlItem.CacheItemInfoWithHash.DictationId;
 
             if (dictationId == Guid.Empty)
             {

@@ -151,7 +151,7 @@ namespace SpExec.WebDrive.Client.Activation.ClientSettings
                 //'Any(...)' below is TRUE if the server (WebDrive) contains the folder: 
                 // compare the sub. ID/folder ID of the current local folder against that of a list of WebDrive folders
                 if (localSettingsFolderRow.SubscriptionID != subscriptionId
-                    || !userSettings.FolderConfiguration.Folders.Any(row => ((UserFolderContext)row).FolderId == localSettingsFolderRow.FolderID))
+                    || !userSettings.FolderConfiguration.Folders.Any(row => row.FolderId == localSettingsFolderRow.FolderID))
                 {
                     // The match uses subscription ID and FolderId. A local row from another
                     // subscription is removed.
