@@ -228,6 +228,28 @@ namespace SpeechExecLogTool.Tests
         }
 
         [Fact]
+        public void WithoutInstalledApplication_DriverLevelsArePickedAndDisableAllSwitchesThemOff()
+        {
+            m_env.Reset(installed: false);
+            Ui.Run(() =>
+            {
+                FrmSpeechExecLogToolMain form = null;
+                Ui.Answering(() => form = LoadedMainForm(), f => f.DialogResult = DialogResult.OK);
+                using (form)
+                {
+                    form.Show();
+                    UltraGrid drv = Ui.Field<UltraGrid>(form, "griDriverModules");
+                    UltraGridRow usb = Row(drv, "USB device driver");
+                    drv.PerformCellListSelect(Child(usb, "UsbDeviceDriver").Cells["C_LogLevel"], 0);
+                    Assert.Equal("Off", usb.Cells["C_LogLevel"].Value);
+
+                    Ui.Answering(() => Ui.Call(form, "btnDisableAll_Click", form, EventArgs.Empty), f => f.DialogResult = DialogResult.OK);
+                }
+            });
+            Assert.Contains("Level=Off", File.ReadAllText(Path.Combine(m_env.IniDir, "UsbDeviceDriver.ini")));
+        }
+
+        [Fact]
         public void SendLogFiles_HandsAZipOfTheCheckedFilesToTheMailProgram()
         {
             m_env.Reset();
