@@ -477,17 +477,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
         {
             Trace.LogEnter("RecognitionControl","Replace", "{0}, {1}", what, with);
             var firstIndex = -1;
-            int position;
-            // Each pass searches the whole text again from the start, so the loop stops only once
-            // no occurrence is left. If "with" contains "what", the replacement brings back a
-            // match and the loop never ends. Example: replacing "a" with "aa" repeats forever.
-            while ((position = _rtf.Text.IndexOf(what)) != -1)
+            int position = 0;
+            // Each pass searches on after the text just put in, so a "with" that contains "what"
+            // is not replaced again. An empty "what" matches nothing.
+            while (what.Length > 0 && (position = _rtf.Text.IndexOf(what, position)) != -1)
             {
                 _rtf.SelStart = position;
                 _rtf.SelLength = what.Length;
                 _rtf.SelText = with;
                 if (firstIndex == -1)
                     firstIndex = position;
+                position += with.Length;
             }
             // The first index is measured before later replacements. A later match lies further
             // on, so a change in length there does not move it.
@@ -1385,13 +1385,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
             // With no selection, a voice formatting command acts on the last dictated phrase from
             // MakeChanges, not on the caret. _useLastPhrase is cleared by toolbar formatting and
             // by keys that are not formatting shortcuts.
-            bool isLastPhrase = _useLastPhrase && SelLen == 0;
+            // Before any phrase is dictated there is none, and the command acts on the caret.
+            bool isLastPhrase = _useLastPhrase && SelLen == 0 && _LastText != null;
             if (isLastPhrase)
             {
                 SelStart = _LastStart;
                 // The phrase is selected by the length of its text, not by NumChars, because
-                // NumChars was the length it replaced. If no phrase has been dictated yet,
-                // _LastText is null and this line throws.
+                // NumChars was the length it replaced.
                 SelLen = _LastText.Length;
             }
 
