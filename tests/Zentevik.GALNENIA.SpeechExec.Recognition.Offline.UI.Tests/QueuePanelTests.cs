@@ -214,6 +214,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.Tests
 
 			Assert.False(ObjectFactory.ContainsInstance<DragonPinger>());
 			Assert.True(m_panel.AdaptationFolderMonitor.IsRunning);
+
+			// A pinger the host registered is back once the dialog closes.
+			DragonPinger hostPinger = new DragonPinger();
+			ObjectFactory.RegisterInstance(hostPinger);
+			using (new AutoPilot("FrmTaskDialog/btnOption2"))
+			{
+				Click("explActions", "ITEM_ACTION_START_ADAPTATION");
+			}
+
+			Assert.Same(hostPinger, ObjectFactory.GetInstance<DragonPinger>());
 		}
 	}
 }

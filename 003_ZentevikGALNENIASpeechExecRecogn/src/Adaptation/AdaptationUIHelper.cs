@@ -112,6 +112,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.Adaptation
             }
             var adaptationFolderMonitorHelper = ObjectFactory.GetInstance<AdaptationFolderMonitorHelper>();
             DragonPinger pinger;
+            // The host's own pinger, if one is registered, is registered and started again once
+            // the dialog closes.
+            DragonPinger hostPinger = ObjectFactory.ContainsInstance<DragonPinger>() ? ObjectFactory.GetInstance<DragonPinger>() : null;
             
             // Any pinger already registered is stopped first, and failures are swallowed so they
             // cannot block opening the dialog.
@@ -161,8 +164,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.Adaptation
             }
             finally
             {
-                // The pinger registered for this dialog is stopped and unregistered here. After
-                // the dialog closes, no DragonPinger registration from this method remains.
+                // The pinger registered for this dialog is stopped and unregistered here, and the
+                // host's pinger takes its place again.
                 try
                 {
                     pinger = ObjectFactory.GetInstance<DragonPinger>();
@@ -176,6 +179,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.Adaptation
                 }
 
                 ObjectFactory.UnregisterInstance(typeof(DragonPinger));
+                if (hostPinger != null)
+                {
+                    ObjectFactory.RegisterInstance(typeof(DragonPinger), hostPinger);
+                    hostPinger.Start();
+                }
                 // The monitor restarts last, after the pinger has been torn down.
                 adaptationFolderMonitorHelper.StartAdaptationFolderMonitor(adaptFolderMonitor);
             }

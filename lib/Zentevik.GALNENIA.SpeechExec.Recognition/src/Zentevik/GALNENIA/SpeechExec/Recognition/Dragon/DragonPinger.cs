@@ -11,6 +11,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Dragon
 	public class DragonPinger
 	{
 		private const int PING_INTERVAL_MS = 5000;
+		private readonly bool m_startPinging;
 		private Timer m_timer;
 
 		/// <summary>Creates a pinger that pings only on request.</summary>
@@ -22,7 +23,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Dragon
 		public DragonPinger(bool startPinging)
 		{
 			Trace.LogEnter("DragonPinger", "DragonPinger", "{0}", startPinging);
-			if (startPinging)
+			m_startPinging = startPinging;
+			Start();
+		}
+
+		/// <summary>Starts the periodic check again after <see cref="Stop"/>; a pinger created to ping only on request stays so.</summary>
+		public void Start()
+		{
+			Trace.LogEnter("DragonPinger", "Start");
+			if (m_startPinging && m_timer == null)
 			{
 				m_timer = new Timer(delegate { if (!PingDragon() && DragonNotResponding != null) { DragonNotResponding(); } }, null, PING_INTERVAL_MS, PING_INTERVAL_MS);
 			}
