@@ -86,7 +86,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.Tests
 				UIElementDrawParams p = new UIElementDrawParams(new EditorWithTextUIElement(new CellUIElement(null, cell, rect), rect), g);
 				bool handled = filter.DrawElement(filter.GetPhasesToFilter(ref p), ref p);
 
-				Assert.Equal(!painted, handled);
+				Assert.Equal(painted, handled);
 				Assert.Equal(painted, bmp.GetPixel(25, 10).ToArgb() != Color.White.ToArgb());
 			}
 		}

@@ -117,9 +117,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.OfflineRecognition
                                     graphics.DrawString(string.Format("{0}%", progress), m_grid.Font, Brushes.Black, fillBounds);
                                 }
 
-                                // Returning false after drawing the bar lets the grid continue its
-                                // own drawing of the cell.
-                                return false;
+                                // Returning true after drawing the bar skips the grid's image
+                                // background, which would paint over it; the rest of the cell is
+                                // still drawn.
+                                return true;
                             }
                         }
 
@@ -127,7 +128,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.OfflineRecognition
                 }
             }
 
-            return true;
+            // Every other element keeps the grid's own drawing of this phase.
+            return false;
         }
 
         public Infragistics.Win.DrawPhase GetPhasesToFilter(ref Infragistics.Win.UIElementDrawParams drawParams)
