@@ -144,6 +144,18 @@ namespace SpeechExecLogTool.Tests
                     Child(usb, "UsbControl").Cells["C_LogFilePath"].Value = other + "\\";
                     Assert.Equal(Path.Combine(other + "\\", "UsbControl.log"), Child(usb, "UsbControl").Cells["C_LogFilePath"].Value);
                     Assert.Equal(SELogToolStrings.TEXT_MULTIPLE_PATH_SELECTIONS, usb.Cells["C_LogFilePath"].Value);
+
+                    // The browse button of a component row stores the picked folder (the dialog's
+                    // "Personal" entry) itself.
+                    Ui.Answering(() => Ui.Field<UltraGrid>(form, "griDriverModules").PerformClickCellButton(usb.Cells["C_LogFilePath"]), f =>
+                    {
+                        TreeView folders = f.Controls.OfType<TreeView>().First();
+                        folders.SelectedNode = folders.Nodes[0].Nodes[0];
+                        f.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                    });
+                    string personal = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                    Assert.Equal(personal, usb.Cells["C_LogFilePath"].Value);
+                    Assert.Equal(Path.Combine(personal, "UsbControl.log"), Child(usb, "UsbControl").Cells["C_LogFilePath"].Value);
                 }
             });
         }
