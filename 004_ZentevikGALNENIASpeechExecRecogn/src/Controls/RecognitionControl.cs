@@ -768,8 +768,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
             }
 
             // Scans back from the caret to the first non-alphanumeric character, or to index 0.
-            // The next character is capitalised. Example: in "ab cd" with the caret at 4, the scan
-            // stops at the space at 2 and capitalises index 3.
+            // The next character is capitalised, or index 0 itself when it is a letter or digit.
+            // Example: in "ab cd" with the caret at 4, the scan stops at the space at 2 and
+            // capitalises index 3.
             for (int i = _rtf.SelStart; i > -1; i--)
             {
                 // A caret at the end of the text would index past the string, so the scan starts
@@ -784,7 +785,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
                     continue;
                 
 
-                _rtf.SelStart = i == 0 ? 0 : i + 1;
+                _rtf.SelStart = i == 0 && char.IsLetterOrDigit(_rtf.Text[0]) ? 0 : i + 1;
                 _rtf.SelLength = 1;
                 _rtf.SelText = _rtf.SelText.ToUpperInvariant();
                 return;
